@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Churning screen: holding the machine fades the mix out and the ice cream in, and the screen ends
+/// once alpha reaches 1.
+/// </summary>
+public class GMScreen8Manager : MonoBehaviour {
+	public static GMScreen8Manager instance = null;
+	
+	public PackedSprite icemachineHandle;
+	[SerializeField] PackedSprite iceCubes;
+	public Renderer iceCreamMix;
+	public Renderer[] icecreamRenderers;
+	public float speed;
+	public GameObject normalMachine;
+	public GameObject supermachine;
+	public AudioSource machineSFX;
+	
+	public static bool isSuperMachineActive;				//For the next screen
+	private Color icecreamColor;
+	private float alpha;
+	private bool isFinished;
+	
+	void Start () {
+		instance = this;
+		
+		icecreamColor = GelatoMakerMangerScript.instance.currentSelectedColor;
+		iceCreamMix.GetComponent<Renderer>().material.SetColor("_TintColor", icecreamColor);
+		
+		for (int i = 0; i < icecreamRenderers.Length; i++) {
+			icecreamRenderers[i].material.color = new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,0);
+		}
+		
+		// Delayed briefly so the machine choice is applied after other Start methods have run.
+		StartCoroutine(SetTool());
+	}
+	
+	IEnumerator SetTool(){
+		yield return new WaitForSeconds(0.01f);
+		
+		if (GMScreen7Manager.isSuperMachineActive) {
+			supermachine.SetActive(true);
+			normalMachine.SetActive(false);
+			ToolsManager.instance.HideTool();
+		}else {
+			supermachine.SetActive(false);
+			normalMachine.SetActive(true);
+		}
+	}
+	
+	void Update () {
+		if (isFinished)
+			return;
+		
+		if (MachineScript.isMouseDown) {
+			
+			if (alpha >= 1) {
+				//If there is a machine SFX that is running - stop it
+				if (machineSFX && machineSFX.isPlaying)
+					machineSFX.Stop();
+				
+				OnScreenDone();
+				return;
+			}	
+			
+			// This uses fixedDeltaTime inside Update, so progress depends on the frame rate; with
+			// a fixed step of 0.02 and speed 1 it takes 50 frames.
+			alpha += Time.fixedDeltaTime * speed;
+			icemachineHandle.DoAnim();
+			iceCubes.DoAnim();
+			for (int i = 0; i < icecreamRenderers.Length; i++) {
+				icecreamRenderers[i].material.color = new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,alpha);
+			}
+			// The mix fades out as the ice cream fades in, so their alphas always add up to 1.
+			iceCreamMix.GetComponent<Renderer>().material.SetColor("_TintColor", new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,1 - alpha));
+			
+			if (machineSFX && !machineSFX.isPlaying)
+				machineSFX.Play();
+			
+		}else if (!MachineScript.isMouseDown) {
+			//Stop the sfx - if it is running
+			if (machineSFX && machineSFX.isPlaying)
+				machineSFX.Stop();
+			
+			icemachineHandle.StopAnim();
+			iceCubes.StopAnim();
+		}
+	}
+	
+	public void OnToolClicked () {
+		normalMachine.SetActive(false);
+		supermachine.SetActive(true);
+		ToolsManager.instance.HideTool();
+		isSuperMachineActive = true;
+	}
+	
+	void OnScreenDone () {
+		if (isFinished)
+			return;
+		
+		isFinished = true;
+		
+		ToolsManager.instance.HideTool();
+		
+		//If there is a machine SFX that is running - stop it
+		if (machineSFX && machineSFX.isPlaying)
+			machineSFX.Stop();
+		
+		// Unlike the other screens, this passes true to OnScreenDone.
+		GamePlayCommonGUI.instance.OnScreenDone(true);
+	}
+}
