@@ -1,0 +1,21 @@
+// Stand-in for NGUI's UISlider (plug-in not in the repo): a bar whose value is kept in 0..1; a change of value runs onChange.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	[SerializeField] float mValue = 1f;
+
+	public float value
+	{
+		get { return mValue; }
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (mValue == v) return;
+			mValue = v;
+			EventDelegate.Execute(onChange);
+		}
+	}
+}

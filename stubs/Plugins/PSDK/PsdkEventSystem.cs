@@ -1,0 +1,85 @@
+// Stand-in for the TabTale PSDK's PsdkEventSystem (ads/analytics SDK, not in the repo): the SDK's events, raised only
+// when the host or a test calls the matching Raise method. Ready/loaded/shown events also update PsdkStandIn's state.
+using System;
+using UnityEngine;
+
+namespace TabTale.Plugins.PSDK
+{
+	public class PsdkEventSystem : PsdkSingleton<PsdkEventSystem>
+	{
+		public event Action onPsdkReady;
+		public event Action<AppLifeCycleResumeState> onResumeEvent;
+		public event Action<AudioClip> onPlaySoundEvent;
+		public event Action onStartAnimationEndedEvent;
+		public event Action<string, long> onShownEvent;
+		public event Action<string, long> onShownFailedEvent;
+		public event Action<string, long> onClosedEvent;
+		public event Action onConfigurationLoadedEvent;
+		public event Action<string, string> onLocationFailedEvent;
+		public event Action<string, long> onLocationLoadedEvent;
+		public event Action onRewardedAdWillShowEvent;
+		public event Action<bool> onRewardedAdDidClosedWithResultEvent;
+		public event Action onRewardedAdIsNotReadyEvent;
+		public event Action onRewardedAdIsReadyEvent;
+		public event Action onBannerShownEvent;
+		public event Action onBannerFailedEvent;
+		public event Action onBannerConfigurationUpdateEvent;
+		public event Action onBannerHiddenEvent;
+		public event Action onBannerCloseEvent;
+		public event Action<bool> pauseGameMusicEvent;
+
+		public void RaisePsdkReady() { onPsdkReady?.Invoke(); }
+		public void RaiseResume(AppLifeCycleResumeState state) { onResumeEvent?.Invoke(state); }
+		public void RaisePlaySound(AudioClip clip) { onPlaySoundEvent?.Invoke(clip); }
+		public void RaiseStartAnimationEnded() { onStartAnimationEndedEvent?.Invoke(); }
+		public void RaiseShown(string location, long attributes) { onShownEvent?.Invoke(location, attributes); }
+		public void RaiseShownFailed(string location, long attributes) { onShownFailedEvent?.Invoke(location, attributes); }
+		public void RaiseClosed(string location, long attributes) { onClosedEvent?.Invoke(location, attributes); }
+		public void RaiseConfigurationLoaded() { onConfigurationLoadedEvent?.Invoke(); }
+
+		public void RaiseLocationFailed(string location, string psdkError)
+		{
+			PsdkStandIn.ReadyLocations.Remove(location);
+			onLocationFailedEvent?.Invoke(location, psdkError);
+		}
+
+		public void RaiseLocationLoaded(string location, long attributes)
+		{
+			PsdkStandIn.ReadyLocations.Add(location);
+			onLocationLoadedEvent?.Invoke(location, attributes);
+		}
+
+		public void RaiseRewardedAdWillShow() { onRewardedAdWillShowEvent?.Invoke(); }
+		public void RaiseRewardedAdDidClosedWithResult(bool rewarded) { onRewardedAdDidClosedWithResultEvent?.Invoke(rewarded); }
+
+		public void RaiseRewardedAdIsNotReady()
+		{
+			PsdkStandIn.RewardedAdReady = false;
+			onRewardedAdIsNotReadyEvent?.Invoke();
+		}
+
+		public void RaiseRewardedAdIsReady()
+		{
+			PsdkStandIn.RewardedAdReady = true;
+			onRewardedAdIsReadyEvent?.Invoke();
+		}
+
+		public void RaiseBannerShown()
+		{
+			PsdkStandIn.BannerShown = true;
+			onBannerShownEvent?.Invoke();
+		}
+
+		public void RaiseBannerFailed() { onBannerFailedEvent?.Invoke(); }
+		public void RaiseBannerConfigurationUpdate() { onBannerConfigurationUpdateEvent?.Invoke(); }
+
+		public void RaiseBannerHidden()
+		{
+			PsdkStandIn.BannerShown = false;
+			onBannerHiddenEvent?.Invoke();
+		}
+
+		public void RaiseBannerClose() { onBannerCloseEvent?.Invoke(); }
+		public void RaisePauseGameMusic(bool pause) { pauseGameMusicEvent?.Invoke(pause); }
+	}
+}
