@@ -197,7 +197,7 @@ public class GamePlayCommonGUI : MonoBehaviour
 	public void EatAgainButtonClicked()
 	{
 		AudioManager.Play("buttons");
-		EatingScreenScript.instance.Refresh();
+		EatingScreenGUI.instance.EatAgainButtonClicked();
 	}
 	
 	public void BuyAllButtonClicked()

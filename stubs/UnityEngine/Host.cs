@@ -119,6 +119,8 @@ namespace UnityEngine
         /// Sends OnApplicationPause(paused) to every live script now.
         public static void Pause(bool paused) => Engine.SendAll("OnApplicationPause", paused);
 
+        /// Fingers on the screen at these positions until set again (none to lift them all).
+        public static void SetTouches(params Vector2[] positions) { Input.touches = Array.ConvertAll(positions, p => new Touch { position = p }); }
         public static void SetTilt(Vector3 acceleration) => Input.acceleration = acceleration;
         /// Presses or releases a key; GetKeyDown/GetKeyUp see it during the next frame only.
         public static void SetKey(KeyCode key, bool down) => Input.SetKey(key, down);

@@ -9,6 +9,9 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
+        internal static Touch[] touches = new Touch[0];
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => touches[index];
 
         public static bool GetMouseButton(int button) => button >= 0 && button < 3 && held[button];
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && down[button];
@@ -45,7 +48,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame(); Array.Clear(held, 0, 3); keysHeld.Clear();
-            mousePosition = Vector3.zero; acceleration = Vector3.zero;
+            mousePosition = Vector3.zero; acceleration = Vector3.zero; touches = new Touch[0];
         }
     }
 }
