@@ -48,7 +48,8 @@ public static class Scenes
 
     static void MainMenu()
     {
-        MainCamera().gameObject.AddComponent<MainMenuCameraMovement>();
+        var camera = MainCamera();
+        camera.gameObject.AddComponent<MainMenuCameraMovement>();
         var root = Obj("UI Root", null, "Root");
         root.AddComponent<UIPanel>();
 
@@ -89,7 +90,7 @@ public static class Scenes
         var book = Obj("Book", booth);
         boothScreen.boothMenuAnimation = book.AddComponent<Animation>();
         book.AddComponent<Renderer>();
-        boothScreen.myCamera = Camera.main.transform;
+        boothScreen.myCamera = camera.transform;
         boothScreen.bookOpenCloseEffect = Obj("Book Effect", booth);
         var scroll = Obj("Scroll View", booth);
         boothScreen.scrollView = scroll.AddComponent<UIScrollView>();
