@@ -121,11 +121,12 @@ public static class Scenes
         var audioOnOff = Obj("Audio Button", settings).AddComponent<AudioOnOffScript>();
         audioOnOff.audioOnSprite = Obj("Audio On", audioOnOff.gameObject);
         audioOnOff.audioOffSprite = Obj("Audio Off", audioOnOff.gameObject);
-        audioOnOff.themeMusic = music;
+        audioOnOff.themeMusic = Obj("Theme Music", audioOnOff.gameObject).AddComponent<AudioSource>();
 
         var handler = Obj("Main Menu Screen Handler").AddComponent<MainMenuScreenHandler>();
         handler.mainScreenScript = mainScreen;
         handler.boothSelectionScreen = boothScreen;
+        Obj("Daily Reward Handler").AddComponent<DailyRewardHandler>();
     }
 
     /// The booth prefab BoothItemGeneration lays out: its picture, lock, mystery mark and confetti.
