@@ -189,7 +189,7 @@ public class Game : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the current game type; GameType.None stands for the pizza maker here.
+    /// Uses the current game type.
     /// </summary>
     internal static bool isPurchased()
     {
@@ -203,9 +203,7 @@ public class Game : MonoBehaviour
             return true;
         }
 
-        // Pizza is checked under GameType.None, not GameType.PizzaMaker, so PizzaMaker alone
-        // returns false unless all are unlocked.
-        if (type == GameType.None && pizzaMakerUnlocked == 1)
+        if (type == GameType.PizzaMaker && pizzaMakerUnlocked == 1)
         {
             return true;
         }

@@ -1,6 +1,6 @@
 // Stand-in for Unibill's Unibiller (billing plug-in, not in the repo): Initialise reads the project's product ids from
 // Resources/products.txt beside the program; there is no store, so a purchase always fails (onPurchaseFailed) and only
-// a test's own CompletePurchaseForTest call completes one; restoring finds nothing.
+// a test's own CompletePurchaseForTest call completes one; restoring reports the products a test marked as owned.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -49,9 +49,22 @@ public static class Unibiller
 			onPurchaseFailed(new PurchaseFailedEvent(item, Initialised ? PurchaseFailureReason.ItemUnavailable : PurchaseFailureReason.BillerNotReady));
 	}
 
+	// For tests only: the store lists the product at this price, e.g. ("$0.99", "USD"), as a store does after Initialise.
+	public static void SetPriceForTest(string id, string price, string currency)
+	{
+		PurchasableItem item = GetPurchasableItemById(id);
+		item.localizedPriceString = price;
+		item.isoCurrencySymbol = currency;
+	}
+
+	// For tests only: the products the player's store account owns (none unless a test adds them).
+	public static readonly List<string> OwnedForTest = new List<string>();
+
+	// A restore reports each owned product as paid, as a store does; with none owned it restores nothing.
 	public static void restoreTransactions()
 	{
-		Debug.Log("Unibiller: no store, nothing to restore");
+		Debug.Log("Unibiller: restoring " + OwnedForTest.Count + " owned products");
+		foreach (string id in OwnedForTest.ToArray()) CompletePurchaseForTest(id);
 	}
 
 	// For tests only: the store reports the product (null for an unknown id) as paid for.
@@ -65,6 +78,7 @@ public static class Unibiller
 	{
 		items.Clear();
 		Initialised = false;
+		OwnedForTest.Clear();
 		onPurchaseCompleteEvent = null;
 		onPurchaseFailed = null;
 		onPurchaseDeferred = null;
