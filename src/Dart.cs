@@ -30,7 +30,7 @@ public class Dart : MonoBehaviour
 
         // Clicks are ignored until the entry tween has finished, because the collider stays off
         // until then.
-        yield return new WaitForSeconds(transitionTween.delay * transitionTween.duration);
+        yield return new WaitForSeconds(transitionTween.delay + transitionTween.duration);
 
         _lastPos = transform.position;
         GetComponent<Collider>().enabled = true;

@@ -103,11 +103,13 @@ namespace UnityEngine
         }
 
         /// In one frame, after the physics step: OnCollisionEnter(Collision) on both, each seeing the other.
+        /// Nothing happens when either has a collider that is off (disabled or inactive), as in the physics engine.
         public static void Collide(GameObject a, GameObject b)
         {
-            Engine.frameEvents.Add(() => { Engine.SendTo(a, "OnCollisionEnter", new Collision(a, b)); Engine.SendTo(b, "OnCollisionEnter", new Collision(b, a)); });
+            Engine.frameEvents.Add(() => { if (Off(a) || Off(b)) return; Engine.SendTo(a, "OnCollisionEnter", new Collision(a, b)); Engine.SendTo(b, "OnCollisionEnter", new Collision(b, a)); });
             Frame();
         }
+        static bool Off(GameObject g) { var c = g ? g.GetComponent<Collider>() : null; return c != null && !c.Live; }
         /// In one frame: OnTriggerEnter(Collider) on both, with the other's collider.
         public static void TriggerEnter(GameObject a, GameObject b) => Trigger("OnTriggerEnter", a, b);
         public static void TriggerExit(GameObject a, GameObject b) => Trigger("OnTriggerExit", a, b);
