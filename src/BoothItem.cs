@@ -103,7 +103,7 @@ public class BoothItem : MonoBehaviour
 				break;
 			case GameType.FreeCoinBooth:
         		imageSprite.spriteName = "Booth_Video";
-				gameObject.AddComponent<FreeCoinsButton>();
+				if (GetComponent<FreeCoinsButton>() == null) gameObject.AddComponent<FreeCoinsButton>();
 				break;
 			case GameType.MakerStoreBooth:
 				imageSprite.spriteName = "Booth_Store";

@@ -26,14 +26,15 @@ public class CMScreen9Manager : MonoBehaviour {
 		shakeTime = Time.time;
 		sugarParticles.enableEmission = false;
 		GamePlayCommonGUI.instance.shakeDeviceHelp.SetActive(true);
-		shakeButton.SetActive (false);
+		shakeButton.SetActive (true);
 	}
 
 	void LateUpdate () {
-		// There is a 1.5 s cooldown after the start and after each shake. Tilt only counts when an
-		// acceleration axis reaches 1 g.
+		// There is a 1.5 s cooldown after the start and after each shake begins and ends, so a tilt held
+		// over several frames counts once. Tilt only counts when an acceleration axis reaches 1 g.
 		if(Time.time - shakeTime > 1.5f){
 			if(Mathf.Abs(Input.acceleration.x) >= 1 || Mathf.Abs(Input.acceleration.y) >= 1){
+				shakeTime = Time.time;
 				StartCoroutine(ShakeSodaBottle());
 			}
 		}

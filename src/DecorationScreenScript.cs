@@ -126,7 +126,7 @@ public class DecorationScreenScript : MonoBehaviour {
 		{
 			currentBGArray = MSM_BGArray;
 		}
-		else if(Game.currentGameType == GameType.PopcornMaker)
+		else if(Game.currentGameType == GameType.PizzaMaker)
 		{
 			currentBGArray = PM_BGArray;
 		}

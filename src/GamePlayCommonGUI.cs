@@ -173,7 +173,13 @@ public class GamePlayCommonGUI : MonoBehaviour
 		NextButtonClicked();
 	}
 	
-	public void EnableNextButton(bool allow = true)
+	// Without a parameter, so Invoke("EnableNextButton", delay) can call it by name.
+	public void EnableNextButton()
+	{
+		nextScreenButton.SetActive(true);
+	}
+
+	public void EnableNextButton(bool allow)
 	{
 		nextScreenButton.SetActive(allow);
 	}

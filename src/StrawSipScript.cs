@@ -10,7 +10,7 @@ public class StrawSipScript : MonoBehaviour
     public Transform liquid;
     public Transform[] icecubes;
     private Vector3 liquidInitialScale;
-    private Transform[] iceCubeTransforms;
+    private Vector3[] iceCubePositions, iceCubeScales;
     public AudioSource drinkSFX;
     public AudioSource slurpSFX;
 
@@ -22,18 +22,25 @@ public class StrawSipScript : MonoBehaviour
 	void Start () 
     {
         instance = this;
-        // Keeps a copy of the cube references so that a reset can put them back in place.
-        iceCubeTransforms = new Transform[icecubes.Length];
+        // Keeps the cubes' starting places and sizes so that a reset can put them back in place.
+        iceCubePositions = new Vector3[icecubes.Length];
+        iceCubeScales = new Vector3[icecubes.Length];
         liquidInitialScale = liquid.localScale;
         for (int i = 0; i < icecubes.Length; i++)
-            iceCubeTransforms[i] = icecubes[i];
+        {
+            iceCubePositions[i] = icecubes[i].localPosition;
+            iceCubeScales[i] = icecubes[i].localScale;
+        }
 	}
 
     internal void ResetDrinkingScreen()
     {
         liquid.localScale = liquidInitialScale;
         for (int i = 0; i < icecubes.Length; i++)
-            icecubes[i] = iceCubeTransforms[i];
+        {
+            icecubes[i].localPosition = iceCubePositions[i];
+            icecubes[i].localScale = iceCubeScales[i];
+        }
 
         offset = 0;
     }

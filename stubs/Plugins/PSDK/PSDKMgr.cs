@@ -12,15 +12,16 @@ namespace TabTale.Plugins.PSDK
 			return true;
 		}
 
-		// The app reports it is ready after a resume; there is no SDK to tell.
+		// The app reports it is ready after a resume; the stand-in counts the reports.
 		public void AppIsReady()
 		{
+			PsdkStandIn.AppIsReadyCalls++;
 		}
 
 		public IPsdkRewardedAds GetRewardedAdsService() { return PsdkStandIn.Services; }
 		public IPsdkBanners GetBannersService() { return PsdkStandIn.Services; }
 		public IPsdkLocationManagerService GetLocationManagerService() { return PsdkStandIn.Services; }
 		public IPsdkAppsFlyer GetAppsFlyerService() { return PsdkStandIn.Services; }
-		public IPsdkAnalytics GetAnalyticsService() { return PsdkStandIn.Services; }
+		public IPsdkAnalytics GetAnalyticsService() { return PsdkStandIn.AnalyticsUp ? PsdkStandIn.Services : null; }
 	}
 }

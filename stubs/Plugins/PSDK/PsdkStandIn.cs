@@ -12,10 +12,13 @@ namespace TabTale.Plugins.PSDK
 		public static bool RewardedAdReady;
 		public static bool BannerReady;
 		public static readonly HashSet<string> ReadyLocations = new HashSet<string>();
+		// The analytics service exists (as after the SDK's setup) unless a test takes it away.
+		public static bool AnalyticsUp = true;
 
 		// What the game did: the banner on screen, ads shown, locations reported, analytics and purchase reports in order.
 		public static bool BannerShown;
 		public static int RewardedAdsShown;
+		public static int AppIsReadyCalls;
 		public static readonly List<string> ReportedLocations = new List<string>();
 		public static readonly List<string> ShownLocations = new List<string>();
 		public static readonly List<(string name, IDictionary<string, string> parameters, bool timed, bool ended)> LoggedEvents =
@@ -31,7 +34,8 @@ namespace TabTale.Plugins.PSDK
 		public static void ResetForTest()
 		{
 			RewardedAdReady = BannerReady = BannerShown = false;
-			RewardedAdsShown = 0;
+			RewardedAdsShown = AppIsReadyCalls = 0;
+			AnalyticsUp = true;
 			ReadyLocations.Clear();
 			ReportedLocations.Clear();
 			ShownLocations.Clear();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEvent family (engine not in the repo): listener lists called in order; Instantiate copies them, pointing listeners on the original's components at the copy's.
+// Stand-in for Unity's UnityEvent family (engine not in the repo): listener lists called in order; Instantiate copies them, pointing listeners on the original's components at the copy's; UnityEventTools (the editor's) wires a void call as a scene's inspector does.
 using System;
 using System.Collections.Generic;
 namespace UnityEngine.Events
@@ -37,6 +37,13 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in listeners.ToArray()) d(arg0); }
+        /// A void listener (UnityEventTools.AddVoidPersistentListener) is called without the argument.
+        public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) if (d is UnityAction<T0> a) a(arg0); else ((UnityAction)d)(); }
+    }
+
+    /// The editor's wiring of a persistent call to a method without arguments, as a scene's inspector saves it.
+    public static class UnityEventTools
+    {
+        public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) => unityEvent.listeners.Add(call);
     }
 }

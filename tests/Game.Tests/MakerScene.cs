@@ -1,0 +1,219 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// The SHARED maker scene builder: a maker scene with every shared maker part, as the engine would build it from the scene file.
+// Use (after Fixture.Fresh() or Fixture.Boot()):
+//   MakerScene.Register("PizzaMaker", "PM", m => m.Maker.AddComponent<PizzaMakerManagerScript>()); // scene = GameType member name; the
+//       callback adds the maker's manager script and may change any part (m.Decoration.folderName, m.Screens.isDrinkingScreen...)
+//   MakerScene.Screen("PM", "PMScreen1", s => ...);  // a screen prefab; ScreenManager loads them in (ordinal) name order
+//   Prefab(path, build) any other prefab; Item<CheeseItem>("Cheese") a list item (button -> ItemClicked, lock)
+//   Open("PizzaMaker") loads it (or come from the booth map); Current holds the parts; WaitDone() runs frames until Next shows;
+//   Next() presses Next and waits out the slide; Press(button); Drag(obj, world points...); Items() the list's items; Part(name) of the screen.
+public static class MakerScene
+{
+	public class Parts
+	{
+		public GameObject Maker, UIRoot, Next, Skip, Mystery, Home, BuyAll, CoinStore, Tool, BgTab, DrawOnTab, ToppingTab, DecorMystery, Eat,
+			EatAgain, Photo, EatHome, TouchCollider, Background;
+		public Camera Camera; public MakersCommon Common; public ScreenManager Screens; public GamePlayCommonGUI Gui;
+		public SelectionScreenScript Selection; public ToolsManager Tools; public ElationManager Elation; public DecorationScreenGUI DecorationGui;
+		public DecorationScreenScript Decoration; public DrawOnColliderNew DrawOn; public EatingCollider Eating; public EatingScreenGUI EatingGui;
+	}
+
+	/// The parts of the maker scene built last.
+	public static Parts Current;
+
+	static readonly FieldInfo lockField = typeof(LockableItem).GetField("_lockObj", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	static GameObject Obj(string name, GameObject parent = null) => Scenes.Obj(name, parent);
+	static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method) => Scenes.Button(name, parent, target, method);
+	static UILabel Label(string name, GameObject parent) => Obj(name, parent).AddComponent<UILabel>();
+
+	/// A prefab registered under path; build fills its root.
+	public static GameObject Prefab(string path, Action<GameObject> build = null)
+	{
+		GameObject go = null;
+		Host.Build(() =>
+		{
+			go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+			build?.Invoke(go);
+			Host.RegisterAsset(path, go);
+		});
+		return go;
+	}
+
+	/// A screen prefab under "_MakerPrefabs/<folder>/<name>".
+	public static GameObject Screen(string folder, string name, Action<GameObject> build) => Prefab("_MakerPrefabs/" + folder + "/" + name, build);
+
+	/// A selection-list item prefab: its script, a lock, a button calling ItemClicked, a drag-scroll part, a child widget for each empty UIWidget field.
+	public static GameObject Item<T>(string name, Action<T> setup = null) where T : LockableItem => Prefab("Prefabs/Items/" + name, go =>
+	{
+		var item = go.AddComponent<T>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UIDragScrollView>();
+		go.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "ItemClicked"));
+		lockField.SetValue(item, Obj("Lock", go));
+		foreach (var f in typeof(T).GetFields())
+			if (typeof(UIWidget).IsAssignableFrom(f.FieldType) && f.GetValue(item) == null) f.SetValue(item, Obj(f.Name, go).AddComponent(f.FieldType));
+		setup?.Invoke(item);
+	});
+
+	public static void Register(string sceneName, string folder, Action<Parts> maker = null) => Host.RegisterScene(sceneName, () =>
+	{
+		var m = Current = new Parts();
+		(m.Camera = Scenes.MainCamera()).transform.position = new Vector3(0, 0, -10);
+		m.Maker = Obj("Maker"); // first, so its Start sets Game.currentGameType before the others start
+		var common = m.Common = m.Maker.AddComponent<MakersCommon>();
+
+		// decoration and eating objects
+		(m.TouchCollider = Obj("TouchCollider")).AddComponent<BoxCollider>();
+		var d = m.Decoration = Obj("Decoration").AddComponent<DecorationScreenScript>();
+		d.bgRenderer = (m.Background = Obj("Background", d.gameObject)).AddComponent<Renderer>();
+		d.folderName = folder; d.numberOfDrawons = 27; d.numberOfToppings = 12;
+		d.makerTexture1 = Sprite.Create(new Texture2D(30, 30), new Rect(0, 0, 30, 30), new Vector2(0.5f, 0.5f));
+		d.makerTexture2 = Sprite.Create(new Texture2D(60, 60), new Rect(0, 0, 60, 60), new Vector2(0.5f, 0.5f));
+		var drawOn = Obj("Draw On Collider");
+		drawOn.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+		drawOn.AddComponent<AudioSource>();
+		m.DrawOn = drawOn.AddComponent<DrawOnColliderNew>();
+		var eatingStuff = Obj("All Eating Stuff");
+		var eating = Obj("Eating Collider");
+		eating.AddComponent<BoxCollider>().size = new Vector3(20, 20, 1);
+		var e = m.Eating = eating.AddComponent<EatingCollider>();
+		e.maskContainer = Obj("Masks", eatingStuff).transform;
+		e.eatingMaskPrefab = Prefab("Prefabs/Eating Mask", g => g.tag = "Eating Mask");
+		e.eatingMask2Prefab = Prefab("Prefabs/Eating Mask 2", g => g.tag = "Eating Mask");
+		e.eatingParticlePrefab = Prefab("Prefabs/Eating Particles");
+		e.screenParticlePrefab = Prefab("Prefabs/Screen Particles");
+
+		// the GUI
+		(m.UIRoot = Obj("UI Root")).tag = "Root";
+		m.UIRoot.AddComponent<UIPanel>();
+		var guiObj = Obj("Gameplay GUI", m.UIRoot);
+		var gui = m.Gui = guiObj.AddComponent<GamePlayCommonGUI>();
+		gui.coinsAmount = Label("Coin Text", guiObj);
+		m.CoinStore = gui.coinStuff = Button("Coin Store Button", guiObj, gui, "ShowCoinStore");
+		gui.mysteryParticlesPrefab = Prefab("Prefabs/Mystery Particles");
+		var makerGui = gui.makerScreenGUI = Obj("Maker Screen GUI", guiObj);
+		m.Next = gui.nextScreenButton = Button("Next Button", makerGui, gui, "NextButtonClicked");
+		m.Skip = gui.skipButton = Button("Skip Button", makerGui, gui, "SkipButtonClicked");
+		m.Mystery = gui.mysteryButton = Button("Mystery Button", makerGui, gui, "MisteryButtonClicked");
+		m.BuyAll = gui.buyAllButton = Button("Buy All Button", makerGui, gui, "BuyAllButtonClicked");
+		foreach (var b in new[] { m.Next, m.Skip, m.BuyAll }) b.AddComponent<UISprite>();
+		Label("Cost", m.Skip); Label("Cost", m.Mystery);
+		m.Home = gui.homeButton = Button("Home Button", makerGui, gui, "HomeButtonClicked");
+		gui.instructionText = Label("Instruction Text", gui.instructionContainer = Obj("Instruction", makerGui));
+		gui.shakeDeviceHelp = Obj("Shake Help", makerGui); gui.tiltDeviceHelp = Obj("Tilt Help", makerGui);
+		gui.tutorialHand = Obj("Tutorial Hand", makerGui);
+		var tools = m.Tools = (m.Tool = Obj("Tool", makerGui)).AddComponent<ToolsManager>();
+		m.Tool.AddComponent<UIButton>().onClick.Add(new EventDelegate(tools, "ToolClicked"));
+		tools.toolSprite = m.Tool.AddComponent<UISprite>();
+		Label("Tool Cost", m.Tool);
+
+		var decorGui = gui.decorationScreenGUI = Obj("Decoration Screen GUI", guiObj);
+		decorGui.SetActive(false);
+		var dg = m.DecorationGui = decorGui.AddComponent<DecorationScreenGUI>();
+		dg.centerBtn = Obj("Draw On Tab GFX", decorGui).AddComponent<UITexture>();
+		m.BgTab = Button("Background Tab", decorGui, dg, "BackGroundTabClicked");
+		m.DrawOnTab = Button("Draw On Tab", decorGui, dg, "DrawOnTabClicked");
+		m.ToppingTab = Button("Topping Tab", decorGui, dg, "ToppingsTabClicked");
+		m.Eat = Button("Eat Button", decorGui, dg, "ShowEatingScreen");
+		dg.mysteryButtonLabel = Label("Cost", m.DecorMystery = Button("Decoration Mystery Button", decorGui, gui, "MisteryButtonClicked"));
+		gui.decorScreenCoinsText = Label("Decoration Coins", decorGui);
+
+		var eatGui = gui.eatingScreenGUI = Obj("Eating Screen GUI", guiObj);
+		eatGui.SetActive(false);
+		var eg = m.EatingGui = eatGui.AddComponent<EatingScreenGUI>();
+		eg.coinsAmount = gui.eatScreenCoinsText = Label("Eating Coins", eatGui);
+		eg.cameraButton = Obj("Camera Icon", eatGui);
+		m.Photo = Button("Photo Button", eatGui, eg, "CaptureButtonClicked");
+		m.EatAgain = Button("Eat Again Button", eatGui, gui, "EatAgainButtonClicked");
+		m.EatHome = Button("Home Button", eatGui, eg, "HomeButtonClicked");
+		gui.eatScreenInstructionText = Label("Eat Instruction", eatGui);
+
+		// the selection panel and its list
+		var sel = Obj("Selection Screen", m.UIRoot);
+		var ss = m.Selection = sel.AddComponent<SelectionScreenScript>();
+		var tween = ss.tweenPosition = sel.AddComponent<TweenPosition>();
+		tween.from = new Vector3(0, -800, 0); tween.duration = 0.3f; tween.enabled = false;
+		ss.bg = Obj("BG", sel);
+		(ss.selectionButton = Button("Selection Button", sel, ss, "MyButtonClicked")).AddComponent<TweenScale>();
+		ss.closeButton = Button("Close Button", sel, ss, "CloseButtonClicked");
+		ss.selectionGFX = Obj("Selection GFX", ss.selectionButton).AddComponent<UITexture>();
+		ss.selectionText = Label("Selection Text", ss.selectionButton);
+		var scroll = Obj("Scroll View", sel);
+		ss.scrollView = scroll.AddComponent<UIScrollView>();
+		scroll.AddComponent<SpringPanel>().enabled = false;
+		var pop = ss.itemPopulationScript = sel.AddComponent<PopulateItemsInScrollView>();
+		pop.scrollView = ss.scrollView;
+		pop.firstItemPos = Obj("First Item", scroll).transform;
+		pop.firstItemPosCenter = Obj("First Item Center", scroll).transform;
+
+		var elation = Obj("Elation", m.UIRoot);
+		m.Elation = elation.AddComponent<ElationManager>();
+		m.Elation.elations = new[] { Obj("Awesome", elation), Obj("Great", elation), Obj("Yummy", elation) };
+		m.Elation.elationSound = elation.AddComponent<AudioSource>();
+		Obj("ElationsConfetti").AddComponent<ParticleSystem>();
+
+		// the maker
+		common.allEatingStuff = eatingStuff.transform;
+		common.drawOnCollider = drawOn;
+		common.drawOnObjectPrefab = Prefab("Prefabs/Draw On Object", g => g.AddComponent<SpriteRenderer>());
+		common.toppingObjectPrefab = Prefab("Prefabs/Topping Object", g => { g.tag = "ToppingObject"; g.AddComponent<Renderer>(); g.AddComponent<BoxCollider>(); });
+		common.bgMenuItem = Item<BackGroundMenuItem>("Background Item");
+		common.drawOnMenuItem = Item<DrawOnMenuItem>("Draw On Item");
+		common.toppingMenuItem = Item<ToppingMenuItem>("Topping Item");
+		common.flavorMenuItem = Item<FlavorMenuItem>("Flavor Item");
+		common.flavorColors = Enumerable.Range(0, 12).Select(i => new Color(i / 12f, 1 - i / 12f, 0.5f, 1)).ToArray();
+		(m.Screens = Obj("Screen Manager").AddComponent<ScreenManager>()).folderName = folder;
+		maker?.Invoke(m);
+	});
+
+	/// Loads the scene and runs its first frames.
+	public static Parts Open(string sceneName, int frames = 3)
+	{
+		Application.LoadLevel(sceneName);
+		Host.RunFrames(frames);
+		return Current;
+	}
+
+	/// Runs frames until Next shows (the screen is done), at most for the given seconds.
+	public static bool WaitDone(float seconds = 10)
+	{
+		for (float t = 0; t < seconds && !Current.Next.activeSelf; t += Host.FrameTime) Host.Frame();
+		return Current.Next.activeSelf;
+	}
+
+	/// Presses Next and waits out the one-second slide; returns the new screen object.
+	public static GameObject Next()
+	{
+		Press(Current.Next);
+		Host.Advance(1.1f);
+		return Current.Screens.currentScreenObject;
+	}
+
+	/// An NGUI button press (the button must be shown), then one frame.
+	public static void Press(GameObject button)
+	{
+		if (!button.activeInHierarchy) throw new InvalidOperationException(button.name + " is not shown");
+		Fixture.Click(button);
+		Host.Frame();
+	}
+
+	/// The live items of the selection list, in layout order.
+	public static GameObject[] Items() => Current.Selection.scrollView.GetComponentsInChildren<UIDragScrollView>().Select(d => d.gameObject).ToArray();
+
+	/// A part of the current screen by name (inactive ones too).
+	public static GameObject Part(string name) => Current.Screens.currentScreenObject.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+	/// Mouse down on target at the first world point, drags through the others, up at the last.
+	public static void Drag(GameObject target, params Vector3[] worldPoints)
+	{
+		Vector3 Screen(Vector3 p) => Camera.main.WorldToScreenPoint(p);
+		Host.MouseDown(target, Screen(worldPoints[0]));
+		foreach (var p in worldPoints) Host.MouseDrag(target, Screen(p));
+		Host.MouseUp(target, Screen(worldPoints[worldPoints.Length - 1]));
+	}
+}
