@@ -20,7 +20,6 @@ namespace UnityEngine
             }
         }
         public bool isPlaying { get { foreach (var s in states) if (s.Playing) return true; return false; } }
-        public bool IsPlaying(string name) { foreach (var s in states) if (s.name == name) return s.Playing; return false; }
         /// Plays the first clip (DefaultClip when none has been named yet) from its current time.
         public bool Play() => Play(states.Count > 0 ? states[0].name : DefaultClip);
         /// Plays the clip from its current time and stops the others.
@@ -33,6 +32,5 @@ namespace UnityEngine
         }
         /// Stops every clip and rewinds it.
         public void Stop() { foreach (var s in states) s.Halt(true); }
-        public void Stop(string name) { foreach (var s in states) if (s.name == name) s.Halt(true); }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
         internal void Start() { startTime = time; startClock = Clock; playing = true; }
         internal void Halt(bool rewind) { startTime = rewind ? 0f : time; playing = false; }
-        public bool enabled => Playing;
         public float time
         {
             get => Playing ? Raw : startTime;

@@ -19,7 +19,6 @@ namespace UnityEngine
             Engine.RequestLoad(levelName, op);
             return op;
         }
-        public static AsyncOperation LoadLevelAsync(int index) => LoadLevelAsync(Engine.SceneName(index));
         public static int loadedLevel { get; internal set; } = -1;
         public static string loadedLevelName { get; internal set; } = "";
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Bounds (engine not in the repo): an axis-aligned box with centre/size/min/max, Contains and a ray test.
+// Stand-in for Unity's Bounds (engine not in the repo): an axis-aligned box with centre/size/min/max and a ray test.
 using System;
 namespace UnityEngine
 {
@@ -8,11 +8,9 @@ namespace UnityEngine
         Vector3 ext;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; ext = size * 0.5f; }
         public Vector3 size { get => ext * 2f; set => ext = value * 0.5f; }
-        public Vector3 extents { get => ext; set => ext = value; }
         public Vector3 min { get => center - ext; set => SetMinMax(value, max); }
         public Vector3 max { get => center + ext; set => SetMinMax(min, value); }
         public void SetMinMax(Vector3 min, Vector3 max) { ext = (max - min) * 0.5f; center = min + ext; }
-        public bool Contains(Vector3 p) => p.x >= center.x - ext.x && p.x <= center.x + ext.x && p.y >= center.y - ext.y && p.y <= center.y + ext.y && p.z >= center.z - ext.z && p.z <= center.z + ext.z;
         /// Slab test; distance is how far along the ray the box is entered (0 when the ray starts inside).
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -34,7 +32,6 @@ namespace UnityEngine
             distance = Math.Max(0f, tmin);
             return true;
         }
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
         public override string ToString() => "Center: " + center + ", Extents: " + ext;
     }
 }

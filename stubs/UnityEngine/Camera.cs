@@ -3,14 +3,10 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        [SerializeField] bool ortho = true;
         [SerializeField] float orthoSize = 5f;
         [SerializeField] float near = 0.3f;
         [SerializeField] float far = 1000f;
         [SerializeField] Rect viewport = new Rect(0, 0, 1, 1);
-        [SerializeField] float depthField;
-        [SerializeField] Color background = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        [SerializeField] int culling = -1;
         float setAspect = -1f;
         Matrix4x4? customProjection;
 
@@ -24,14 +20,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        /// Kept as a setting; views are always worked out as orthographic.
-        public bool orthographic { get => ortho; set => ortho = value; }
-        public float orthographicSize { get => orthoSize; set => orthoSize = value; }
-        public float nearClipPlane { get => near; set => near = value; }
-        public float farClipPlane { get => far; set => far = value; }
-        public float depth { get => depthField; set => depthField = value; }
-        public Color backgroundColor { get => background; set => background = value; }
-        public int cullingMask { get => culling; set => culling = value; }
         /// The viewport in 0..1 screen fractions.
         public Rect rect { get => viewport; set => viewport = value; }
         /// The viewport in pixels, clipped to the screen.
@@ -43,15 +31,12 @@ namespace UnityEngine
                 return new Rect(x0 * Screen.width, y0 * Screen.height, (x1 - x0) * Screen.width, (y1 - y0) * Screen.height);
             }
         }
-        public int pixelWidth => (int)pixelRect.width;
-        public int pixelHeight => (int)pixelRect.height;
-        /// Width over height of the viewport unless set; a set value stays until ResetAspect.
+        /// Width over height of the viewport unless set; a set value stays.
         public float aspect
         {
             get { if (setAspect > 0) return setAspect; Rect p = pixelRect; return p.height > 0 ? p.width / p.height : 1f; }
             set => setAspect = value;
         }
-        public void ResetAspect() { setAspect = -1f; }
 
         public Matrix4x4 projectionMatrix
         {

@@ -21,6 +21,5 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; } = new ContactPoint[0];
         public Transform transform => gameObject != null ? gameObject.transform : null;
         public Collider collider => gameObject != null ? gameObject.GetComponent<Collider>() : null;
-        public Rigidbody rigidbody => gameObject != null ? gameObject.GetComponent<Rigidbody>() : null;
     }
 }

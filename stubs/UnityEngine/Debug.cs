@@ -10,12 +10,8 @@ namespace UnityEngine
         public static bool isDebugBuild => false;
 
         public static void Log(object message) { if (!muted) Console.WriteLine(message); }
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) { if (!muted) Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) { errors.Add(message?.ToString()); if (!muted) Console.Error.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) { errors.Add(exception.ToString()); if (!muted) Console.Error.WriteLine(exception); }
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 }

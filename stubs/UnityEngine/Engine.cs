@@ -291,7 +291,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate) =>
             invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + Math.Max(0f, time), rate = rate });
         internal static void CancelInvokes(MonoBehaviour owner, string method) => invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(e => e.owner == owner && (method == null || e.method == method));
         static void InvokePass()
         {
             for (int round = 0; round < 1000; round++)
@@ -315,7 +314,6 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal IEnumerator enumerator;
-            internal string methodName;
             internal Coroutine handle;
             internal bool done;
             internal int kind;       // 0 next frame, 1 seconds, 2 end of frame, 3 another routine, 4 async operation
@@ -325,7 +323,7 @@ namespace UnityEngine
             internal AsyncOperation op;
             internal readonly List<Routine> waiters = new List<Routine>();
         }
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator e)
         {
             if (e == null) throw new NullReferenceException("StartCoroutine: routine is null");
             if (owner.destroyed || owner.go == null || owner.go.isAsset || !owner.go.activeInHierarchy)
@@ -333,7 +331,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, enumerator = e, methodName = methodName };
+            var r = new Routine { owner = owner, enumerator = e };
             r.handle = new Coroutine { routine = r };
             routines.Add(r);
             Step(r);
@@ -359,7 +357,7 @@ namespace UnityEngine
                         Wait(r, c.routine);
                         return;
                     case IEnumerator nested:
-                        var h = StartRoutine(r.owner, nested, null);
+                        var h = StartRoutine(r.owner, nested);
                         if (h == null || h.routine.done) continue;
                         Wait(r, h.routine);
                         return;

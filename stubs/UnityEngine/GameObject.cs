@@ -16,7 +16,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parentT == null || transform.parentT.go.activeInHierarchy);
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -24,7 +23,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.scene.Add(this);
         }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
 
         internal void SetActiveQuiet(bool value) => active = value;
         public void SetActive(bool value)
@@ -55,22 +53,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in components) if (c is T t && !c.destroyed) l.Add(t); return l.ToArray(); }
-        public Component[] GetComponents(Type type) => (Component[])Collect(type, false, false);
 
         /// Self and children, depth first; inactive objects only when asked (as Unity does).
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) { var a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default; }
-        public Component GetComponentInChildren(Type type) { var a = Collect(type, true, false); return a.Length > 0 ? (Component)a.GetValue(0) : null; }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => (T[])Collect(typeof(T), true, includeInactive);
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parentT)
-                if (t.go.activeInHierarchy) { var c = t.go.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
         Array Collect(Type type, bool children, bool includeInactive)
         {
             var found = new List<object>();
@@ -89,24 +78,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) => this.tag == tag;
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Messages.Send(new[] { this }, methodName, value, options);
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            var chain = new List<GameObject>();
-            for (var t = transform; t != null; t = t.parentT) chain.Add(t.go);
-            Messages.Send(chain, methodName, value, options);
-        }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            var all = new List<GameObject>();
-            void Walk(GameObject g) { if (!g.activeInHierarchy) return; all.Add(g); foreach (var c in g.transform.children) Walk(c.go); }
-            Walk(this);
-            Messages.Send(all, methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
 
         /// An active scene object by name, or by path ("Parent/Child", "/Root/Child").
         public static GameObject Find(string name)
@@ -128,7 +100,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

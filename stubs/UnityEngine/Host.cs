@@ -71,7 +71,6 @@ namespace UnityEngine
             Frame();
         }
         /// Moves the held mouse and runs one frame (the pressed object, or target, gets OnMouseDrag).
-        public static void MouseDrag(GameObject target) => MouseDrag(target, ScreenPoint(target));
         public static void MouseDrag(GameObject target, Vector3 screenPosition)
         {
             Input.mousePosition = screenPosition;
@@ -118,13 +117,9 @@ namespace UnityEngine
             Engine.frameEvents.Add(() => { Engine.SendTo(a, message, b ? b.GetComponent<Collider>() : null); Engine.SendTo(b, message, a ? a.GetComponent<Collider>() : null); });
             Frame();
         }
-        /// Sends OnApplicationPause(paused) to every live script now.
-        public static void Pause(bool paused) => Engine.SendAll("OnApplicationPause", paused);
 
-        /// Fingers on the screen at these positions until set again (none to lift them all).
-        public static void SetTouches(params Vector2[] positions) { Input.touches = Array.ConvertAll(positions, p => new Touch { position = p }); }
         public static void SetTilt(Vector3 acceleration) => Input.acceleration = acceleration;
-        /// Presses or releases a key; GetKeyDown/GetKeyUp see it during the next frame only.
+        /// Presses or releases a key; GetKeyDown sees a press during the next frame only.
         public static void SetKey(KeyCode key, bool down) => Input.SetKey(key, down);
         /// dpi 0 keeps the current density.
         public static void SetScreen(int width, int height, float dpi = 0f)

@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
         internal static Touch[] touches = new Touch[0];
@@ -16,9 +16,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button >= 0 && button < 3 && held[button];
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && down[button];
         public static bool GetMouseButtonUp(int button) => button >= 0 && button < 3 && up[button];
-        public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
         public static bool anyKeyDown => keysDown.Count > 0 || down[0] || down[1] || down[2];
         /// Unity's default buttons: Fire1 is the left mouse button or left Ctrl, Cancel is Escape, and so on.
         public static bool GetButtonDown(string buttonName)
@@ -38,12 +36,12 @@ namespace UnityEngine
         internal static void SetKey(KeyCode key, bool isDown)
         {
             if (isDown && keysHeld.Add(key)) keysDown.Add(key);
-            if (!isDown && keysHeld.Remove(key)) keysUp.Add(key);
+            if (!isDown) keysHeld.Remove(key);
         }
         internal static void EndFrame()
         {
             Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
         }
         internal static void Reset()
         {

@@ -1,13 +1,10 @@
-// Stand-in for Unity's LayerMask (engine not in the repo): a bit mask of layers, and the project's layer names.
+// Stand-in for Unity's LayerMask (engine not in the repo): the project's layer names.
 namespace UnityEngine
 {
     public struct LayerMask
     {
         // Unity's built-in layers plus the project's own "Eating" layer (the first user layer).
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Eating" };
-        public int value { get; set; }
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         /// The layer number for a name, or -1 when the project has no such layer.
         public static int NameToLayer(string layerName)
         {

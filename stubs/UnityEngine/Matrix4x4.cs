@@ -31,7 +31,6 @@ namespace UnityEngine
             }
         }
         public static Matrix4x4 zero => new Matrix4x4();
-        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -70,10 +69,6 @@ namespace UnityEngine
             m00 * p.x + m01 * p.y + m02 * p.z + m03,
             m10 * p.x + m11 * p.y + m12 * p.z + m13,
             m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        public Vector3 MultiplyVector(Vector3 v) => new Vector3(
-            m00 * v.x + m01 * v.y + m02 * v.z,
-            m10 * v.x + m11 * v.y + m12 * v.z,
-            m20 * v.x + m21 * v.y + m22 * v.z);
 
         /// Gauss-Jordan inverse; a singular matrix gives the zero matrix, as in Unity.
         public Matrix4x4 inverse

@@ -43,7 +43,7 @@ namespace UnityEngine
             try
             {
                 var result = m.Invoke(target, args);
-                if (result is IEnumerator e && target is MonoBehaviour mb) Engine.StartRoutine(mb, e, null);
+                if (result is IEnumerator e && target is MonoBehaviour mb) Engine.StartRoutine(mb, e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
             catch (ArgumentException ex) { Debug.LogException(ex); }

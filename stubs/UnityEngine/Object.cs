@@ -10,7 +10,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get => objectName; set => objectName = value ?? ""; }
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
         public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
         public static bool operator ==(Object a, Object b)
@@ -27,10 +26,8 @@ namespace UnityEngine
         /// Destroys at the end of the frame, or once delay seconds of game time have passed.
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
-        public static Object Instantiate(Object original) => Instantiator.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiator.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiator.Instantiate(original, null, null);
 

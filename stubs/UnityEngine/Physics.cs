@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
         /// The nearest hit among enabled colliders on active objects whose layer is in layerMask.
@@ -20,6 +19,5 @@ namespace UnityEngine
             }
             return found;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
     }
 }

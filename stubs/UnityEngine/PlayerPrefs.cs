@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs (engine not in the repo): int/float/string settings kept in a text file under Application.persistentDataPath.
+// Stand-in for Unity's PlayerPrefs (engine not in the repo): int/float settings kept in a text file under Application.persistentDataPath.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -43,15 +43,11 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
-        public static void SetString(string key, string value) => Set(key, 's', value ?? "");
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) { var v = Get(key, 'i'); return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) { var v = Get(key, 'f'); return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
         public static void Save()
         {

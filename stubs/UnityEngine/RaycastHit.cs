@@ -6,6 +6,5 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 }

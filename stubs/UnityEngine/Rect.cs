@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rect (engine not in the repo): an x/y/width/height rectangle with min/max edges and Contains.
+// Stand-in for Unity's Rect (engine not in the repo): an x/y/width/height rectangle with min/max edges.
 using System;
 namespace UnityEngine
 {
@@ -14,11 +14,6 @@ namespace UnityEngine
         public float yMin { get => my; set { float t = yMax; my = value; mh = t - my; } }
         public float xMax { get => mx + mw; set => mw = value - mx; }
         public float yMax { get => my + mh; set => mh = value - my; }
-        public Vector2 position { get => new Vector2(mx, my); set { mx = value.x; my = value.y; } }
-        public Vector2 size { get => new Vector2(mw, mh); set { mw = value.x; mh = value.y; } }
-        public Vector2 center => new Vector2(mx + mw / 2f, my + mh / 2f);
-        public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-        public bool Contains(Vector3 p) => Contains((Vector2)p);
         public static bool operator ==(Rect a, Rect b) => a.mx == b.mx && a.my == b.my && a.mw == b.mw && a.mh == b.mh;
         public static bool operator !=(Rect a, Rect b) => !(a == b);
         public bool Equals(Rect o) => this == o;

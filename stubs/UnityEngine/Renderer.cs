@@ -24,6 +24,5 @@ namespace UnityEngine
             set { shared = value; instanced = true; }
         }
         public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
-        public Material[] materials { get => new[] { material }; set => material = value != null && value.Length > 0 ? value[0] : null; }
     }
 }

@@ -4,16 +4,12 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         [SerializeField] float massField = 1f;
-        [SerializeField] float dragField;
         [SerializeField] bool kinematic;
         [SerializeField] bool gravity = true;
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public float mass { get => massField; set => massField = value; }
-        public float drag { get => dragField; set => dragField = value; }
         public bool isKinematic { get => kinematic; set => kinematic = value; }
         public bool useGravity { get => gravity; set => gravity = value; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
 
         /// Force and Acceleration act over one fixed step; Impulse divides by mass; VelocityChange adds as is.
         /// A kinematic body takes no forces.

@@ -35,7 +35,6 @@ namespace UnityEngine
             if (x < 0 || y < 0 || bw < 0 || bh < 0 || x + bw > w || y + bh > h)
                 throw new ArgumentException($"Texture rectangle is out of bounds ({x}, {y}, {bw}, {bh} in {w}x{h})");
         }
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
         public Color[] GetPixels() => (Color[])pixels.Clone();
         /// The block is returned row by row from its bottom-left corner.
@@ -55,7 +54,6 @@ namespace UnityEngine
         }
         /// Nothing is uploaded anywhere: the pixel buffer is already what the texture shows.
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
 
         /// Copies the given screen area into the texture at (destX, destY). Nothing is rendered here,
         /// so the screen reads as plain opaque white.

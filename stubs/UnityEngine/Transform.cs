@@ -1,9 +1,8 @@
 // Stand-in for Unity's Transform (engine not in the repo): local position/rotation/scale, world values through the parent chain, and the parent/child hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -32,29 +31,15 @@ namespace UnityEngine
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
         public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public void Translate(Vector3 translation) => position += TransformDirection(translation);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 eulerAngles) => localRotation = localRot * Quaternion.Euler(eulerAngles);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void LookAt(Vector3 worldPosition) { var d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d); }
-        public void LookAt(Transform target) => LookAt(target.position);
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetAsLastSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parentT != null) { parentT.children.Remove(this); parentT.children.Insert(0, this); } }
 
         public void SetParent(Transform p) => SetParent(p, true);
         /// worldPositionStays keeps the world position, rotation and scale; otherwise the local values are kept.
@@ -78,7 +63,6 @@ namespace UnityEngine
             Engine.ParentChanged(go);
         }
         static float Div(float a, float b) => b == 0f ? a : a / b;
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
 
         /// A child by name, or by path "a/b" below this transform; inactive children are found too.
         public Transform Find(string name)

@@ -60,4 +60,52 @@ public static class Fixture
     public static string[] Events() => PsdkStandIn.LoggedEvents.Select(e => (e.ended ? "end:" : "") + e.name).ToArray();
 
     public static void NoErrors() => Assert.Equal(new string[0], Host.Errors.ToArray());
+
+    /// Sets instance fields (private or inherited ones too) as the inspector would: field and value, then any more pairs; returns target.
+    public static T Set<T>(T target, string field, object value, params object[] moreFieldsAndValues)
+    {
+        Field(target, field).SetValue(target, value);
+        for (int i = 0; i < moreFieldsAndValues.Length; i += 2)
+            Field(target, (string)moreFieldsAndValues[i]).SetValue(target, moreFieldsAndValues[i + 1]);
+        return target;
+    }
+
+    /// Reads an instance field (private or inherited too).
+    public static object Get(object target, string field) => Field(target, field).GetValue(target);
+
+    static FieldInfo Field(object target, string name)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+            if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) return f;
+        throw new ArgumentException("no field " + name + " on " + target.GetType());
+    }
+
+    /// A child with a UILabel.
+    public static UILabel Label(string name, GameObject parent) => Scenes.Obj(name, parent).AddComponent<UILabel>();
+
+    /// A popup on go with its opening tween (scale from `from` to one over duration), as the popup prefabs have it.
+    public static T PopupWithTween<T>(GameObject go, float duration, Vector3 from) where T : Popup
+    {
+        var popup = go.AddComponent<T>();
+        var tween = go.AddComponent<TweenScale>();
+        (tween.from, tween.duration) = (from, duration);
+        return Set(popup, "_transitionTween", tween);
+    }
+
+    /// From the main menu: Play, then the booth map's slide-in for this long.
+    public static void OpenBoothMap(float seconds = 2)
+    {
+        Click("Play Button");
+        Host.Advance(seconds);
+    }
+
+    /// The booth of that game type on the booth map.
+    public static BoothItem Booth(GameType type) => UnityEngine.Object.FindObjectsOfType<BoothItem>().First(b => b.gameType == type);
+
+    /// Runs frames until the named scene is up (at most 120), then `frames` more.
+    public static void WaitForScene(string name, int frames)
+    {
+        for (int i = 0; i < 120 && Application.loadedLevelName != name; i++) Host.Frame();
+        Host.RunFrames(frames);
+    }
 }

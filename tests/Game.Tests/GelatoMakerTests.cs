@@ -1,15 +1,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static CGKit;
 using static MakerScene;
 
 public class GelatoMakerTests
 {
     static GelatoMakerMangerScript GM => GelatoMakerMangerScript.instance;
-    static Material Mat(string part) => P(part).GetComponent<Renderer>().material;
+    static Material Mat(string part) => Part(part).GetComponent<Renderer>().material;
 
-    static GameObject Tilting(GameObject p, string n, float x = 0, float y = 0) => G(p, n, x, y).AddComponent<TiltObject>().gameObject;
+    static GameObject Tilting(GameObject p, string n, float x = 0, float y = 0) => Rendered(n, p, x, y).gameObject.AddComponent<TiltObject>().gameObject;
 
     /// The gelato maker scene (its cone textures "GelatoCones/Cone_n") and its screens (only: just those screens).
     static void Register(params string[] only)
@@ -20,88 +19,87 @@ public class GelatoMakerTests
         Screen("GM01 Milk And Cream", s =>
         {
             var sc = s.AddComponent<GMScreen1Manager>();
-            Transform Bottle(string n, float x) => Tap(Draggable(G(s, n, x, 1), 100).gameObject, sc, "On" + n + "MouseDown", "On" + n + "MouseUp").transform;
-            (sc.milkBottle, sc.creamBottle, sc.milkPour, sc.creamPour) = (Bottle("Milk", -2), Bottle("Cream", 2), O(s, "Milk Pour"), O(s, "Cream Pour"));
-            (sc.potMilkPivot, sc.potCreamPivot) = (O(s, "Pot Milk", 0, -2).transform, O(s, "Pot Cream", 0, -2).transform);
+            Transform Bottle(string n, float x) => Tap(Draggable(Rendered(n, s, x, 1).gameObject, tip: 100).gameObject, sc, "On" + n + "MouseDown", "On" + n + "MouseUp").transform;
+            (sc.milkBottle, sc.creamBottle, sc.milkPour, sc.creamPour) = (Bottle("Milk", -2), Bottle("Cream", 2), Obj("Milk Pour", s), Obj("Cream Pour", s));
+            (sc.potMilkPivot, sc.potCreamPivot) = (Obj("Pot Milk", s, 0, -2).transform, Obj("Pot Cream", s, 0, -2).transform);
             (sc.milkFillAnimation, sc.creamFillAnimation, sc.speed, sc.pourSFX) = (Anim(sc.potMilkPivot.gameObject), Anim(sc.potCreamPivot.gameObject), 1, Sound(s));
         });
         Screen("GM02 Mix", s =>
         {
             var sc = s.AddComponent<GMScreen2Manager>();
-            sc.mixScript = Mixer(s);
+            sc.mixScript = Mixer(s, Rendered("Mixture", s));
             sc.liquidAnimations = new[] { Anim(sc.mixScript.finalMixture.gameObject) };
         });
         Screen("GM03 Egg", s =>
         {
             var sc = s.AddComponent<GMScreen3Manager>();
-            sc.fullEgg = Tap(G(s, "Egg", -2, 1), sc, "CrackEgg");
-            (sc.eggCrack1, sc.eggCrack2, sc.eggYork) = (O(s, "Shell 1"), O(s, "Shell 2"), O(s, "Yolk"));
+            sc.fullEgg = Egg(s, Rendered("Egg", s, -2, 1).gameObject, sc, out sc.eggCrack1, out sc.eggCrack2, out sc.eggYork);
             var pouring = s.AddComponent<PouringScreen>();
             (pouring.numberOfBottlesLeft, pouring.scriptToCallWhenFinished, pouring.methodToCallWhenFinished) = (2, sc, "OnDryIngredientsAdded");
             foreach (var (n, x) in new[] { ("Sugar", 1f), ("Vanilla", 3f) })
             {
-                var b = O(s, n, x, 1).AddComponent<LiquidBottle>();
-                (b.liquidHolder, b.liquidImage, b.targetLiquid) = (Tilting(b.gameObject, n + " Holder").transform, O(b.gameObject, n + " Pour"), O(s, "Bowl " + n, 0, -2).transform);
+                var b = Obj(n, s, x, 1).AddComponent<LiquidBottle>();
+                (b.liquidHolder, b.liquidImage, b.targetLiquid) = (Tilting(b.gameObject, n + " Holder").transform, Obj(n + " Pour", b.gameObject), Obj("Bowl " + n, s, 0, -2).transform);
                 (b.pouringAngle, b.scriptToCallWhenFinished, b.methodToCallWhenFinished) = (45, pouring, "OnPouringDone");
             }
         });
         Screen("GM04 Mix", s =>
         {
             var sc = s.AddComponent<GMScreen4Manager>();
-            (sc.mixScript, sc.elementTranslationScript, sc.liquidAnimations) = (Mixer(s, true), Bits(s), new[] { Anim(O(s, "Milk Wave")) });
+            (sc.mixScript, sc.elementTranslationScript, sc.liquidAnimations) = (Mixer(s, Rendered("Mixture", s), IngredientMixingScreen.MixingType.Scale), Bits(s, 2, "Bit"), new[] { Anim(Obj("Milk Wave", s)) });
         });
         Screen("GM05 Flavor", s =>
         {
             var sc = s.AddComponent<GMScreen5Manager>();
             (sc.flavorMixMenuItemPrefab, sc.flavorBag) = (Item<FlavorMenuItem>("Gelato Flavor"), Tilting(s, "Flavor Bag", 2, 2));
-            (sc.flavorFlow, sc.flavorMix, sc.bottleFlavor) = (G(sc.flavorBag, "Flavor Flow"), R(s, "Flavor Mix", 0, -2).transform, R(sc.flavorBag, "Bag Flavor"));
+            (sc.flavorFlow, sc.flavorMix, sc.bottleFlavor) = (Rendered("Flavor Flow", sc.flavorBag).gameObject, Rendered("Flavor Mix", s, 0, -2).transform, Rendered("Bag Flavor", sc.flavorBag));
             (sc.topTabGFX, sc.pourSound) = (new Texture2D(8, 8), Sound(s));
         });
         Screen("GM06 Mix", s =>
         {
             var sc = s.AddComponent<GMScreen6Manager>();
-            (sc.mixScript, sc.elementTranslationScript, sc.liquidAnimations) = (Mixer(s), Bits(s), new PackedSprite[0]);
-            (sc.finalMix, sc.flavorMix) = (sc.mixScript.finalMixture, R(s, "Flavor Mix"));
+            (sc.mixScript, sc.elementTranslationScript, sc.liquidAnimations) = (Mixer(s, Rendered("Mixture", s)), Bits(s, 2, "Bit"), new PackedSprite[0]);
+            (sc.finalMix, sc.flavorMix) = (sc.mixScript.finalMixture, Rendered("Flavor Mix", s));
         });
         Screen("GM07 Pour", s =>
         {
             var sc = s.AddComponent<GMScreen7Manager>();
             var bowl = Tilting(s, "Bowl", -2, 2);
-            MiniGameScene.Set(sc, "bowl", bowl);
-            (sc.pouringAngle, sc.iceCreamMix, sc.bowlMixturePivot, sc.milkPour) = (45, R(bowl, "Bowl Mix"), O(bowl, "Bowl Mix Pivot").transform, G(bowl, "Mix Pour"));
-            (sc.normalMachine, sc.supermachine) = (O(s, "Machine"), O(s, "Super Machine"));
-            (sc.machineMix, sc.machineMixture, sc.pourSFX) = (R(sc.normalMachine, "Machine Mix"), O(s, "Machine Mix Pivot").transform, Sound(s));
+            Fixture.Set(sc, "bowl", bowl);
+            (sc.pouringAngle, sc.iceCreamMix, sc.bowlMixturePivot, sc.milkPour) = (45, Rendered("Bowl Mix", bowl), Obj("Bowl Mix Pivot", bowl).transform, Rendered("Mix Pour", bowl).gameObject);
+            (sc.normalMachine, sc.supermachine) = (Obj("Machine", s), Obj("Super Machine", s));
+            (sc.machineMix, sc.machineMixture, sc.pourSFX) = (Rendered("Machine Mix", sc.normalMachine), Obj("Machine Mix Pivot", s).transform, Sound(s));
             Tool(s, sc, "OnToolClicked");
         });
         Screen("GM08 Churn", s =>
         {
             var sc = s.AddComponent<GMScreen8Manager>();
-            (sc.normalMachine, sc.supermachine) = (O(s, "Machine"), O(s, "Super Machine"));
-            var handle = G(s, "Handle", 2);
+            (sc.normalMachine, sc.supermachine) = (Obj("Machine", s), Obj("Super Machine", s));
+            var handle = Rendered("Handle", s, 2).gameObject;
             handle.AddComponent<BoxCollider>();
             handle.AddComponent<MachineScript>();
-            MiniGameScene.Set(sc, "iceCubes", Anim(O(s, "Ice Cubes")));
-            (sc.icemachineHandle, sc.iceCreamMix, sc.icecreamRenderers, sc.speed, sc.machineSFX) = (Anim(handle), R(s, "Mix"), new[] { R(s, "Ice Cream") }, 1, Sound(s));
+            Fixture.Set(sc, "iceCubes", Anim(Obj("Ice Cubes", s)));
+            (sc.icemachineHandle, sc.iceCreamMix, sc.icecreamRenderers, sc.speed, sc.machineSFX) = (Anim(handle), Rendered("Mix", s), new[] { Rendered("Ice Cream", s) }, 1, Sound(s));
             Tool(s, sc, "OnToolClicked");
         });
         Screen("GM09 Cone", s =>
         {
             var sc = s.AddComponent<GMScreen9Manager>();
-            (sc.cone, sc.gelatoConePrafab, sc.topTabGFX) = (G(s, "Cone", 0, -1), Item<GelatoConeItem>("Gelato Cone"), new Texture2D(8, 8));
+            (sc.cone, sc.gelatoConePrafab, sc.topTabGFX) = (Rendered("Cone", s, 0, -1).gameObject, Item<GelatoConeItem>("Gelato Cone"), new Texture2D(8, 8));
         });
         Screen("GM10 Scoop", s =>
         {
             var sc = s.AddComponent<GMScreen10Manager>();
-            (sc.normalMachine, sc.supermachine) = (O(s, "Machine"), O(s, "Super Machine"));
-            (sc.cone, sc.icecreamRenderers) = (R(s, "Cone", 2, -3), new[] { R(sc.normalMachine, "Ice Cream") });
-            var spoons = O(s, "Spoons", 3);
-            var sources = new[] { O(s, "Ice Cream 1", -2, 2).transform, O(s, "Ice Cream 2", -2, 3.2f).transform };
-            var targets = new[] { R(s, "Scoop 1", 1, -2).transform, R(s, "Scoop 2", 2, -2).transform };
+            (sc.normalMachine, sc.supermachine) = (Obj("Machine", s), Obj("Super Machine", s));
+            (sc.cone, sc.icecreamRenderers) = (Rendered("Cone", s, 2, -3), new[] { Rendered("Ice Cream", sc.normalMachine) });
+            var spoons = Obj("Spoons", s, 3);
+            var sources = new[] { Obj("Ice Cream 1", s, -2, 2).transform, Obj("Ice Cream 2", s, -2, 3.2f).transform };
+            var targets = new[] { Rendered("Scoop 1", s, 1, -2).transform, Rendered("Scoop 2", s, 2, -2).transform };
             GameObject Spoon(string n)
             {
-                var spoon = O(spoons, n);
+                var spoon = Obj(n, spoons);
                 var scoop = spoon.AddComponent<ScoopingScreen>();
-                (scoop.sources, scoop.targets, scoop.spoonScript, scoop.spoonIcecream) = (sources, targets, Draggable(spoon), R(spoon, n + " Scoop").transform);
+                (scoop.sources, scoop.targets, scoop.spoonScript, scoop.spoonIcecream) = (sources, targets, Draggable(spoon), Rendered(n + " Scoop", spoon).transform);
                 (scoop.scriptToCallWhenAdded, scoop.methodToCallWhenAdded) = (sc, "OnScreenDone");
                 return spoon;
             }
@@ -111,7 +109,7 @@ public class GelatoMakerTests
         Screen("GM11 Decorate", s =>
         {
             var sc = s.AddComponent<GMScreen11Manager>();
-            (sc.cone, sc.gelato, sc.gelatoLayer, sc.gelatoFill) = (R(s, "Cone"), R(s, "Gelato"), R(s, "Gelato Layer"), R(s, "Gelato Fill"));
+            (sc.cone, sc.gelato, sc.gelatoLayer, sc.gelatoFill) = (Rendered("Cone", s), Rendered("Gelato", s), Rendered("Gelato Layer", s), Rendered("Gelato Fill", s));
         });
     }
 
@@ -119,7 +117,7 @@ public class GelatoMakerTests
     static void Scoop(params Vector3[] points)
     {
         Host.Advance(0.2f);
-        Drag(P("Spoon"), new[] { P("Spoon").transform.position }.Concat(points.SelectMany(p => Enumerable.Repeat(p, 6))).ToArray());
+        Drag(Part("Spoon"), new[] { Part("Spoon").transform.position }.Concat(points.SelectMany(p => Enumerable.Repeat(p, 6))).ToArray());
     }
 
     [Fact]
@@ -127,53 +125,56 @@ public class GelatoMakerTests
     {
         Fixture.Boot();
         Register();
-        FromBooth(GameType.GelatoMaker, GlobalObject.gelatoMaker);
+        FromBooth(GameType.GelatoMaker, GlobalObject.gelatoMaker, 1);
         Assert.Equal((1, "Cone_1"), (Game.gelatoMakerUnlocked, GM.currentConeTexture.name));
 
-        Hold(P("Milk"), 1.8f);
+        Hold(Part("Milk"), 1.8f);
         Assert.False(WaitDone(0.5f));
-        Hold(P("Cream"), 1.4f);
-        Assert.True(M.Next.activeSelf && !P("Milk").activeSelf && !P("Cream").activeSelf);
+        Hold(Part("Cream"), 1.4f);
+        Assert.True(Current.Next.activeSelf && !Part("Milk").activeSelf && !Part("Cream").activeSelf);
 
         Next();
         Stir(1.5f);
+        Assert.True(WaitDone(1));
 
         Next();
-        Host.Click(P("Egg"));
+        Host.Click(Part("Egg"));
         Tilt(2);
         Assert.True(WaitDone(1));
-        Assert.False(P("Sugar").activeSelf || P("Vanilla").activeSelf);
+        Assert.False(Part("Sugar").activeSelf || Part("Vanilla").activeSelf);
 
         Next();
         Stir(1.5f);
+        Assert.True(WaitDone(1));
 
         Next();
         Fixture.Click(Items()[4]);
         Host.Advance(0.5f);
         Tilt(5.5f);
-        Assert.True(M.Next.activeSelf && P("Flavor Mix").transform.localScale.y >= 1);
-        Assert.Equal(M.Common.flavorColors[4], GM.currentSelectedColor);
+        Assert.True(Current.Next.activeSelf && Part("Flavor Mix").transform.localScale.y >= 1);
+        Assert.Equal(Current.Common.flavorColors[4], GM.currentSelectedColor);
 
         Next();
-        Assert.Equal(GM.currentSelectedColor, Tint(P("Flavor Mix")));
+        Assert.Equal(GM.currentSelectedColor, Tint(Part("Flavor Mix")));
         Stir(1.5f);
+        Assert.True(WaitDone(1));
 
         Next();
         Tilt(3);
-        Assert.True(M.Next.activeSelf && P("Machine Mix Pivot").transform.localScale.y >= 1);
+        Assert.True(Current.Next.activeSelf && Part("Machine Mix Pivot").transform.localScale.y >= 1);
 
         Next();
-        Hold(P("Handle"), 2);
-        Assert.True(M.Next.activeSelf && Mat("Ice Cream").color.a >= 1);
-        Assert.Contains(M.Elation.elations, e => e.activeSelf);
+        Hold(Part("Handle"), 2);
+        Assert.True(Current.Next.activeSelf && Mat("Ice Cream").color.a >= 1);
+        Assert.Contains(Current.Elation.elations, e => e.activeSelf);
 
         Next();
         Assert.Equal(9, Items().Length);
         Fixture.Click(Items()[5]);
         Host.Advance(0.6f);
-        Assert.True(M.Next.activeSelf);
+        Assert.True(Current.Next.activeSelf);
         Assert.Equal("Cone_6", Mat("Cone").mainTexture.name);
-        Press(M.Mystery); // a mystery cone, from the ones locked before the purchase
+        Press(Current.Mystery); // a mystery cone, from the ones locked before the purchase
         Host.Advance(0.6f);
         Assert.Equal(50 - Variables.mysteryFlavorAmount, Game.NumCoins);
         Assert.Contains(GM.currentConeTexture, GM.coneTexture.Skip(3));
@@ -181,7 +182,7 @@ public class GelatoMakerTests
 
         Next();
         Scoop(new Vector3(-2, 2), new Vector3(1, -2), new Vector3(-2, 3.2f), new Vector3(2, -2));
-        Assert.True(M.Next.activeSelf && !P("Spoons").activeSelf);
+        Assert.True(Current.Next.activeSelf && !Part("Spoons").activeSelf);
 
         Next();
         Assert.Equal((GM.currentConeTexture, GM.currentSelectedColor), (Mat("Cone").mainTexture, Mat("Gelato").color));
@@ -189,7 +190,7 @@ public class GelatoMakerTests
         Fixture.NoErrors();
     }
 
-    static bool Super() => P("Super Machine").activeSelf && !P("Machine").activeSelf && !M.Tool.activeSelf;
+    static bool Super() => Part("Super Machine").activeSelf && !Part("Machine").activeSelf && !Current.Tool.activeSelf;
 
     [Fact]
     public void TheMachineHandleChurnsOnlyWhileHeldAndTheSuperMachineCarriesOn()
@@ -197,8 +198,8 @@ public class GelatoMakerTests
         Fixture.Boot();
         Register("GM07 Pour", "GM08 Churn");
         Open("GelatoMaker");
-        Assert.True(M.Tool.activeSelf);
-        Press(M.Tool);
+        Assert.True(Current.Tool.activeSelf);
+        Press(Current.Tool);
         Host.Frame();
         Assert.Equal(50 - Variables.superMixerAmount, Game.NumCoins);
         Assert.True(Super());
@@ -206,15 +207,15 @@ public class GelatoMakerTests
 
         Next();
         Assert.True(Super());
-        Hold(P("Handle"), 0.5f); // 0.02 a frame, at any frame rate
+        Hold(Part("Handle"), 0.5f); // 0.02 a frame, at any frame rate
         float churned = Mat("Ice Cream").color.a;
         Assert.InRange(churned, 0.3f, 0.4f);
-        Assert.Equal(1 - churned, Tint(P("Mix")).a, 3);
+        Assert.Equal(1 - churned, Tint(Part("Mix")).a, 3);
         Host.Advance(1);
         Assert.Equal(churned, Mat("Ice Cream").color.a);
-        Assert.False(M.Next.activeSelf);
-        Hold(P("Handle"), 1.5f);
-        Assert.True(M.Next.activeSelf);
+        Assert.False(Current.Next.activeSelf);
+        Hold(Part("Handle"), 1.5f);
+        Assert.True(Current.Next.activeSelf);
         Fixture.NoErrors();
     }
 
@@ -224,17 +225,17 @@ public class GelatoMakerTests
         Fixture.Boot();
         Register("GM10 Scoop");
         Open("GelatoMaker");
-        var targets = new[] { P("Scoop 1"), P("Scoop 2") };
+        var targets = new[] { Part("Scoop 1"), Part("Scoop 2") };
         Assert.False(targets[0].activeSelf || targets[1].activeSelf);
 
         Scoop(new Vector3(1, -2)); // an empty spoon fills nothing
         Assert.False(targets[0].activeSelf);
         Scoop(new Vector3(-2, 2), new Vector3(1, -2));
-        Assert.True(targets[0].activeSelf && !targets[1].activeSelf && !M.Next.activeSelf);
-        Assert.Equal(1000, P("Ice Cream 1").transform.position.x);
-        Assert.False(P("Spoon Scoop").GetComponent<Renderer>().enabled);
+        Assert.True(targets[0].activeSelf && !targets[1].activeSelf && !Current.Next.activeSelf);
+        Assert.Equal(1000, Part("Ice Cream 1").transform.position.x);
+        Assert.False(Part("Spoon Scoop").GetComponent<Renderer>().enabled);
 
         Scoop(new Vector3(-2, 3.2f), new Vector3(1, -2), new Vector3(2, -2)); // over the full one to the empty one
-        Assert.True(targets[1].activeSelf && M.Next.activeSelf);
+        Assert.True(targets[1].activeSelf && Current.Next.activeSelf);
     }
 }

@@ -8,12 +8,6 @@ public class MainMenuTests
 {
     static Transform Camera => UnityEngine.Camera.main.transform;
 
-    static void ShowBoothMap()
-    {
-        Fixture.Click("Play Button");
-        Host.Advance(2f);
-    }
-
     static BoothItem[] Booths() =>
         BoothSelectionScreen.instance.boothItemGenerationScript.items.Cast<GameObject>().Select(g => g.GetComponent<BoothItem>()).ToArray();
 
@@ -97,7 +91,7 @@ public class MainMenuTests
     public void EscapeOnTheBoothMapGoesBackToTheMainScreen()
     {
         Fixture.Boot();
-        ShowBoothMap();
+        Fixture.OpenBoothMap();
         MenuStack.GoBack();
         var take = BoothSelectionScreen.instance.boothMenuAnimation["Take 001"];
         Host.Advance(0.2f);
@@ -113,7 +107,7 @@ public class MainMenuTests
     {
         Fixture.Boot();
         Host.RegisterScene("DartThrow", () => { });
-        ShowBoothMap();
+        Fixture.OpenBoothMap();
         var booths = Booths();
         Assert.Equal(Variables.boothSelect, booths.Select(b => (int)b.gameType).ToArray());
         Assert.Equal(new[] { "PizzaBooth", "Booth_MysteryBooth", "GelatoBooth", "DartThrowBooth", "DownAClownBooth", "Coin_Booth", "Booth_Store",
@@ -152,7 +146,7 @@ public class MainMenuTests
         Game.isStarting = false;
         Application.LoadLevel("Main Menu");
         Host.Frame();
-        ShowBoothMap();
+        Fixture.OpenBoothMap();
         Assert.False(Booths()[6].gameObject.activeSelf);
         Assert.DoesNotContain(Booths(), b => b.lockSprite.gameObject.activeSelf);
         Assert.NotNull(GameObject.Find("UI Root/Goal(Clone)"));
@@ -191,9 +185,12 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void AudioButtonSilencesTheListenerAndIsSaved()
+    public void AudioButtonSilencesTheListenerAndRestoreAsksTheStore()
     {
         Fixture.Boot();
+        Unibiller.OwnedForTest.Add(GlobalObject.noAdvertisement);
+        SettingScreenScript.instance.RestoreAllPurchasesClicked();
+        Assert.Equal(1, PlayerPrefs.GetInt("No Ads Unlocked"));
         var audio = Object.FindObjectOfType<AudioOnOffScript>();
         Assert.Equal(1f, AudioListener.volume);
         audio.OnAudioButtonClicked();

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
+using static Fixture;
 
 /// <summary>
 /// The shared mini game scene builder. Use: after Fixture.Fresh()/Boot(), MiniGameScene.Register("DartThrow", s => {...});
@@ -12,7 +12,7 @@ using UnityEngine;
 /// "Start Button", "Toybox Button", "Leave Button", a Scoreboard, a ScoreTimer and a CommonCoinStuffs coin bar; and the
 /// prefabs "Popups/Popup_Prize" ("Close Prize Button") and "Popups/Popup_Toybox" ("Close Toybox Button", toys "Toy 0..2").
 /// The callback builds the game part before anything wakes: add objects, set inspector fields with
-/// MiniGameScene.Set(obj, "_field", value), wire events (s.Game.OnGameStarted.AddListener(...)); s.UseScoreboard() and
+/// Fixture.Set(obj, "_field", value), wire events (s.Game.OnGameStarted.AddListener(...)); s.UseScoreboard() and
 /// s.UseTimer() wire the shared score parts the usual way.
 /// </summary>
 public static class MiniGameScene
@@ -46,28 +46,6 @@ public static class MiniGameScene
 
     /// The parts of the mini game scene built last.
     public static Parts Current;
-
-    /// Sets an instance field (private or inherited too) as the inspector would.
-    public static T Set<T>(T target, string field, object value)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) { f.SetValue(target, value); return target; }
-        }
-        throw new ArgumentException("no field " + field + " on " + target.GetType());
-    }
-
-    /// Reads an instance field (private or inherited too).
-    public static object Get(object target, string field)
-    {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new ArgumentException("no field " + field + " on " + target.GetType());
-    }
 
     /// Registers the scene under name (a GameType member name) and the prize and toybox popups.
     public static void Register(string name, Action<Parts> build)
@@ -118,17 +96,11 @@ public static class MiniGameScene
         build?.Invoke(s);
     }
 
-    static UILabel Label(string name, GameObject parent) => Scenes.Obj(name, parent).AddComponent<UILabel>();
-
     /// A popup prefab root with its opening tween and a close button.
     static T PopupPrefab<T>(string name, string closeButton) where T : Popup
     {
-        var go = new GameObject(name);
-        var popup = go.AddComponent<T>();
-        var tween = go.AddComponent<TweenScale>();
-        tween.duration = 0.25f;
-        Set(popup, "_transitionTween", tween);
-        Scenes.Button(closeButton, go, popup, "Dismiss");
+        var popup = PopupWithTween<T>(new GameObject(name), 0.25f, Vector3.one);
+        Scenes.Button(closeButton, popup.gameObject, popup, "Dismiss");
         return popup;
     }
 
@@ -161,12 +133,9 @@ public static class MiniGameScene
     /// Booted game: taps the named booth on the booth map (as the player would) and runs frames until the scene is up.
     public static Parts FromBooth(string name)
     {
-        Fixture.Click("Play Button");
-        Host.Advance(1.5f);
-        var booth = UnityEngine.Object.FindObjectsOfType<BoothItem>().First(b => b.gameType.ToString() == name);
-        Fixture.Click(booth.gameObject);
-        for (int i = 0; i < 120 && Application.loadedLevelName != name; i++) Host.Frame();
-        Host.RunFrames(2);
+        OpenBoothMap(1.5f);
+        Click(Booth(Enum.Parse<GameType>(name)).gameObject);
+        WaitForScene(name, 2);
         return Current;
     }
 

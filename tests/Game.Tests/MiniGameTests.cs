@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static Fixture;
 using S = MiniGameScene;
 
 /// Jobs 18-20: the mini game flow (paywall, prizes, toybox), dart throw and down a clown.
@@ -24,18 +25,18 @@ public class MiniGameTests
         entry.delay = entry.duration = 0.3f;
         var spin = dart.AddComponent<TweenRotation>();
         spin.enabled = false;
-        S.Set(S.Set(dart.AddComponent<Dart>(), "_spinTween", spin), "_tipCollider", Scenes.Obj("Tip", dart).AddComponent<BoxCollider>());
+        Set(Set(dart.AddComponent<Dart>(), "_spinTween", spin), "_tipCollider", Scenes.Obj("Tip", dart).AddComponent<BoxCollider>());
         Host.RegisterAsset("DartThrow/Dart", dart);
 
-        var darts = S.Set(Scenes.Obj("Darts").AddComponent<DartsController>(), "_dartPrefab", dart);
+        var darts = Set(Scenes.Obj("Darts").AddComponent<DartsController>(), "_dartPrefab", dart);
         board = Scenes.Obj("Dartboard");
         board.transform.position = new Vector3(0, 1, 5);
         board.transform.localScale = new Vector3(1, 1, 0.1f);
         board.AddComponent<BoxCollider>();
-        var dartboard = S.Set(board.AddComponent<Dartboard>(), "_scoreLabel", board.AddComponent<UILabel>());
+        var dartboard = Set(board.AddComponent<Dartboard>(), "_scoreLabel", board.AddComponent<UILabel>());
         dartboard._centerTransform = Scenes.Obj("Center", board).transform;
-        ((UnityEvent<int>)S.Get(dartboard, "_onHit")).AddListener(s.Board.OffsetScore);
-        ((UnityEvent)S.Get(darts, "_onFinish")).AddListener(s.Game.FinishGame);
+        ((UnityEvent<int>)Get(dartboard, "_onHit")).AddListener(s.Board.OffsetScore);
+        ((UnityEvent)Get(darts, "_onFinish")).AddListener(s.Game.FinishGame);
         s.Game.OnGameStarted.AddListener(darts.StartGame);
         s.Game.OnActiveStateChanged.AddListener(darts.SetActive);
     }
@@ -47,12 +48,12 @@ public class MiniGameTests
         var ball = new GameObject("Ball") { tag = "Projectile" };
         ball.AddComponent<Rigidbody>();
         ball.AddComponent<BoxCollider>();
-        S.Set(S.Set(ball.AddComponent<BurstProjectile>(), "_lifeSpan", 3f), "_burstPrefab", Host.RegisterAsset("DownAClown/Burst", new GameObject("Burst")));
+        Set(Set(ball.AddComponent<BurstProjectile>(), "_lifeSpan", 3f), "_burstPrefab", Host.RegisterAsset("DownAClown/Burst", new GameObject("Burst")));
         var blaster = Scenes.Obj("Blaster").AddComponent<ClownBlaster>();
         blaster._shootPoint = Scenes.Obj("Shoot Point", blaster.gameObject).transform;
         blaster._shootPoint.position = new Vector3(0, -4, 0);
         blaster._camera = s.Camera;
-        S.Set(blaster, "_ballPrefab", Host.RegisterAsset("DownAClown/Ball", ball));
+        Set(blaster, "_ballPrefab", Host.RegisterAsset("DownAClown/Ball", ball));
         s.Game.OnActiveStateChanged.AddListener(blaster.SetActive);
         for (int i = 0; i < 3; i++)
         {
@@ -63,15 +64,15 @@ public class MiniGameTests
             pop.from = new Vector3(1, 0, 1);
             pop.duration = 0.3f;
             var splat = Scenes.Obj("Splat", go);
-            S.Set(S.Set(splat.AddComponent<MessagePop>(), "_positionTween", splat.AddComponent<TweenPosition>()), "_scaleTween", splat.AddComponent<TweenScale>());
-            var clown = S.Set(S.Set(go.AddComponent<ClownPopup>(), "_popTween", pop), "_hitObj", Scenes.Obj("Hit", go));
-            S.Set(S.Set(clown, "_splatSprite", splat.AddComponent<SpriteRenderer>()), "_whackSprites", new[] { Resources.Load<Sprite>("Whack") });
-            ((UnityEvent)S.Get(clown, "_onHit")).AddListener(s.Timer.IncrementScore);
+            Set(Set(splat.AddComponent<MessagePop>(), "_positionTween", splat.AddComponent<TweenPosition>()), "_scaleTween", splat.AddComponent<TweenScale>());
+            var clown = Set(Set(go.AddComponent<ClownPopup>(), "_popTween", pop), "_hitObj", Scenes.Obj("Hit", go));
+            Set(Set(clown, "_splatSprite", splat.AddComponent<SpriteRenderer>()), "_whackSprites", new[] { Resources.Load<Sprite>("Whack") });
+            ((UnityEvent)Get(clown, "_onHit")).AddListener(s.Timer.IncrementScore);
             s.Game.OnActiveStateChanged.AddListener(clown.SetActive);
         }
     }
 
-    static Dart CurrentDart() => (Dart)S.Get(Object.FindObjectOfType<DartsController>(), "_currentDart");
+    static Dart CurrentDart() => (Dart)Get(Object.FindObjectOfType<DartsController>(), "_currentDart");
 
     /// Swipes the dart in hand upward and lands it on the board at (x, y) from its centre.
     static void Throw(float x, float y)
@@ -83,7 +84,7 @@ public class MiniGameTests
         Host.Collide(dart, board);
     }
 
-    static string Prize() => ((UILabel)S.Get(Object.FindObjectOfType<PrizePopup>(), "_prizeLabel")).text;
+    static string Prize() => ((UILabel)Get(Object.FindObjectOfType<PrizePopup>(), "_prizeLabel")).text;
 
     static ClownPopup Clown() => GameObject.Find("Clown 0").GetComponent<ClownPopup>();
 
@@ -120,7 +121,7 @@ public class MiniGameTests
         Host.Advance(0.5f);
         Fixture.Click("Toybox Button");
         Host.Frame();
-        var names = Object.FindObjectsOfType<ToyItem>().Select(t => ((UILabel)S.Get(t, "_nameLabel")).text).OrderBy(n => n);
+        var names = Object.FindObjectsOfType<ToyItem>().Select(t => ((UILabel)Get(t, "_nameLabel")).text).OrderBy(n => n);
         Assert.Equal(new[] { ToyItem.LockedName, ToyItem.LockedName, won }.OrderBy(n => n), names);
         Assert.Equal(1, PlayerPrefs.GetInt("DownAClown_DownAClown_toy" + won[^1]));
 
@@ -158,8 +159,8 @@ public class MiniGameTests
     public void WithoutThePaywallStartNeedsNoPlaysAndAMissingNameStopsAwake()
     {
         Fixture.Fresh();
-        S.Register("DartThrow", s => S.Set(s.Game, "_usePaywall", false));
-        S.Register("DownAClown", s => S.Set(s.Game, "_miniGameName", ""));
+        S.Register("DartThrow", s => Set(s.Game, "_usePaywall", false));
+        S.Register("DownAClown", s => Set(s.Game, "_miniGameName", ""));
         var p = S.Load("DartThrow");
         Assert.False(GameObject.Find("UI Root").transform.FindChild("Paywall").gameObject.activeSelf);
         S.StartRound();
@@ -257,7 +258,7 @@ public class MiniGameTests
         Assert.True(Vector3.Dot(ball.GetComponent<Rigidbody>().velocity.normalized, (clown.transform.position - new Vector3(0, -4, 0)).normalized) > 0.999f);
         Host.MouseUp(clown.gameObject);
         Host.Collide(ball, clown.gameObject);
-        Assert.Equal("01", ((UILabel)S.Get(s.Timer, "_scoreLabel")).text);
+        Assert.Equal("01", ((UILabel)Get(s.Timer, "_scoreLabel")).text);
         Assert.True(clown.transform.FindChild("Splat").gameObject.activeSelf);
         Assert.False(ball);
         Host.Advance(30);
@@ -293,7 +294,7 @@ public class MiniGameTests
         S.Register("DownAClown", DownAClown);
         var s = S.Load("DownAClown");
         S.StartRound();
-        var hand = (Transform)S.Get(s.Timer, "_clockHand");
+        var hand = (Transform)Get(s.Timer, "_clockHand");
         Host.Advance(20);
         Fixture.Click("Toybox Button");
         float angle = hand.localEulerAngles.z;

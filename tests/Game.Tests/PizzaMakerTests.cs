@@ -12,12 +12,7 @@ public class PizzaMakerTests
 	static string Bg => M.Decoration.bgRenderer.material.mainTexture.name;
 	static Vector3 V(float x, float y) => new Vector3(x, y, -1);
 
-	static GameObject Obj(string name, GameObject parent, float x = 0, float y = -1, float z = 0)
-	{
-		var g = Scenes.Obj(name, parent);
-		g.transform.localPosition = new Vector3(x, y, z);
-		return g;
-	}
+	static GameObject Obj(string name, GameObject parent, float x = 0, float y = -1, float z = 0) => MakerScene.Obj(name, parent, x, y, z);
 	static Renderer Rend(string name, GameObject parent, float y = -1) => Obj(name, parent, 0, y).AddComponent<Renderer>();
 	static Texture2D[] Tex(string name) => Enumerable.Range(1, 3).Select(i => new Texture2D(8, 8) { name = name + i }).ToArray();
 	/// An opaque 100x100 mask over 4x4 units at (0,-1), with its collider.
@@ -30,13 +25,6 @@ public class PizzaMakerTests
 		r.transform.localScale = new Vector3(4, 4, 1);
 		r.gameObject.AddComponent<BoxCollider>();
 		return r;
-	}
-	static MakeObjectDraggable Drag(GameObject g)
-	{
-		g.AddComponent<BoxCollider>();
-		var d = g.AddComponent<MakeObjectDraggable>();
-		d.minX = d.minY = -5; d.maxX = d.maxY = 5; d.shouldRotate = false;
-		return d;
 	}
 	static SimpleScreenManager Skippable(GameObject s)
 	{
@@ -65,11 +53,7 @@ public class PizzaMakerTests
 			Skippable(s);
 			sc.doughs = Enumerable.Range(1, 3).Select(i =>
 			{
-				var d = Obj("Dough " + i, s, 3 * i - 6, 1);
-				d.AddComponent<BoxCollider>();
-				var b = d.AddComponent<SimpleButton>();
-				b.scriptToInvoke = sc; b.methodToInvoke = "OnDough" + i + "Selected";
-				return d.AddComponent<Renderer>();
+				return MakerScene.Button3D(Obj("Dough " + i, s, 3 * i - 6, 1), sc, "OnDough" + i + "Selected").AddComponent<Renderer>();
 			}).ToArray();
 			sc.selectedDough = Rend("Selected Dough", s).gameObject;
 		});
@@ -77,7 +61,7 @@ public class PizzaMakerTests
 		{
 			var sc = s.AddComponent<PMScreen2Manager>();
 			sc.Dough = Rend("Dough", s).gameObject; sc.doughSplat = Rend("Dough Splat", s).gameObject;
-			sc.rollingPinDraggableScript = Drag(sc.rollingPin = Obj("Rolling Pin", s, 3, -3, -1));
+			sc.rollingPinDraggableScript = MakerScene.Draggable(sc.rollingPin = Obj("Rolling Pin", s, 3, -3, -1), 5);
 			sc.woodenPinImage = Obj("Wooden Pin", sc.rollingPin);
 			sc.superPinImage = Obj("Super Pin", sc.rollingPin).AddComponent<PackedSprite>();
 			sc.topLeft = Obj("Top Left", s, -3, 1).transform; sc.bottomRight = Obj("Bottom Right", s, 3, -3).transform;
@@ -90,7 +74,7 @@ public class PizzaMakerTests
 			var p = Mask("Sauce Mask", s).gameObject.AddComponent<MyPaintScript>();
 			p.maskCollider = p.GetComponent<Collider>();
 			var spoon = Obj("Spoon", s, 3, 1, -1);
-			p.spoonDragScript = Drag(spoon); p.spoon = spoon.transform;
+			p.spoonDragScript = MakerScene.Draggable(spoon, 5); p.spoon = spoon.transform;
 			Obj("SpoonTracer", spoon).AddComponent<BoxCollider>();
 			p.spoonSauce = Obj("Spoon Sauce", spoon).transform; p.handTool = Obj("Hand", s); p.doughSplats = new[] { Rend("Dough Splat", s) };
 			var bowl = Obj("Bowl", s, 3, 3);
@@ -123,8 +107,7 @@ public class PizzaMakerTests
 		MakerScene.Screen("PM", "PMScreen7", s =>
 		{
 			var sc = s.AddComponent<PMScreen7Manager>();
-			var drag = Drag(sc.pizza = Obj("Pizza", s));
-			drag.moveToInitialPos = true; drag.scriptToCallWhenMouseUp = sc; drag.methodToInvokeWhenMouseUp = "OnMouseUp";
+			MakerScene.Draggable(sc.pizza = Obj("Pizza", s), 5, back: true, screen: sc, method: "OnMouseUp");
 			sc.pizza.GetComponent<BoxCollider>().size = new Vector3(4, 3, 1);
 			sc.dough = Rend("Dough", sc.pizza, 0); sc.sauce = Rend("Sauce", sc.pizza, 0); sc.cheese = Rend("Cheese", sc.pizza, 0).gameObject;
 			sc.doughBaked = Rend("Dough Baked", sc.pizza, 0); sc.cheeseBaked = Rend("Cheese Baked", sc.pizza, 0).gameObject;
@@ -161,9 +144,8 @@ public class PizzaMakerTests
 	{
 		Fixture.Boot();
 		Register();
-		Fixture.Click("Play Button");
-		Host.Advance(2f);
-		Fixture.Click(BoothSelectionScreen.instance.boothItemGenerationScript.items.Cast<GameObject>().First(g => g.GetComponent<BoothItem>().gameType == GameType.PizzaMaker));
+		Fixture.OpenBoothMap();
+		Fixture.Click(Fixture.Booth(GameType.PizzaMaker).gameObject);
 		Host.Advance(1f);
 		Assert.Equal("PizzaMaker", Application.loadedLevelName);
 
@@ -203,7 +185,7 @@ public class PizzaMakerTests
 		MakerScene.Next();
 		Host.Advance(2.5f);
 		var pizza = Part("Pizza");
-		MakerScene.Drag(pizza, new[] { pizza.transform.position }.Concat(Enumerable.Repeat(new Vector3(0, 2), 8)).ToArray());
+		MakerScene.Drop(pizza, new Vector3(0, 2));
 		Assert.True(MakerScene.WaitDone());
 		Assert.True(toppings.All(t => t.GetComponent<SpriteRenderer>().color.a <= 0));
 		Assert.Equal("Baked2", pizza.transform.Find("Dough Baked").GetComponent<Renderer>().material.mainTexture.name);
@@ -263,7 +245,7 @@ public class PizzaMakerTests
 	public void SkipTheSuperPinAndTheMysteryCheesePayTheirCostsOrOpenTheCoinStore()
 	{
 		Fixture.Fresh();
-		StoreTests.RegisterPopups();
+		StorePopups.Register();
 		Open();
 		Host.Advance(1.1f);
 		Game.NumCoins = 1;
@@ -321,7 +303,7 @@ public class PizzaMakerTests
 	public void LockedDecorationsOpenTheMakerStoreUntilBoughtAndTheMysteryPaysOrOpensTheCoinStore()
 	{
 		Fixture.Boot();
-		StoreTests.RegisterPopups();
+		StorePopups.Register();
 		Open(true);
 		MakerScene.Press(M.BgTab);
 		Fixture.Click(Item(3));

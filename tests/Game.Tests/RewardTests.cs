@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Prime31;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
@@ -10,12 +9,6 @@ using static Scenes;
 public class RewardTests
 {
     const string Link = "market://details?id=com.selterex.pizzafoodmaker";
-
-    static void Set(object o, params object[] kv)
-    {
-        for (int i = 0; i < kv.Length; i += 2)
-            o.GetType().GetField((string)kv[i], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, kv[i + 1]);
-    }
 
     static GameObject Btn(string name, GameObject parent, MonoBehaviour target, params string[] methods)
     {
@@ -30,7 +23,7 @@ public class RewardTests
         var a = Obj("Animated Coin", parent).AddComponent<AnimatedCoin>();
         var prefab = new GameObject("Coin");
         prefab.AddComponent<TweenPosition>();
-        Set(a, "_delayBetweenCoins", 0.05f, "_coinPrefab", Host.RegisterAsset("Prefabs/Coin", prefab));
+        Fixture.Set(a, "_delayBetweenCoins", 0.05f, "_coinPrefab", Host.RegisterAsset("Prefabs/Coin", prefab));
         UnityEventTools.AddVoidPersistentListener(a.CoinFinished, coin);
         if (done != null) a.AnimationFinished.AddListener(done);
         return a;
@@ -45,11 +38,11 @@ public class RewardTests
         {
             var day = Obj("Day " + (i + 1), daily);
             var item = day.AddComponent<DailyRewardItem>();
-            Set(item, "_rewardAmount", 5 * (i + 1), "_dayObj", Obj("Day", day), "_claimObj", Obj("Claim", day), "_completionObj", Obj("Done", day),
+            Fixture.Set(item, "_rewardAmount", 5 * (i + 1), "_dayObj", Obj("Day", day), "_claimObj", Obj("Claim", day), "_completionObj", Obj("Done", day),
                 "_amountLabel", Obj("Amount", day).AddComponent<UILabel>(), "_rewardSprite", day.AddComponent<UISprite>(), "_tween", day.AddComponent<TweenScale>());
             return item;
         }).ToArray();
-        Set(p, "_items", items, "_finalPos", Obj("Coin Label", daily).transform, "_closeButtonObj", Btn("Daily Close", daily, p, "Dismiss"),
+        Fixture.Set(p, "_items", items, "_finalPos", Obj("Coin Label", daily).transform, "_closeButtonObj", Btn("Daily Close", daily, p, "Dismiss"),
             "_doubleItTween", Obj("Double It", daily).AddComponent<TweenPosition>(), "_animatedCoin", Coins(daily, p.IncrementCoins, p.Dismiss));
         Btn("Claim Button", daily, p, "OnClaimButtonClicked");
         Btn("Accept Double", daily, p, "OnAcceptDoubleClicked");
@@ -58,7 +51,7 @@ public class RewardTests
 
         var rate = new GameObject("Popup_RateUs");
         var r = rate.AddComponent<RateUsPopup>();
-        Set(r, "_androidAppStoreLink", Link, "_checkboxObj", Obj("Checkbox", rate));
+        Fixture.Set(r, "_androidAppStoreLink", Link, "_checkboxObj", Obj("Checkbox", rate));
         Btn("Rate Now", rate, r, "VisitAppStoreLink", "Dismiss");
         Btn("Never Show", rate, r, "ToggleDoNotShowAgain");
         Btn("Rate Close", rate, r, "FlurryCloseButtonClick", "Dismiss");
@@ -85,18 +78,12 @@ public class RewardTests
         Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
     }
 
-    static GameObject Booth(GameType type)
-    {
-        Fixture.Click("Play Button");
-        Host.Advance(2f);
-        return BoothSelectionScreen.instance.boothItemGenerationScript.items.Cast<GameObject>().FirstOrDefault(g => g.GetComponent<BoothItem>().gameType == type);
-    }
-
     [Fact]
     public void FreeCoinsBoothPaysFiveCoinsForAWatchedVideo()
     {
         Boot();
-        var booth = Booth(GameType.FreeCoinBooth);
+        Fixture.OpenBoothMap();
+        var booth = Fixture.Booth(GameType.FreeCoinBooth).gameObject;
         BoothSelectionScreen.instance.RefreshBooth();
         PsdkStandIn.RewardedAdReady = true;
         Fixture.Click(booth);
@@ -114,7 +101,8 @@ public class RewardTests
     public void FreeCoinsNeedAConnectionAReadyAdAndAReward()
     {
         Boot();
-        var booth = Booth(GameType.FreeCoinBooth);
+        Fixture.OpenBoothMap();
+        var booth = Fixture.Booth(GameType.FreeCoinBooth).gameObject;
         Host.SetReachability(NetworkReachability.NotReachable);
         PsdkStandIn.RewardedAdReady = true;
         Fixture.Click(booth);
@@ -239,7 +227,7 @@ public class RewardTests
         Random.InitState(1);
         Application.LoadLevel("Main Menu");
         Host.RunFrames(2);
-        Booth(GameType.None);
+        Fixture.OpenBoothMap();
         var goal = ChallengePopUp.instance;
         var maker = ChallengePopUp.requestedBoothType;
         Assert.Equal(GameType.PizzaMaker, maker);
@@ -265,7 +253,7 @@ public class RewardTests
     public void GoalsAskForAnyOtherMakerAndLockedOnesAreBought()
     {
         Boot();
-        Booth(GameType.None);
+        Fixture.OpenBoothMap();
         Game.isStarting = false;
         Random.InitState(2);
         ChallengePopUp.lastCompletedBoothType = GameType.PizzaMaker;

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static Fixture;
 using static MiniGameScene;
 
 /// Skee ball and pizza catch on the shared mini game scene, their game parts built as the scene files set them.
@@ -228,9 +229,8 @@ public class SkeeBallPizzaCatchTests
     {
         Fixture.Boot();
         Register("PizzaCatch", PizzaCatch);
-        Fixture.Click("Play Button");
-        Host.Advance(2);
-        var booth = Object.FindObjectsOfType<BoothItem>().First(b => b.gameType == GameType.PizzaCatch);
+        Fixture.OpenBoothMap();
+        var booth = Fixture.Booth(GameType.PizzaCatch);
         Assert.True(booth.lockSprite.gameObject.activeSelf);
         Fixture.Click(booth.gameObject);
         Host.Advance(1);

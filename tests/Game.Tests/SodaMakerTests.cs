@@ -2,23 +2,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static MiniGameScene;
+using static Fixture;
+using static MakerScene;
 using O = UnityEngine.Object;
 
 public class SodaMakerTests
 {
-    static GameObject Obj(string name, GameObject parent) => Scenes.Obj(name, parent);
-    static Renderer Rend(string name, GameObject parent) => Obj(name, parent).AddComponent<Renderer>();
     static Transform[] Cubes(GameObject s, int n) => Enumerable.Range(0, n).Select(i => Obj("Ice " + i, s).transform).ToArray();
-
-    /// A 3D button: a collider and SimpleButton calling target's method on mouse down.
-    static GameObject Tap(GameObject g, MonoBehaviour target, string method)
-    {
-        g.AddComponent<BoxCollider>();
-        var b = g.AddComponent<SimpleButton>();
-        b.scriptToInvoke = target; b.methodToInvoke = method;
-        return g;
-    }
 
     /// The soda scene (its manager, 9 flavours x 6 shades) and the screen prefabs numbered `first` and on.
     static void Register(int first)
@@ -36,16 +26,16 @@ public class SodaMakerTests
             ("1 Glass", s =>
             {
                 var sc = s.AddComponent<SMScreen1Manager>();
-                sc.sodaFront = Rend("Front", sc.sodaCup = Obj("Cup", s));
+                sc.sodaFront = Rendered("Front", sc.sodaCup = Obj("Cup", s));
                 sc.sodaGlassPrefab = MakerScene.Item<SodaGlassItem>("Soda Glass");
             }),
             ("2 Ice", s =>
             {
                 var sc = s.AddComponent<SMScreen2Manager>();
-                sc.sodaFront = Rend("Front", s);
+                sc.sodaFront = Rendered("Front", s);
                 sc.icecubePrefab = MakerScene.Prefab("Prefabs/Ice Cube", g => g.AddComponent<Rigidbody>());
                 sc.dispenserPoint = Obj("Dispenser", s).transform;
-                sc.pushButton = Tap(Obj("Push Button", s), sc, "OnPushButtonPressed");
+                sc.pushButton = Button3D(Obj("Push Button", s), sc, "OnPushButtonPressed");
                 sc.pushButton.AddComponent<TweenScale>();
             }),
             ("3 Flavour", s =>
@@ -53,32 +43,28 @@ public class SodaMakerTests
                 var sc = s.AddComponent<SMScreen3Manager>();
                 sc.noOfMainColors = 9;
                 sc.generatePoint = Obj("Ring", s).transform;
-                sc.mainColorPefab = MakerScene.Prefab("Prefabs/Main Color", g => Tap(g, g.AddComponent<MainSodaColorItem>(), "ItemClicked").AddComponent<Renderer>());
+                sc.mainColorPefab = MakerScene.Prefab("Prefabs/Main Color", g => Button3D(g, g.AddComponent<MainSodaColorItem>(), "ItemClicked").AddComponent<Renderer>());
                 sc.subColorPefab = MakerScene.Prefab("Prefabs/Sub Color", g =>
                 {
                     g.tag = "SubSodaColor";
                     var item = g.AddComponent<SubSodaColorItem>();
-                    item.colorSprite = Rend("Color", g).gameObject;
-                    item.nameSprite = Rend("Name", g).gameObject;
-                    Tap(g, item, "ItemClicked");
+                    item.colorSprite = Rendered("Color", g).gameObject;
+                    item.nameSprite = Rendered("Name", g).gameObject;
+                    Button3D(g, item, "ItemClicked");
                 });
-                Tap(Obj("Back Button", s), sc, "OnSodaSelectionButtonClicked");
+                Button3D(Obj("Back Button", s), sc, "OnSodaSelectionButtonClicked");
             }),
             ("4 Pour", s =>
             {
                 var sc = s.AddComponent<SMScreen4Manager>();
                 sc.sodaPivot = Obj("Soda Pivot", s).transform;
-                sc.soda = Rend("Soda", sc.sodaPivot.gameObject);
-                sc.sodaFront = Rend("Front", s);
-                sc.sodaPour = Rend("Pour", s).gameObject;
+                sc.soda = Rendered("Soda", sc.sodaPivot.gameObject);
+                sc.sodaFront = Rendered("Front", s);
+                sc.sodaPour = Rendered("Pour", s).gameObject;
                 sc.iceCubes = Cubes(s, 7);
                 var push = sc.pushButton = Obj("Push Button", s);
                 push.AddComponent<TweenScale>();
-                push.AddComponent<BoxCollider>();
-                var call = push.AddComponent<MouseEventCallBack>();
-                call.scriptToInvokeOnMouseDown = call.scriptToInvokeOnMouseUp = sc;
-                call.methodToInvokeOnMouseDown = "OnButtonPressed";
-                call.methodToInvokeOnMouseUp = "OnButtonReleased";
+                Tap(push, sc, "OnButtonPressed", "OnButtonReleased");
             }),
             ("5 Straw", s =>
             {
@@ -95,8 +81,8 @@ public class SodaMakerTests
                 sc.straw.transform.localScale = new Vector3(2, 4, 1);
                 sc.straw.AddComponent<Renderer>();
                 sc.straw.AddComponent<BoxCollider>();
-                sc.sodaCup = Rend("Cup", s).gameObject;
-                sc.soda = Rend("Liquid", s).gameObject;
+                sc.sodaCup = Rendered("Cup", s).gameObject;
+                sc.soda = Rendered("Liquid", s).gameObject;
                 var sip = sc.straw.AddComponent<StrawSipScript>();
                 sip.liquid = sc.soda.transform;
                 sip.icecubes = Cubes(s, 3);
@@ -124,7 +110,7 @@ public class SodaMakerTests
         {
             item.AddComponent<BoxCollider>();
             item.AddComponent<TweenPosition>().enabled = false;
-            Set(Set(item.AddComponent<WheelItem>(), "_lockObj", Obj("Lock", item)), "_itemObj", Rend("Straw", item).gameObject);
+            Set(Set(item.AddComponent<WheelItem>(), "_lockObj", Obj("Lock", item)), "_itemObj", Rendered("Straw", item).gameObject);
         }));
         ((SelectionWheelEvent)Get(wheel, "_onFinishedSpinning")).AddListener(sc.SetStrawTexture);
         return wheel;
@@ -136,14 +122,13 @@ public class SodaMakerTests
     {
         Fixture.Boot();
         PlayerPrefs.SetInt("Soda Machine Maker", bought ? 1 : 0);
-        StoreTests.RegisterPopups();
+        StorePopups.Register();
         Register(first);
         if (first > 1) MakerScene.Open("SodaMachineMaker");
         else
         {
-            Fixture.Click("Play Button");
-            Host.Advance(2f);
-            Fixture.Click(O.FindObjectsOfType<BoothItem>().First(b => b.gameType == GameType.SodaMachineMaker).gameObject);
+            Fixture.OpenBoothMap();
+            Fixture.Click(Booth(GameType.SodaMachineMaker).gameObject);
         }
         Host.Advance(1.5f);
         return MakerScene.Current;

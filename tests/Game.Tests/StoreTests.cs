@@ -1,94 +1,25 @@
 using System.Linq;
-using System.Reflection;
 using TabTale.Plugins.PSDK;
 using UnityEngine;
 using Xunit;
 
 public class StoreTests
 {
-    static readonly (string key, int coins)[] Packs = { (GlobalObject.coinPack1, 500), (GlobalObject.coinPack2, 1000), (GlobalObject.coinPack3, 2500),
-        (GlobalObject.coinPack4, 5000), (GlobalObject.coinPack5, 10000), (GlobalObject.coinPack6, 25000) };
-    static readonly string[] Rows = { "unlockAll:OnBuyAllMakersButtonClicked", "canolli:PurchaseCannoliMaker", "gelato:PurchaseGelatoMaker",
-        "pizza:PurchasePizzaMaker", "mozzarella:PurchaseMozzarellaStickMaker", "spegettie:PurchaseSphagettiMeatBallMaker",
-        "soda:PurchaseSodaMaker", "pizzaCatch:PurchasePizzaCatchMiniGame", "noAdsObject:OnNoAdsButtonPressed" };
-
-    static void Set(object o, string field, object value)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-            if (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(o, value); return; }
-    }
-
-    static UILabel Label(string name, GameObject parent) => Scenes.Obj(name, parent).AddComponent<UILabel>();
-
     static void Boot()
     {
         Fixture.Boot();
-        RegisterPopups();
-    }
-
-    /// Registers the two store popups as their prefabs are laid out: an opening tween, a close button, coin packs, maker rows.
-    /// Scenes that open a store (makers, mini games) can call it after Fixture.Fresh/Boot.
-    public static void RegisterPopups()
-    {
-        Host.Build(() =>
-        {
-            var coin = Scenes.Obj("Popup_CoinStore");
-            var coinStore = WithTween<CoinStorePopup>(coin);
-            Set(coinStore, "_closeButtonObj", Scenes.Button("Close Button", coin, coinStore, "Dismiss"));
-            foreach (var (key, coins) in Packs)
-            {
-                var item = Scenes.Obj(key.Split('.').Last(), coin);
-                var pack = item.AddComponent<CoinStoreItem>();
-                item.AddComponent<BoxCollider>();
-                Set(pack, "_iOSKey", key);
-                Set(pack, "_coinAmount", coins);
-                Set(pack, "_amountLabel", Label("Amount", item));
-                Set(pack, "_priceLabel", Label("Price", item));
-            }
-            Host.RegisterAsset("Popups/Popup_CoinStore", coin);
-
-            var maker = Scenes.Obj("Popup_MakerStore");
-            var makerStore = WithTween<MakerStorePopup>(maker);
-            var scroll = Scenes.Obj("Scroll View", maker);
-            scroll.AddComponent<SpringPanel>();
-            Set(makerStore, "_scrollView", scroll.AddComponent<UIScrollView>());
-            foreach (var row in Rows.Select(r => r.Split(':')))
-            {
-                var button = Scenes.Button(row[0], scroll, makerStore, row[1]);
-                button.AddComponent<BoxCollider>();
-                Label("Label", button);
-                Set(makerStore, row[0], button);
-            }
-            Scenes.Obj("Mystery", makerStore.canolli);
-            makerStore.restorePurchasesObject = Scenes.Button("Restore Button", maker, makerStore, "OnRestorePurchasesButtonPressed");
-            Host.RegisterAsset("Popups/Popup_MakerStore", maker);
-        });
-    }
-
-    static T WithTween<T>(GameObject go) where T : Popup
-    {
-        var popup = go.AddComponent<T>();
-        var tween = go.AddComponent<TweenScale>();
-        tween.from = Vector3.zero; tween.to = Vector3.one; tween.duration = 0.3f;
-        Set(popup, "_transitionTween", tween);
-        return popup;
+        StorePopups.Register();
     }
 
     static string Text(string row) => GameObject.Find(row).GetComponentInChildren<UILabel>().text;
     static bool Collider(string row) => GameObject.Find(row).GetComponent<Collider>().enabled;
     static string Param(string name, string key) => PsdkStandIn.LoggedEvents.Last(e => e.name == name).parameters[key];
 
-    static void OpenBoothMap()
-    {
-        Fixture.Click("Play Button");
-        Host.Advance(2f);
-    }
-
     [Fact]
     public void CoinStoreOnTheBoothMapSellsAPackAndShowsTheMapAgainWhenClosed()
     {
         Boot();
-        OpenBoothMap();
+        Fixture.OpenBoothMap();
         Unibiller.SetPriceForTest(GlobalObject.coinPack2, "$1.99", "USD");
         Fixture.Click("005_CoinStoreBooth");
         Assert.False(BoothSelectionScreen.instance.scrollView.gameObject.activeSelf);
@@ -157,7 +88,7 @@ public class StoreTests
     public void BuyAllOnTheBoothMapLiftsTheLocksAndHidesEveryBuyButton()
     {
         Boot();
-        OpenBoothMap();
+        Fixture.OpenBoothMap();
         var gelatoLock = GameObject.Find("002_GelatoMaker").GetComponent<BoothItem>().lockSprite.gameObject;
         Assert.True(gelatoLock.activeSelf);
 
@@ -233,7 +164,7 @@ public class StoreTests
     {
         Boot();
         var store = MakerStorePopup.Show();
-        var bought = Rows.Select(r => { Fixture.Click(r.Split(':')[0]); return Param("Maker_Store", "Clicks").Substring(28); });
+        var bought = StorePopups.Rows.Select(r => { Fixture.Click(r.Split(':')[0]); return Param("Maker_Store", "Clicks").Substring(28); });
         Assert.Equal("fullversion mystery gelato pizza mozzarella spaghetti.meatballs soda pizza.catch noads", string.Join(" ", bought));
 
         Game.gelatoMakerUnlocked = 2;
@@ -261,7 +192,7 @@ public class StoreTests
         {
             topping = Scenes.Obj("Topping").AddComponent<PizzaToppingItem>();
             topping.imageSprite = topping.gameObject.AddComponent<UITexture>();
-            Set(topping, "_lockObj", Scenes.Obj("Lock", topping.gameObject));
+            Fixture.Set(topping, "_lockObj", Scenes.Obj("Lock", topping.gameObject));
         });
         Host.Frame();
         Assert.True(topping.Locked);
@@ -271,4 +202,48 @@ public class StoreTests
         Assert.False(topping.Locked);
         Fixture.NoErrors();
     }
+}
+
+/// The two store popups as their prefabs are laid out: an opening tween, a close button, coin packs, maker rows.
+/// Scenes that open a store (makers, mini games) register them after Fixture.Fresh/Boot.
+public static class StorePopups
+{
+    static readonly (string key, int coins)[] Packs = { (GlobalObject.coinPack1, 500), (GlobalObject.coinPack2, 1000), (GlobalObject.coinPack3, 2500),
+        (GlobalObject.coinPack4, 5000), (GlobalObject.coinPack5, 10000), (GlobalObject.coinPack6, 25000) };
+
+    /// The maker store's rows: a MakerStorePopup field and the method its button calls.
+    public static readonly string[] Rows = { "unlockAll:OnBuyAllMakersButtonClicked", "canolli:PurchaseCannoliMaker", "gelato:PurchaseGelatoMaker",
+        "pizza:PurchasePizzaMaker", "mozzarella:PurchaseMozzarellaStickMaker", "spegettie:PurchaseSphagettiMeatBallMaker",
+        "soda:PurchaseSodaMaker", "pizzaCatch:PurchasePizzaCatchMiniGame", "noAdsObject:OnNoAdsButtonPressed" };
+
+    public static void Register() => Host.Build(() =>
+    {
+        var coin = Scenes.Obj("Popup_CoinStore");
+        var coinStore = Fixture.PopupWithTween<CoinStorePopup>(coin, 0.3f, Vector3.zero);
+        Fixture.Set(coinStore, "_closeButtonObj", Scenes.Button("Close Button", coin, coinStore, "Dismiss"));
+        foreach (var (key, coins) in Packs)
+        {
+            var item = Scenes.Obj(key.Split('.').Last(), coin);
+            var pack = item.AddComponent<CoinStoreItem>();
+            item.AddComponent<BoxCollider>();
+            Fixture.Set(pack, "_iOSKey", key, "_coinAmount", coins, "_amountLabel", Fixture.Label("Amount", item), "_priceLabel", Fixture.Label("Price", item));
+        }
+        Host.RegisterAsset("Popups/Popup_CoinStore", coin);
+
+        var maker = Scenes.Obj("Popup_MakerStore");
+        var makerStore = Fixture.PopupWithTween<MakerStorePopup>(maker, 0.3f, Vector3.zero);
+        var scroll = Scenes.Obj("Scroll View", maker);
+        scroll.AddComponent<SpringPanel>();
+        Fixture.Set(makerStore, "_scrollView", scroll.AddComponent<UIScrollView>());
+        foreach (var row in Rows.Select(r => r.Split(':')))
+        {
+            var button = Scenes.Button(row[0], scroll, makerStore, row[1]);
+            button.AddComponent<BoxCollider>();
+            Fixture.Label("Label", button);
+            Fixture.Set(makerStore, row[0], button);
+        }
+        Scenes.Obj("Mystery", makerStore.canolli);
+        makerStore.restorePurchasesObject = Scenes.Button("Restore Button", maker, makerStore, "OnRestorePurchasesButtonPressed");
+        Host.RegisterAsset("Popups/Popup_MakerStore", maker);
+    });
 }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate (plug-in not in the repo): a saved call, either a callback or a method name on a target script.
+// Stand-in for NGUI's EventDelegate (plug-in not in the repo): a saved call, a method name on a target script.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -15,7 +15,6 @@ public class EventDelegate
 	Callback mCallback;
 
 	public EventDelegate() { }
-	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;

@@ -1,8 +1,6 @@
-// Stand-in for NGUI's UIPlaySound (plug-in not in the repo): the click sound of a button; holds clip and volume, makes no sound.
+// Stand-in for NGUI's UIPlaySound (plug-in not in the repo): the click sound of a button; makes no sound.
 using UnityEngine;
 
 public class UIPlaySound : MonoBehaviour
 {
-	public AudioClip audioClip;
-	public float volume = 1f;
 }

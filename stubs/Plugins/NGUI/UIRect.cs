@@ -1,22 +1,18 @@
-// Stand-in for NGUI's UIRect (plug-in not in the repo): base of the widgets; holds the four anchor points.
+// Stand-in for NGUI's UIRect (plug-in not in the repo): base of the widgets; holds the bottom and top anchor points.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-	/// One side's anchor: the target it follows, a relative position on it (0..1) and a pixel offset.
+	/// One side's anchor: its relative position (0..1).
 	[System.Serializable]
 	public class AnchorPoint
 	{
-		public Transform target;
 		public float relative;
-		public int absolute;
 
 		public AnchorPoint() { }
 		public AnchorPoint(float relative) { this.relative = relative; }
 	}
 
-	public AnchorPoint leftAnchor = new AnchorPoint(0f);
-	public AnchorPoint rightAnchor = new AnchorPoint(1f);
 	public AnchorPoint bottomAnchor = new AnchorPoint(0f);
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 }

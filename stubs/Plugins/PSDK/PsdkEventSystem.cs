@@ -1,5 +1,6 @@
 // Stand-in for the TabTale PSDK's PsdkEventSystem (ads/analytics SDK, not in the repo): the SDK's events, raised only
-// when the host or a test calls the matching Raise method. Ready/loaded/shown events also update PsdkStandIn's state.
+// when the host or a test calls the matching Raise method (events nothing raises have none). Location-loaded and
+// banner-hidden events also update PsdkStandIn's state.
 using System;
 using UnityEngine;
 
@@ -30,18 +31,7 @@ namespace TabTale.Plugins.PSDK
 
 		public void RaisePsdkReady() { onPsdkReady?.Invoke(); }
 		public void RaiseResume(AppLifeCycleResumeState state) { onResumeEvent?.Invoke(state); }
-		public void RaisePlaySound(AudioClip clip) { onPlaySoundEvent?.Invoke(clip); }
-		public void RaiseStartAnimationEnded() { onStartAnimationEndedEvent?.Invoke(); }
-		public void RaiseShown(string location, long attributes) { onShownEvent?.Invoke(location, attributes); }
-		public void RaiseShownFailed(string location, long attributes) { onShownFailedEvent?.Invoke(location, attributes); }
 		public void RaiseClosed(string location, long attributes) { onClosedEvent?.Invoke(location, attributes); }
-		public void RaiseConfigurationLoaded() { onConfigurationLoadedEvent?.Invoke(); }
-
-		public void RaiseLocationFailed(string location, string psdkError)
-		{
-			PsdkStandIn.ReadyLocations.Remove(location);
-			onLocationFailedEvent?.Invoke(location, psdkError);
-		}
 
 		public void RaiseLocationLoaded(string location, long attributes)
 		{
@@ -49,37 +39,12 @@ namespace TabTale.Plugins.PSDK
 			onLocationLoadedEvent?.Invoke(location, attributes);
 		}
 
-		public void RaiseRewardedAdWillShow() { onRewardedAdWillShowEvent?.Invoke(); }
 		public void RaiseRewardedAdDidClosedWithResult(bool rewarded) { onRewardedAdDidClosedWithResultEvent?.Invoke(rewarded); }
-
-		public void RaiseRewardedAdIsNotReady()
-		{
-			PsdkStandIn.RewardedAdReady = false;
-			onRewardedAdIsNotReadyEvent?.Invoke();
-		}
-
-		public void RaiseRewardedAdIsReady()
-		{
-			PsdkStandIn.RewardedAdReady = true;
-			onRewardedAdIsReadyEvent?.Invoke();
-		}
-
-		public void RaiseBannerShown()
-		{
-			PsdkStandIn.BannerShown = true;
-			onBannerShownEvent?.Invoke();
-		}
-
-		public void RaiseBannerFailed() { onBannerFailedEvent?.Invoke(); }
-		public void RaiseBannerConfigurationUpdate() { onBannerConfigurationUpdateEvent?.Invoke(); }
 
 		public void RaiseBannerHidden()
 		{
 			PsdkStandIn.BannerShown = false;
 			onBannerHiddenEvent?.Invoke();
 		}
-
-		public void RaiseBannerClose() { onBannerCloseEvent?.Invoke(); }
-		public void RaisePauseGameMusic(bool pause) { pauseGameMusicEvent?.Invoke(pause); }
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
-        public void RemoveAllListeners() => listeners.Clear();
         internal UnityEventBase CloneRemapped(Func<object, object> remap)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
@@ -28,7 +27,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (UnityAction d in listeners.ToArray()) d(); }
     }
 
@@ -36,7 +34,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         /// A void listener (UnityEventTools.AddVoidPersistentListener) is called without the argument.
         public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) if (d is UnityAction<T0> a) a(arg0); else ((UnityAction)d)(); }
     }
