@@ -7,9 +7,8 @@ namespace UnityEngine
         [SerializeField] bool loopField;
         [SerializeField] bool muteField;
         [SerializeField] float volumeField = 1f;
-        [SerializeField] float pitchField = 1f;
-        bool playing, paused;
-        float startClock, startPos, pausedPos, cue;
+        bool playing;
+        float startClock;
 
         public AudioClip clip { get => clipField; set => clipField = value; }
         public bool loop { get => loopField; set => loopField = value; }
@@ -17,20 +16,18 @@ namespace UnityEngine
         public float volume { get => volumeField; set => volumeField = Mathf.Clamp01(value); }
 
         static float Clock => Time.realtimeSinceStartup;
-        float Elapsed => paused ? pausedPos : startPos + (Clock - startClock) * pitchField;
+        float Elapsed => Clock - startClock;
         /// Playing from Play until the clip's length has passed (forever when looping); stopped by Stop,
         /// or the source being disabled or its object inactive.
-        public bool isPlaying => playing && !paused && clipField != null && isActiveAndEnabled && (loopField || Elapsed < clipField.length);
+        public bool isPlaying => playing && clipField != null && isActiveAndEnabled && (loopField || Elapsed < clipField.length);
         /// Starts the clip from the beginning.
         public void Play()
         {
             if (clipField == null) return;
-            startPos = paused ? pausedPos : cue;
-            paused = false; cue = 0f;
             startClock = Clock;
             playing = true;
         }
-        public void Stop() { playing = false; paused = false; startPos = pausedPos = cue = 0f; }
+        public void Stop() { playing = false; }
         /// Like Unity: a temporary "One shot audio" object plays the clip and is destroyed when it ends.
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)

@@ -36,8 +36,7 @@ namespace UnityEngine
             if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract || componentType == typeof(Transform))
                 throw new ArgumentException("AddComponent: " + componentType + " is not a component type that can be added");
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             var c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
             Engine.Activate(c);

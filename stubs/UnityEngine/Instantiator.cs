@@ -61,7 +61,7 @@ namespace UnityEngine
         }
 
         /// Unity's saved fields: public or [SerializeField], not static, readonly or [NonSerialized], of a type Unity saves.
-        static bool Saved(FieldInfo f) => !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+        static bool Saved(FieldInfo f) => !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
             && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SavedType(f.FieldType);
         static bool SavedType(Type t)
         {

@@ -8,11 +8,8 @@ using UnityEngine;
 [Serializable]
 public class EventDelegate
 {
-	public delegate void Callback();
-
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
-	Callback mCallback;
 
 	public EventDelegate() { }
 	public EventDelegate(MonoBehaviour target, string methodName)
@@ -21,10 +18,9 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	/// Runs the callback, or the target's parameterless method of that name (private ones too). A destroyed target is skipped.
+	/// Runs the target's parameterless method of that name (private ones too). A destroyed target is skipped.
 	public void Execute()
 	{
-		if (mCallback != null) { mCallback(); return; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
 		MethodInfo m = null;
 		for (Type t = mTarget.GetType(); t != null && m == null; t = t.BaseType)
@@ -45,12 +41,11 @@ public class EventDelegate
 			if (list[i] != null) list[i].Execute();
 	}
 
-	/// Two delegates are equal when they hold the same callback, or the same target and method name.
+	/// Two delegates are equal when they hold the same target and method name.
 	public override bool Equals(object obj)
 	{
 		EventDelegate d = obj as EventDelegate;
 		if (d == null) return false;
-		if (mCallback != null || d.mCallback != null) return mCallback == d.mCallback;
 		return mTarget == d.mTarget && mMethodName == d.mMethodName;
 	}
 
