@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's IPsdkAnalytics (ads/analytics SDK, not in the repo): the analytics service.
+// Stand-in for the ads/analytics SDK's IPsdkAnalytics (plug-in, not in the repo): the analytics service.
 using System.Collections.Generic;
 
 namespace TabTale.Plugins.PSDK

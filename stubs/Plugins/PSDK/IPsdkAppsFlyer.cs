@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's IPsdkAppsFlyer (ads/analytics SDK, not in the repo): purchase reports for attribution.
+// Stand-in for the ads/analytics SDK's IPsdkAppsFlyer (plug-in, not in the repo): purchase reports for attribution.
 namespace TabTale.Plugins.PSDK
 {
 	public interface IPsdkAppsFlyer

@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's IPsdkBanners (ads/analytics SDK, not in the repo): the banner ad service.
+// Stand-in for the ads/analytics SDK's IPsdkBanners (plug-in, not in the repo): the banner ad service.
 namespace TabTale.Plugins.PSDK
 {
 	public interface IPsdkBanners

@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's IPsdkLocationManagerService (ads/analytics SDK, not in the repo): interstitials and
+// Stand-in for the ads/analytics SDK's IPsdkLocationManagerService (plug-in, not in the repo): interstitials and
 // the app shelf, shown by location name; Show answers 0 when nothing is shown.
 namespace TabTale.Plugins.PSDK
 {

@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's IPsdkRewardedAds (ads/analytics SDK, not in the repo): the rewarded video service.
+// Stand-in for the ads/analytics SDK's IPsdkRewardedAds (plug-in, not in the repo): the rewarded video service.
 namespace TabTale.Plugins.PSDK
 {
 	public interface IPsdkRewardedAds

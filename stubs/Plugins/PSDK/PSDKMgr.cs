@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's PSDKMgr (ads/analytics SDK, not in the repo): hands out the stand-in services kept in
+// Stand-in for the ads/analytics SDK's PSDKMgr (plug-in, not in the repo): hands out the stand-in services kept in
 // PsdkStandIn. Setup succeeds but raises nothing; the SDK's events come only from PsdkEventSystem's Raise methods.
 using UnityEngine;
 

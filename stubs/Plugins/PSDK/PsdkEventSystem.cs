@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's PsdkEventSystem (ads/analytics SDK, not in the repo): the SDK's events, raised only
+// Stand-in for the ads/analytics SDK's PsdkEventSystem (plug-in, not in the repo): the SDK's events, raised only
 // when the host or a test calls the matching Raise method (events nothing raises have none). Location-loaded and
 // banner-hidden events also update PsdkStandIn's state.
 using System;

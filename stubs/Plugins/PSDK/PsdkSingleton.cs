@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's PsdkSingleton<T> (ads/analytics SDK, not in the repo): one shared instance, made on
+// Stand-in for the ads/analytics SDK's PsdkSingleton<T> (plug-in, not in the repo): one shared instance, made on
 // first use; PsdkStandIn.ResetForTest replaces it.
 namespace TabTale.Plugins.PSDK
 {

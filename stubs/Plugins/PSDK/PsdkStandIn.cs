@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's services (ads/analytics SDK, not in the repo): the state behind PSDKMgr's services.
+// Stand-in for the ads/analytics SDK's services (plug-in, not in the repo): the state behind PSDKMgr's services.
 // Ads answer "not ready / not shown" until a test sets RewardedAdReady, BannerReady or ReadyLocations; analytics and
 // AppsFlyer print and record what they are given. ResetForTest clears it all and gives PsdkEventSystem a fresh instance.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the TabTale PSDK's PsdkUtils (ads/analytics SDK, not in the repo): the native log goes to Debug.Log.
+// Stand-in for the ads/analytics SDK's PsdkUtils (plug-in, not in the repo): the native log goes to Debug.Log.
 using UnityEngine;
 
 namespace TabTale.Plugins.PSDK
