@@ -36,12 +36,7 @@ public class SGFCoroutine
 				Debug.LogException(e);
 				yield break;
 			}
-			Keep(_routine.Current);
 			yield return _routine.Current;
 		}
-	}
-
-	protected virtual void Keep(object yielded)
-	{
 	}
 }
