@@ -134,8 +134,8 @@ public class AudioSettingsNGUI : MonoBehaviour
 			soundStatus = 0;
 		else
 		{
-			AudioManager.Play("buttons");
 			soundStatus = 1;
+			AudioManager.Play("buttons");
 		}
 		
 		SetSoundSettings();

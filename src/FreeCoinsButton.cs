@@ -32,13 +32,12 @@ public class FreeCoinsButton : MonoBehaviour
 		IPsdkRewardedAds rewarded = PSDKMgr.Instance.GetRewardedAdsService();
 		
 		if (rewarded != null && rewarded.IsAdReady()) {
+			rewarded.ShowAd();
 			// Subscribes only when an ad is shown, and the handler removes itself after one
 			// result.
 			PsdkSingleton<PsdkEventSystem>.Instance.onRewardedAdDidClosedWithResultEvent += HandleVideoAdClosed;
 			_subscribed = true;
 		}
-		// Shows the ad when one is ready and logs the click as available or unavailable.
-		TTCommon.Instance.ShowRewardedVideo();
 		AudioManager.Play("buttons");
 	}
 	

@@ -35,9 +35,7 @@ public class Game : MonoBehaviour
             _numCoins = PlayerPrefs.GetInt(NumCoinsKey, NumDefaultCoins);
             if (_numCoins != -1 && value < _numCoins)
             {
-                // GameType.None counts as a maker for analytics, so coin changes in the menu are
-                // logged as maker economy.
-                if (currentGameType == GameType.None ||
+                if (currentGameType == GameType.PizzaMaker ||
                     currentGameType == GameType.SodaMachineMaker ||
                     currentGameType == GameType.SpaghettiAndMeatBallsMaker ||
                     currentGameType == GameType.MozarellaSticksMaker ||
@@ -55,11 +53,10 @@ public class Game : MonoBehaviour
                 }
             }
 
-            // Equal values log nothing. Types in neither list, such as PizzaMaker, change coins
-            // without an event.
+            // Equal values log nothing.
             if (_numCoins != -1 && value > _numCoins)
             {
-                if (currentGameType == GameType.None ||
+                if (currentGameType == GameType.PizzaMaker ||
                     currentGameType == GameType.SodaMachineMaker ||
                     currentGameType == GameType.SpaghettiAndMeatBallsMaker || 
                     currentGameType == GameType.MozarellaSticksMaker ||

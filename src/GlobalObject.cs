@@ -96,9 +96,8 @@ public class GlobalObject : MonoBehaviour
                 {
                     break;
                 }
-                // The time left is negative, so this gives values from -0.05 up to 0; the slider
-                // clamps them.
-                SetProgress(0.05f * (Time.realtimeSinceStartup - maxTime)/ 5);
+                // Rises from 0 to 0.05 over the 5 seconds of the wait.
+                SetProgress(0.05f * (Time.realtimeSinceStartup - maxTime + 5)/ 5);
                 yield return null;
             }
         }

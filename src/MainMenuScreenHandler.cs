@@ -22,6 +22,7 @@ public class MainMenuScreenHandler : MonoBehaviour
 	void Start ()
 	{
 		isMainMenuLoaded = true;
+		_ = MenuStack.HasPopups; // MenuStack creates itself on first use: the back key works from the start
 		DisableAllScreen ();
 
 		if (startAtBoothSelect)

@@ -655,8 +655,11 @@ public class TTCommon : MonoBehaviour
 			if (appsFlyer != null) {
 				try {
 					string localizedPriceString = itemBought.localizedPriceString;
-					// Keeps only digits and '.'. For example, "$1,234.99" becomes "1234.99", but a
-					// decimal comma such as "1,99" becomes "199".
+					// A last ',' with no '.' after it and not three digits after it is a decimal comma:
+					// "2,99 €" becomes "2.99". Then keeps only digits and '.': "$1,234.99" becomes "1234.99".
+					int comma = localizedPriceString.LastIndexOf(',');
+					if (comma > localizedPriceString.LastIndexOf('.') && localizedPriceString.Skip(comma + 1).TakeWhile(Char.IsDigit).Count() != 3)
+						localizedPriceString = localizedPriceString.Substring(0, comma).Replace(".", "") + "." + localizedPriceString.Substring(comma + 1);
 					string filteredCurrencyString = new string(localizedPriceString.Where(itemc => Char.IsDigit(itemc) || itemc == '.').ToArray());
 					
 					appsFlyer.ReportPurchase (filteredCurrencyString, itemBought.isoCurrencySymbol);

@@ -299,7 +299,7 @@ namespace UnityEngine
                 if (next == null) return;
                 if (next.rate > 0) next.due += next.rate; else invokes.Remove(next);
                 if (next.owner.destroyed) { invokes.Remove(next); continue; }
-                if (Messages.Find(next.owner.GetType(), next.method, false) == null)
+                if (Messages.Find(next.owner.GetType(), next.method, false)?.GetParameters().Length != 0)
                 {
                     Debug.LogError("Trying to Invoke method: " + next.owner.GetType().Name + "." + next.method + " couldn't be called.");
                     invokes.Remove(next);

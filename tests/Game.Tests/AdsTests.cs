@@ -33,8 +33,23 @@ public class AdsTests
         Assert.Equal(1, PsdkStandIn.AppIsReadyCalls);
         Unibiller.SetPriceForTest(GlobalObject.coinPack1, "$1,234.99", "USD");
         Unibiller.CompletePurchaseForTest(GlobalObject.coinPack1);
-        Assert.Equal(new[] { ("1234.99", "USD") }, PsdkStandIn.AppsFlyerPurchases);
+        Unibiller.SetPriceForTest(GlobalObject.coinPack2, "1.002,99 €", "EUR");
+        Unibiller.CompletePurchaseForTest(GlobalObject.coinPack2);
+        Assert.Equal(new[] { ("1234.99", "USD"), ("1002.99", "EUR") }, PsdkStandIn.AppsFlyerPurchases);
         Fixture.NoErrors();
+    }
+
+    [Fact]
+    public void CoinsSpentOrEarnedAreLoggedAsMakerOrMiniGameEconomy()
+    {
+        Fixture.Boot();
+        Game.NumCoins += 1;
+        Game.currentGameType = GameType.PizzaMaker;
+        Game.NumCoins -= 3;
+        Game.NumCoins += 10;
+        Game.currentGameType = GameType.DartThrow;
+        Game.NumCoins -= 5;
+        Assert.Equal(new[] { "Makers_EconomySpent", "Makers_EconomyEarned", "MiniGames_EconomySpent" }, Fixture.Events().Where(e => e.Contains("Economy")));
     }
 
     [Fact]

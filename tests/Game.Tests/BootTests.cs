@@ -25,6 +25,33 @@ public class BootTests
     }
 
     [Fact]
+    public void WithoutBillingTheLoadingBarRisesForFiveSecondsThenTheMenuLoads()
+    {
+        Fixture.Fresh();
+        Application.LoadLevel("First Scene");
+        Host.Frame();
+        TTCommon.Instance.enabled = false;
+        Host.Advance(2.5f);
+        Assert.False(Unibiller.Initialised);
+        Assert.InRange(GlobalObject.instance.loadingBar.value, 0.02f, 0.03f);
+        Fixture.WaitForScene("Main Menu", 0);
+        Assert.InRange(Time.realtimeSinceStartup, 5f, 6f);
+    }
+
+    [Fact]
+    public void TheFirstStartRestoresWhatTheStoreOwnsAndSavesIt()
+    {
+        string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
+        Fixture.Fresh(folder);
+        Unibiller.OwnedForTest.AddRange(new[] { GlobalObject.cannolliMaker, GlobalObject.pizzaCatchMiniGame });
+        Application.LoadLevel("First Scene");
+        Fixture.WaitForScene("Main Menu", 3);
+
+        Fixture.Boot(folder);
+        Assert.Equal((1, 1), (Game.cannoliMakerUnlocked, Game.pizzaCatchUnlocked));
+    }
+
+    [Fact]
     public void ASecondStartReadsWhatTheFirstSaved()
     {
         string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));

@@ -92,7 +92,7 @@ public class MainMenuTests
     {
         Fixture.Boot();
         Fixture.OpenBoothMap();
-        MenuStack.GoBack();
+        Escape();
         var take = BoothSelectionScreen.instance.boothMenuAnimation["Take 001"];
         Host.Advance(0.2f);
         Assert.Equal(-1f, take.speed);
@@ -180,6 +180,7 @@ public class MainMenuTests
         Assert.True(MainScreen.instance.mainMenuMusic.mute);
         Assert.Equal("Sound Off", AudioSettingsNGUI.instance.soundText.text);
         Fixture.Click("Sound Button");
+        Assert.NotNull(GameObject.Find("One shot audio"));
         Assert.Equal(1, PlayerPrefs.GetInt("Sound Status"));
         Assert.True(MainScreen.instance.mainMenuMusic.mute);
     }
@@ -190,6 +191,7 @@ public class MainMenuTests
         Fixture.Boot();
         Unibiller.OwnedForTest.Add(GlobalObject.noAdvertisement);
         SettingScreenScript.instance.RestoreAllPurchasesClicked();
+        Host.Frame();
         Assert.Equal(1, PlayerPrefs.GetInt("No Ads Unlocked"));
         var audio = Object.FindObjectOfType<AudioOnOffScript>();
         Assert.Equal(1f, AudioListener.volume);

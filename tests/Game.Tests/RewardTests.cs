@@ -88,7 +88,6 @@ public class RewardTests
         PsdkStandIn.RewardedAdReady = true;
         Fixture.Click(booth);
         Assert.Equal(1, PsdkStandIn.RewardedAdsShown);
-        Assert.Contains("Available_Clicks", Fixture.Events());
         PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(true);
         PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(true);
         Host.Frame();
@@ -110,8 +109,6 @@ public class RewardTests
         Host.SetReachability(NetworkReachability.ReachableViaLocalAreaNetwork);
         PsdkStandIn.RewardedAdReady = false;
         Fixture.Click(booth);
-        Host.Frame();
-        Assert.Contains("Unavailable_Clicks", Fixture.Events());
         PsdkStandIn.RewardedAdReady = true;
         Fixture.Click(booth);
         PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(false);

@@ -78,6 +78,7 @@ public class StoreTests
 
         Unibiller.OwnedForTest.Add(GlobalObject.cannolliMaker);
         Object.FindObjectOfType<MakerStorePopup>().OnRestorePurchasesButtonPressed();
+        Host.Frame();
         Assert.Equal("Owned", Text("canolli"));
         Assert.Null(GameObject.Find("canolli/Mystery"));
         Assert.Equal(1, PlayerPrefs.GetInt("Cannoli Maker"));

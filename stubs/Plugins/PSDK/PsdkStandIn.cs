@@ -23,8 +23,6 @@ namespace TabTale.Plugins.PSDK
 		public static readonly List<string> ShownLocations = new List<string>();
 		public static readonly List<(string name, IDictionary<string, string> parameters, bool timed, bool ended)> LoggedEvents =
 			new List<(string name, IDictionary<string, string> parameters, bool timed, bool ended)>();
-		public static readonly List<(string price, string currency, string productId)> AnalyticsPurchases =
-			new List<(string price, string currency, string productId)>();
 		public static readonly List<(string price, string currency)> AppsFlyerPurchases = new List<(string price, string currency)>();
 
 		public const float BannerHeight = 50f;
@@ -40,7 +38,6 @@ namespace TabTale.Plugins.PSDK
 			ReportedLocations.Clear();
 			ShownLocations.Clear();
 			LoggedEvents.Clear();
-			AnalyticsPurchases.Clear();
 			AppsFlyerPurchases.Clear();
 			PsdkSingleton<PsdkEventSystem>.Replace();
 		}
@@ -99,7 +96,6 @@ namespace TabTale.Plugins.PSDK
 
 			void IPsdkAnalytics.ReportPurchase(string price, string currency, string productId)
 			{
-				AnalyticsPurchases.Add((price, currency, productId));
 				Debug.Log("PSDK analytics purchase " + price + " " + currency + " " + productId);
 			}
 

@@ -1,7 +1,9 @@
 // Stand-in for Unibill's Unibiller (billing plug-in, not in the repo): Initialise reads the project's product ids from
 // Resources/products.txt beside the program; there is no store, so a purchase always fails (onPurchaseFailed) and only
-// a test's own CompletePurchaseForTest call completes one; restoring reports the products a test marked as owned.
+// a test's own CompletePurchaseForTest call completes one; restoring reports the products a test marked as owned, on a
+// later frame, as a store answers after the call.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Unibill;
@@ -60,11 +62,23 @@ public static class Unibiller
 	// For tests only: the products the player's store account owns (none unless a test adds them).
 	public static readonly List<string> OwnedForTest = new List<string>();
 
-	// A restore reports each owned product as paid, as a store does; with none owned it restores nothing.
+	// A restore reports each owned product as paid on the next frame, as a store does; with none owned it restores nothing.
 	public static void restoreTransactions()
 	{
 		Debug.Log("Unibiller: restoring " + OwnedForTest.Count + " owned products");
-		foreach (string id in OwnedForTest.ToArray()) CompletePurchaseForTest(id);
+		var answer = new GameObject("Unibiller restore").AddComponent<StoreAnswer>();
+		UnityEngine.Object.DontDestroyOnLoad(answer.gameObject);
+		answer.StartCoroutine(answer.Report(OwnedForTest.ToArray()));
+	}
+
+	sealed class StoreAnswer : MonoBehaviour
+	{
+		internal IEnumerator Report(string[] owned)
+		{
+			yield return null;
+			foreach (string id in owned) CompletePurchaseForTest(id);
+			Destroy(gameObject);
+		}
 	}
 
 	// For tests only: the store reports the product (null for an unknown id) as paid for.
