@@ -41,6 +41,7 @@ public class BackGroundMenuItem : LockableItem {
 		}
 
 		DecorationScreenScript.instance.ChangeBG(itemIndex);
+		DecorationScreenGUI.instance.selectedBgIndex = itemIndex;
 		SelectionScreenScript.instance.Invoke("BringItBack", 0.2f);
 		SelectionScreenScript.instance.OnScrollListItemClicked(itemIndex);
 

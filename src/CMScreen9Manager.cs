@@ -26,7 +26,7 @@ public class CMScreen9Manager : MonoBehaviour {
 		shakeTime = Time.time;
 		sugarParticles.enableEmission = false;
 		GamePlayCommonGUI.instance.shakeDeviceHelp.SetActive(true);
-		shakeButton.SetActive (true);
+		shakeButton.SetActive (false);
 	}
 
 	void LateUpdate () {

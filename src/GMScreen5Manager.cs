@@ -41,8 +41,11 @@ public class GMScreen5Manager : MonoBehaviour
 		Color selectionColor = FlavorMenuItem.currentlySelectedColor;
 		
 		if(GamePlayCommonGUI.instance.isMysteryClicked) {
-			// Failed payment leaves the bag shown, the old colour kept, and the mystery flag set.
-			if(!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) return;
+			// Failed payment leaves the bag shown and the old colour kept, and clears the mystery flag.
+			if(!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
+				GamePlayCommonGUI.instance.isMysteryClicked = false;
+				return;
+			}
 			
 			// A random colour that differs from the current one, so the mystery pick always
 			// changes it.

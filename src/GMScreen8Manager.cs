@@ -64,9 +64,9 @@ public class GMScreen8Manager : MonoBehaviour {
 				return;
 			}	
 			
-			// This uses fixedDeltaTime inside Update, so progress depends on the frame rate; with
-			// a fixed step of 0.02 and speed 1 it takes 50 frames.
-			alpha += Time.fixedDeltaTime * speed;
+			// Frame time, so progress is the same at any frame rate; with speed 1 it takes a second
+			// of holding.
+			alpha += Time.deltaTime * speed;
 			icemachineHandle.DoAnim();
 			iceCubes.DoAnim();
 			for (int i = 0; i < icecreamRenderers.Length; i++) {

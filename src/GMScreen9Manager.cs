@@ -50,6 +50,7 @@ public class GMScreen9Manager : MonoBehaviour {
 		#region MYstery functionality
 		if (GamePlayCommonGUI.instance.isMysteryClicked) {
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
+				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			

@@ -33,18 +33,17 @@ public class MSScreen6Manager : MonoBehaviour {
 	}
 	
 	public void OnSelectionChanged () {
-		// Each new choice resets the count to four sticks to coat.
-		noOfSticks = 4;
 		SelectionScreenScript.instance.StopPulsatingTopTab();
 		selectedStickTexture = MozzarellaMakerManagerScript.instance.currentMozzarellaStickTexture;
 		#region MYstery functionality
 		if (GamePlayCommonGUI.instance.isMysteryClicked) {
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
+				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			
 			//Get the mystery texture index
-			int index = MakerUtility.GetRandomNumberExcept(MozzarellaMakerManagerScript.instance.currentlySelectedStickTextIndex, 4, MozzarellaStickItem.noOfItemsGenerated);
+			int index = MakerUtility.GetRandomNumberExcept(MozzarellaMakerManagerScript.instance.currentlySelectedStickTextIndex, 4, MozzarellaStickItem.noOfItemsGenerated + 1);
 			selectedStickTexture = Resources.Load("MozzarellaSticks/MozzarellaStick_" + index) as Texture2D;
 			
 			MozzarellaMakerManagerScript.instance.currentMozzarellaStickTexture = selectedStickTexture;
@@ -74,6 +73,8 @@ public class MSScreen6Manager : MonoBehaviour {
 			// are visible.
 			sticks[i].GetComponent<StickDipScript>().Reset();
 		}
+		// Each new choice resets the count to four sticks to coat.
+		noOfSticks = 4;
 		
 		GamePlayCommonGUI.instance.isMysteryClicked = false;
 	}

@@ -62,15 +62,10 @@ public class PMScreen5Manager : MonoBehaviour
         {
             SelectionScreenScript.instance.BringItBack();
         }
-        GamePlayCommonGUI.instance.HideNextButton();
-        SelectionScreenScript.instance.StopPulsatingTopTab();
-        PrepareForSpread();
-        cheese.SetActive(true);        
         //Get Random Cheese Index
         if (GamePlayCommonGUI.instance.isMysteryClicked)
         {
-            // A declined mystery offer leaves the cheese showing with its mask reset, but drawing
-            // never starts.
+            // A declined mystery offer changes nothing.
             bool optionClicked = GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryCheeseAmount);
             if (!optionClicked)
             {
@@ -79,11 +74,15 @@ public class PMScreen5Manager : MonoBehaviour
             }
             // Picks a random cheese other than the current one; resource names are 1-based, so
             // index 0 loads Cheese_1.
-            int randomIndex = MakerUtility.GetRandomNumberExcept(PizzaMakerManagerScript.instance.selectedCheeseIndex, 3, CheeseItem.noOfItemsGenerated);
+            int randomIndex = MakerUtility.GetRandomNumberExcept(PizzaMakerManagerScript.instance.selectedCheeseIndex - 1, 3, CheeseItem.noOfItemsGenerated);
             PizzaMakerManagerScript.instance.selectedCheeseTexture = Resources.Load("Cheese/Cheese_" + (randomIndex + 1).ToString()) as Texture2D;
             PizzaMakerManagerScript.instance.selectedCheeseBakedTexture = Resources.Load("Cheese/Cheese_" + (randomIndex + 1).ToString() + "_Baked") as Texture2D;
-            PizzaMakerManagerScript.instance.selectedCheeseIndex = randomIndex;
+            PizzaMakerManagerScript.instance.selectedCheeseIndex = randomIndex + 1;
         }
+        GamePlayCommonGUI.instance.HideNextButton();
+        SelectionScreenScript.instance.StopPulsatingTopTab();
+        PrepareForSpread();
+        cheese.SetActive(true);        
         cheese.GetComponent<Renderer>().material.mainTexture = PizzaMakerManagerScript.instance.selectedCheeseTexture;
         GamePlayCommonGUI.instance.isMysteryClicked = false;
         Invoke("StartDrawing", 0.5f);

@@ -47,12 +47,12 @@ public class PMScreen6Manager : MonoBehaviour
                 GamePlayCommonGUI.instance.isMysteryClicked = false;
                 return;
             }
-            // A random topping other than the current one; indices are 0-based but resource names
-            // start at 1.
-            int randomIndex = MakerUtility.GetRandomNumberExcept(PizzaMakerManagerScript.instance.selectedToppingIndex, 3, PizzaToppingItem.noOfItemsGenerated);
+            // A random topping other than the current one; the pick is 0-based, while the stored
+            // index and resource names start at 1.
+            int randomIndex = MakerUtility.GetRandomNumberExcept(PizzaMakerManagerScript.instance.selectedToppingIndex - 1, 3, PizzaToppingItem.noOfItemsGenerated);
             PizzaMakerManagerScript.instance.selectedToppingTexture = Resources.Load("PizzaToppings/Topping_" + (randomIndex + 1).ToString()) as Texture2D;
             PizzaMakerManagerScript.instance.selectedBakedToppingTexture = Resources.Load("PizzaToppings/Topping_" + (randomIndex + 1).ToString() + "_Baked") as Texture2D;
-            PizzaMakerManagerScript.instance.selectedToppingIndex = randomIndex;
+            PizzaMakerManagerScript.instance.selectedToppingIndex = randomIndex + 1;
         }
         GamePlayCommonGUI.instance.isMysteryClicked = false;
         OnScreenDone();

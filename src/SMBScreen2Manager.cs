@@ -48,6 +48,7 @@ public class SMBScreen2Manager : MonoBehaviour {
 			// stays selected.
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount))
 			{
+				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			// A mystery pick is a random flavour colour other than the one already selected.

@@ -35,9 +35,8 @@ public class ScoopingScreen : MonoBehaviour
                 if (targets[i].gameObject.activeSelf)
                     continue;
                 float dist = Vector2.Distance(spoonIcecream.position, targets[i].position);
-                if (dist < mindist) {
-				    // Clearing the flag here does not stop the loop, so one drop can fill several
-				    // targets lying within mindist of the spoon.
+                if (dist < mindist && isLoaded) {
+				    // Clearing the flag keeps the later targets in the loop from taking this drop too.
 				    isLoaded = false;
                     targets[i].gameObject.SetActive(true);
 				    spoonIcecream.GetComponent<Renderer>().enabled=false;

@@ -116,7 +116,7 @@ public class SelectionScreenScript : MonoBehaviour
 		
 		// Uses the old isShown before flipping it, so the collider goes off when hiding and on
 		// when showing.
-		touchCollider.SetActive(isShown);
+		touchCollider.SetActive(!isShown);
 		isShown = !isShown;
 	}
 	

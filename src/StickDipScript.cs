@@ -31,6 +31,7 @@ public class StickDipScript : MonoBehaviour
     internal void Reset()
     {
         StopAllCoroutines();
+        scriptToCallWhenDone.CancelInvoke(methodToCallWhenDone);
         // Called with no target, so this stops iTween tweens beyond those on this stick.
         iTween.Stop();
         GetComponent<Collider>().enabled = true;

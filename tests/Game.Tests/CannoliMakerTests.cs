@@ -159,16 +159,15 @@ public class CannoliMakerTests
         Register("CM09 Sugar");
         Open("CannoliMaker");
 
+        Assert.False(Part("Shake Button").activeSelf); // the device is shaken, not a button
         Host.Advance(1.6f);
-        Host.SetTilt(new Vector3(0, -1.2f, 0)); // one long shake, held a second
-        Host.Advance(1);
-        Host.SetTilt(Vector3.zero);
-        Assert.False(WaitDone(3));
-
-        Host.Click(Part("Shake Button"));
-        Assert.False(WaitDone(3));
-        Host.Click(Part("Shake Button"));
-        Assert.True(WaitDone(2.5f));
+        for (int i = 0; i < 3; i++)
+        {
+            Host.SetTilt(new Vector3(0, -1.2f, 0)); // a long shake, held a second
+            Host.Advance(1);
+            Host.SetTilt(Vector3.zero);
+            Assert.Equal(i == 2, WaitDone(3));
+        }
         Assert.Equal(0.1f, Tint(Part("Cannoli")).a, 3); // each shake takes 0.3 off the tint
     }
 

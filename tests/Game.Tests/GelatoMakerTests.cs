@@ -100,7 +100,7 @@ public class GelatoMakerTests
                 var spoon = Obj(n, spoons);
                 var scoop = spoon.AddComponent<ScoopingScreen>();
                 (scoop.sources, scoop.targets, scoop.spoonScript, scoop.spoonIcecream) = (sources, targets, Draggable(spoon), Rendered(n + " Scoop", spoon).transform);
-                (scoop.scriptToCallWhenAdded, scoop.methodToCallWhenAdded) = (sc, "OnScreenDone");
+                (scoop.scriptToCallWhenAdded, scoop.methodToCallWhenAdded, scoop.mindist) = (sc, "OnScreenDone", 0.6f);
                 return spoon;
             }
             (sc.spoon, sc.superSpoon) = (Spoon("Spoon"), Spoon("Super Spoon"));
@@ -190,6 +190,22 @@ public class GelatoMakerTests
         Fixture.NoErrors();
     }
 
+    [Fact]
+    public void ARefusedMysteryLeavesTheNextFlavourAndConePicksFree()
+    {
+        Fixture.Boot();
+        Register("GM05 Flavor", "GM09 Cone");
+        Open("GelatoMaker");
+        Host.Advance(1);
+        RefusedMysteryThenPick(Items()[2]);
+        Assert.Equal(Current.Common.flavorColors[2], GM.currentSelectedColor);
+        Tilt(5.5f);
+        Next();
+        Host.Advance(1);
+        RefusedMysteryThenPick(Items()[1]);
+        Assert.Equal("Cone_2", Mat("Cone").mainTexture.name);
+    }
+
     static bool Super() => Part("Super Machine").activeSelf && !Part("Machine").activeSelf && !Current.Tool.activeSelf;
 
     [Fact]
@@ -207,14 +223,17 @@ public class GelatoMakerTests
 
         Next();
         Assert.True(Super());
-        Hold(Part("Handle"), 0.5f); // 0.02 a frame, at any frame rate
+        Hold(Part("Handle"), 0.3f); // by the frame's time, at any frame rate
         float churned = Mat("Ice Cream").color.a;
         Assert.InRange(churned, 0.3f, 0.4f);
         Assert.Equal(1 - churned, Tint(Part("Mix")).a, 3);
         Host.Advance(1);
         Assert.Equal(churned, Mat("Ice Cream").color.a);
+        Host.FrameTime = 1 / 60f;
+        Hold(Part("Handle"), 0.3f);
+        Assert.InRange(Mat("Ice Cream").color.a - churned, 0.3f, 0.4f);
         Assert.False(Current.Next.activeSelf);
-        Hold(Part("Handle"), 1.5f);
+        Hold(Part("Handle"), 0.5f);
         Assert.True(Current.Next.activeSelf);
         Fixture.NoErrors();
     }
@@ -230,7 +249,7 @@ public class GelatoMakerTests
 
         Scoop(new Vector3(1, -2)); // an empty spoon fills nothing
         Assert.False(targets[0].activeSelf);
-        Scoop(new Vector3(-2, 2), new Vector3(1, -2));
+        Scoop(new Vector3(-2, 2), new Vector3(-2, -3.5f), new Vector3(1.5f, -3.5f), new Vector3(1.5f, -2)); // up between both: one filled
         Assert.True(targets[0].activeSelf && !targets[1].activeSelf && !Current.Next.activeSelf);
         Assert.Equal(1000, Part("Ice Cream 1").transform.position.x);
         Assert.False(Part("Spoon Scoop").GetComponent<Renderer>().enabled);

@@ -12,7 +12,7 @@ using Xunit;
 //   Open("PizzaMaker") loads it (or come from the booth map); Current holds the parts; WaitDone() runs frames until Next shows;
 //   Next() presses Next and waits out the slide; Press(button); Drag(obj, world points...); Items() the list's items; Part(name) of the screen.
 // Screen parts for the screen prefabs: Obj, Rendered, Tap, Button3D, Draggable, Egg, Anim, Bits, Mixer, Tool; input steps: Hold, Drop,
-//   Stir, DragReading, Tilt; the way in and out: FromBooth, Eat, DecorateAndEat.
+//   Stir, DragReading, Tilt, RefusedMysteryThenPick; the way in and out: FromBooth, Eat, DecorateAndEat.
 public static class MakerScene
 {
 	public class Parts
@@ -394,6 +394,20 @@ public static class MakerScene
 		else Fixture.WaitForScene(type.ToString(), 3);
 		Assert.Equal(type.ToString(), Application.loadedLevelName);
 		return Current;
+	}
+
+	/// A mystery short of coins opens the coin store and charges nothing; then item, picked from the list, is free.
+	public static void RefusedMysteryThenPick(GameObject item)
+	{
+		StorePopups.Register();
+		Game.NumCoins = 2;
+		Press(Current.Mystery);
+		Host.Frame();
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<CoinStorePopup>());
+		Game.NumCoins = 10;
+		Fixture.Click(item);
+		Host.Advance(2.5f);
+		Assert.Equal(10, Game.NumCoins);
 	}
 
 	/// The decoration's Eat button, then a bite by tap: two bite masks.

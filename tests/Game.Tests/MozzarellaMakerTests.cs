@@ -91,6 +91,8 @@ public class MozzarellaMakerTests
 
     static GameObject Stick(int i) => Part("Stick " + i);
 
+    static GameObject StickItem(int i) => UnityEngine.Object.FindObjectsOfType<MozzarellaStickItem>().First(s => s.itemIndex == i).gameObject;
+
     /// Drags stick i into the bowl and lets go there.
     static void Dip(int i) => Drop(Stick(i), new Vector3(0, 1.2f));
 
@@ -125,7 +127,7 @@ public class MozzarellaMakerTests
         Host.Advance(2.5f);
         Assert.Equal(47, Game.NumCoins);
         int index = MozzarellaMakerManagerScript.instance.currentlySelectedStickTextIndex;
-        Assert.InRange(index, 4, 8);
+        Assert.InRange(index, 4, 9);
         for (int i = 0; i < 4; i++) Dip(i);
         Assert.True(WaitDone(5));
         Assert.Equal(0, Alpha(Stick(3)), 1);
@@ -167,11 +169,45 @@ public class MozzarellaMakerTests
         Host.Advance(2.5f);
         Assert.Equal(1, Alpha(Stick(0)));
         Assert.True(Stick(0).GetComponent<Collider>().enabled);
+        Dip(2); // a dip, another 1.8 s on, a choice 1 s later: neither dip counts for it (one's done-call lands before the reset, one's after)
+        Host.Advance(1.5f);
         Dip(3);
-        Assert.False(WaitDone(5));
+        Host.Advance(1);
+        Press(m.Selection.selectionButton);
+        Fixture.Click(StickItem(2));
+        Host.Advance(2.5f);
         for (int i = 0; i < 3; i++) Dip(i);
+        Assert.False(WaitDone(5));
+        Dip(3);
         Assert.True(WaitDone(5));
         Assert.Contains(m.Elation.elations, e => e.activeSelf);
+    }
+
+    [Fact]
+    public void ARefusedMysteryKeepsTheCountAndTheNextPickFreeAndAPaidOneReachesTheLastStick()
+    {
+        Fixture.Fresh();
+        Register("MS6", 6);
+        var m = Open(Scene);
+        Host.Advance(1);
+        RefusedMysteryThenPick(StickItem(1));
+        Assert.Equal("MozzarellaStick_2", Stick(0).GetComponent<Renderer>().material.mainTexture.name);
+        for (int i = 0; i < 3; i++) Dip(i);
+        Assert.False(WaitDone(5));
+        Game.NumCoins = 2; // refused: the three dips still count
+        Press(m.Mystery);
+        Dip(3);
+        Assert.True(WaitDone(5));
+
+        Game.NumCoins = 60;
+        UnityEngine.Random.InitState(1);
+        var picks = Enumerable.Range(0, 12).Select(_ =>
+        {
+            Press(m.Mystery);
+            Host.Advance(2);
+            return MozzarellaMakerManagerScript.instance.currentlySelectedStickTextIndex;
+        }).ToArray();
+        Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, picks.Distinct().OrderBy(i => i));
     }
 
     [Fact]

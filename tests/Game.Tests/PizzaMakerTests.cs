@@ -242,7 +242,7 @@ public class PizzaMakerTests
 	}
 
 	[Fact]
-	public void SkipTheSuperPinAndTheMysteryCheesePayTheirCostsOrOpenTheCoinStore()
+	public void SkipTheSuperPinAndTheMysteriesPayTheirCostsOrOpenTheCoinStoreChangingNothing()
 	{
 		Fixture.Fresh();
 		StorePopups.Register();
@@ -264,16 +264,36 @@ public class PizzaMakerTests
 		Assert.True(Part("Super Pin").activeSelf);
 		Assert.False(M.Tool.activeSelf);
 
+		Game.pizzaMakerUnlocked = 1;
 		Skip(2);
-		Game.NumCoins = 2;
+		Fixture.Click(Item(4));
+		Host.Advance(1f);
+		Spread(Part("Cheese Mask"));
+		Assert.True(MakerScene.WaitDone());
+		var mask = Part("Cheese Mask").GetComponent<Renderer>().material.mainTexture;
+		Game.NumCoins = 2; // refused: the spread cheese 5 stays done
 		MakerScene.Press(M.Mystery);
-		Assert.Equal(2, Game.NumCoins);
-		Assert.Equal("Cheese_1", PM.selectedCheeseTexture.name);
+		Host.Advance(1f);
+		Assert.True(CoinStoreShown());
+		Assert.Equal((2, "Cheese_5", true), (Game.NumCoins, PM.selectedCheeseTexture.name, M.Next.activeSelf));
+		Assert.Same(mask, Part("Cheese Mask").GetComponent<Renderer>().material.mainTexture);
 		Game.NumCoins = 10;
 		MakerScene.Press(M.Mystery);
 		Assert.Equal("7", M.Gui.coinsAmount.text);
-		Assert.InRange(PM.selectedCheeseIndex, 3, 5);
-		Assert.Equal("Cheese_" + (PM.selectedCheeseIndex + 1), Part("Cheese").GetComponent<Renderer>().material.mainTexture.name);
+		Assert.Contains(PM.selectedCheeseIndex, new[] { 4, 6 });
+		Assert.Equal("Cheese_" + PM.selectedCheeseIndex, Part("Cheese").GetComponent<Renderer>().material.mainTexture.name);
+
+		Host.Advance(1f);
+		Spread(Part("Cheese Mask"));
+		Assert.True(MakerScene.WaitDone());
+		MakerScene.Next(); // topping 5, then a mystery topping: another one
+		Fixture.Click(Item(4));
+		Host.Frame();
+		MakerScene.Press(M.Mystery);
+		Assert.Equal(4, Game.NumCoins);
+		Assert.InRange(PM.selectedToppingIndex, 4, 9);
+		Assert.NotEqual(5, PM.selectedToppingIndex);
+		Assert.Equal("Topping_" + PM.selectedToppingIndex, PM.selectedToppingTexture.name);
 	}
 
 	[Fact]
@@ -324,6 +344,17 @@ public class PizzaMakerTests
 		Host.Frame();
 		Assert.Equal(7, Game.NumCoins);
 		Assert.Contains(Bg, new[] { "15", "9", "4", "3", "8", "7", "6", "18" });
+
+		Game.NumCoins = 30;
+		Random.InitState(2);
+		for (int i = 4; i < 12; i++) // a background from the list, then a mystery: another one
+		{
+			Fixture.Click(Item(i));
+			string shown = Bg;
+			MakerScene.Press(M.DecorMystery);
+			Host.Frame();
+			Assert.NotEqual(shown, Bg);
+		}
 	}
 
 	[Fact]

@@ -279,7 +279,8 @@ public class SodaMakerTests
         UnityEngine.Random.InitState(3);
         MakerScene.Press(m.Mystery);
         Host.Advance(0.6f);
-        Assert.Matches("^Glass_Front_[4-9]$", Tex(On<SMScreen1Manager>().sodaFront));
+        Assert.Matches("^Glass_Front_[46-9]$", Tex(On<SMScreen1Manager>().sodaFront)); // not glass 5 again
+        Assert.Equal("Glass_Front_" + SodaMachineMakerManager.instance.selectedGlassIndex, Tex(On<SMScreen1Manager>().sodaFront));
         Assert.Equal(47, Game.NumCoins);
         Game.NumCoins = 2;
         var glass = SodaMachineMakerManager.instance.selectedGlassTexture;

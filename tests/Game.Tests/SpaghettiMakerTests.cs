@@ -189,6 +189,21 @@ public class SpaghettiMakerTests
     }
 
     [Fact]
+    public void TheListButtonTogglesTheListWithItsTouchColliderAndARefusedMysteryLeavesTheNextPickFree()
+    {
+        Fixture.Fresh();
+        Register("SMB2", 2);
+        var m = Open(Scene);
+        Host.Advance(1);
+        Press(m.Selection.selectionButton);
+        Assert.False(m.Selection.isShown || m.TouchCollider.activeSelf);
+        Press(m.Selection.selectionButton);
+        Assert.True(m.Selection.isShown && m.TouchCollider.activeSelf);
+        RefusedMysteryThenPick(Flavor(2).gameObject);
+        Assert.Equal(m.Common.flavorColors[2], Part("Bag Flavor").GetComponent<Renderer>().material.color);
+    }
+
+    [Fact]
     public void MixingRunsOnlyWhileTheSpoonMovesInsideTheBowl()
     {
         Fixture.Fresh();
