@@ -41,11 +41,8 @@ public class GMScreen5Manager : MonoBehaviour
 		Color selectionColor = FlavorMenuItem.currentlySelectedColor;
 		
 		if(GamePlayCommonGUI.instance.isMysteryClicked) {
-			// Failed payment leaves the bag shown and the old colour kept, and clears the mystery flag.
-			if(!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
-				GamePlayCommonGUI.instance.isMysteryClicked = false;
-				return;
-			}
+			// Failed payment leaves the bag shown and the old colour kept.
+			if(!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) return;
 			
 			// A random colour that differs from the current one, so the mystery pick always
 			// changes it.

@@ -50,7 +50,6 @@ public class GMScreen9Manager : MonoBehaviour {
 		#region MYstery functionality
 		if (GamePlayCommonGUI.instance.isMysteryClicked) {
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
-				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			

@@ -262,8 +262,8 @@ public class GamePlayCommonGUI : MonoBehaviour
 	
 	public bool MysteryItemClicked(int amount)
 	{
-		// Returns false and opens the store when the player cannot afford it, so the caller must
-		// stop.
+		// Returns false, clears the mystery flag and opens the store when the player cannot afford
+		// it, so the caller must stop.
 		if(Game.NumCoins >= amount) {
 
 			if(SelectionScreenScript.instance.isShown) {
@@ -274,6 +274,7 @@ public class GamePlayCommonGUI : MonoBehaviour
 			return true;
 		}
 		else {
+			isMysteryClicked = false;
 			ShowCoinStore();
 			return false;
 		}

@@ -38,7 +38,6 @@ public class MSScreen6Manager : MonoBehaviour {
 		#region MYstery functionality
 		if (GamePlayCommonGUI.instance.isMysteryClicked) {
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount)) {
-				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			

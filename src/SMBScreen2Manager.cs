@@ -48,7 +48,6 @@ public class SMBScreen2Manager : MonoBehaviour {
 			// stays selected.
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount))
 			{
-				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			// A mystery pick is a random flavour colour other than the one already selected.
