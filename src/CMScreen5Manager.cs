@@ -31,9 +31,9 @@ public class CMScreen5Manager : MonoBehaviour {
 			OnScreenDone();//Final Stuffs added FILL COMPLETED
 			return;
 		}
-                // Pours only past pouringAngle, using localEulerAngles in 0–360; e.g. pouringAngle
+                // Pours only past pouringAngle, read as a signed angle (never the other way); e.g. pouringAngle
                 // 30 with fillingSpeed 0.5 fills a height of 1 in about 2 seconds of tilt.
-                if(milkBottle.transform.localEulerAngles.z > pouringAngle && milkBottle.activeSelf ){
+                if(Mathf.DeltaAngle(0, milkBottle.transform.localEulerAngles.z) > pouringAngle && milkBottle.activeSelf ){
 			milkPourImage.SetActive(true);
                         currentHeight +=  (fillingSpeed * Time.deltaTime );
                         targetLiquidMilk.localScale = new Vector3(targetLiquidMilk.localScale.x, currentHeight, targetLiquidMilk.localScale.z);
@@ -55,9 +55,7 @@ public class CMScreen5Manager : MonoBehaviour {
 						print("milk added");
 					}
                 }else{
-					// liquidPourSound is not null-checked in this branch, unlike in the pouring
-					// branch.
-					if(liquidPourSound.isPlaying){
+					if(liquidPourSound && liquidPourSound.isPlaying){
 						liquidPourSound.Stop();
 					}
 					milkPourImage.SetActive(false);

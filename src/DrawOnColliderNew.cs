@@ -117,18 +117,21 @@ public class DrawOnColliderNew : MonoBehaviour {
 		{
 			currentDrawOnTexture = DecorationScreenScript.instance.makerTexture1;
 			gap = DecorationScreenScript.instance.makerTexture1.texture.width / 300f;
+			shouldObjectRotateAndScale = false;
 			DecorationScreenScript.instance.selectedPencilColor = DecorationScreenScript.instance.drawOnPencilColors[(itemIndex - 9)/3];
 		}
 		else if(itemIndex >= 9 && itemIndex % 3 == 1)
 		{
 			currentDrawOnTexture = DecorationScreenScript.instance.makerTexture1;
 			gap = DecorationScreenScript.instance.makerTexture1.texture.width / 100f;
+			shouldObjectRotateAndScale = false;
 			DecorationScreenScript.instance.selectedPencilColor = DecorationScreenScript.instance.drawOnPencilColors[(itemIndex - 10)/3];	
 		}
 		else if(itemIndex >= 9 && itemIndex % 3 == 2)
 		{
 			currentDrawOnTexture = DecorationScreenScript.instance.makerTexture2;
-			gap = DecorationScreenScript.instance.makerTexture1.texture.width / 100f;
+			gap = DecorationScreenScript.instance.makerTexture2.texture.width / 100f;
+			shouldObjectRotateAndScale = false;
 			DecorationScreenScript.instance.selectedPencilColor = DecorationScreenScript.instance.drawOnPencilColors[ (itemIndex - 11 ) / 3 ];
 		}
 		else if(itemIndex < 9)
@@ -142,6 +145,7 @@ public class DrawOnColliderNew : MonoBehaviour {
 			// are not tinted.
 			gap = (DecorationScreenScript.instance.makerTexture1.texture.width * 4) / 100f;
 			DecorationScreenScript.instance.selectedPencilColor = Color.white;
+			shouldObjectRotateAndScale = true;
 		}
 	}
 

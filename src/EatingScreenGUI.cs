@@ -111,6 +111,7 @@ public class EatingScreenGUI : MonoBehaviour
 			
 			// encode and save the PNG
 			System.IO.File.WriteAllBytes( pathToFile, tex.EncodeToPNG() );
+			Destroy( tex );
 			
 			// invoke the completion handler if we got one
 			if( completionHandler != null ) {

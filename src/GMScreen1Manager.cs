@@ -41,12 +41,13 @@ public class GMScreen1Manager : MonoBehaviour {
 			}
 			
 			// Pouring counts only when the bottle is tilted past 85 degrees.
-			if(milkBottle.localEulerAngles.z >85) {
+			if(Mathf.DeltaAngle(0, milkBottle.localEulerAngles.z) > 85) {
 				milkPour.SetActive(true);
 				// Fill rate is speed per second; with speed 0.5, milk takes about 2s of tilting.
 				milkScaleFactor += Time.deltaTime * speed;
 				potMilkPivot.localScale = new Vector3(potMilkPivot.localScale.x, milkScaleFactor, potMilkPivot.localScale.z);
 			}
+			else milkPour.SetActive(false);
 		}
 		else {
 			milkPour.SetActive(false);
@@ -59,11 +60,12 @@ public class GMScreen1Manager : MonoBehaviour {
 				creamOnFocus =false;
 				creamFillAnimation.StopAnim();
 			}
-			if(creamBottle.localEulerAngles.z > 85) {
+			if(Mathf.DeltaAngle(0, creamBottle.localEulerAngles.z) > 85) {
 				creamPour.SetActive(true);
 				creamScaleFactor += Time.deltaTime * speed;
 				potCreamPivot.localScale = new Vector3(potCreamPivot.localScale.x, creamScaleFactor, potCreamPivot.localScale.z);
 			}
+			else creamPour.SetActive(false);
 		}
 		else {
 			creamPour.SetActive(false);

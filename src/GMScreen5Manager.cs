@@ -70,7 +70,7 @@ public class GMScreen5Manager : MonoBehaviour
 		if(SelectionScreenScript.instance.isShown) return;
 
 		// The bag must be tilted past 80 degrees to pour.
-		if(flavorBag.transform.localEulerAngles.z > 80) {
+		if(Mathf.DeltaAngle(0, flavorBag.transform.localEulerAngles.z) > 80) {
 			GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive(false);
 			if(factor >= 1) {
 				flavorFlow.SetActive(false);

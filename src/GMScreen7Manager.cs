@@ -47,9 +47,8 @@ public class GMScreen7Manager : MonoBehaviour {
 		if (isFinished)
 			return;
 		
-		// Euler angles are read in the range 0 to 360, so a tilt the other way reads near 360 and
-		// also counts as past pouringAngle.
-		if (bowl.transform.eulerAngles.z > pouringAngle) {
+		// Euler angles read 0 to 360; as a signed angle a tilt the other way stays below pouringAngle.
+		if (Mathf.DeltaAngle(0, bowl.transform.eulerAngles.z) > pouringAngle) {
 			if (GamePlayCommonGUI.instance.tiltDeviceHelp.activeSelf) {
 				GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive(false);
 			}

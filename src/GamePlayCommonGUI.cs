@@ -123,7 +123,6 @@ public class GamePlayCommonGUI : MonoBehaviour
 	public void NextButtonClicked()
 	{
 		AudioManager.Play("buttons");
-		AudioManager.Play("buttons");
 		
 		tiltDeviceHelp.SetActive(false);
 		shakeDeviceHelp.SetActive(false);

@@ -39,8 +39,8 @@ public class LiquidBottle : MonoBehaviour
 	void FixedUpdate()
 	{
 		if(isCompleted) return;
-		// localEulerAngles.z lies in 0 to 360, so a tilt the other way reads as a large angle too.
-		if(liquidHolder.transform.localEulerAngles.z > pouringAngle)
+		// localEulerAngles.z lies in 0 to 360; read signed, a tilt the other way stays below pouringAngle.
+		if(Mathf.DeltaAngle(0, liquidHolder.transform.localEulerAngles.z) > pouringAngle)
 		{
 			if(GamePlayCommonGUI.instance.tiltDeviceHelp.activeSelf)
 				GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive(false);

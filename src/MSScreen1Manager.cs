@@ -69,7 +69,7 @@ public class MSScreen1Manager : MonoBehaviour {
 			return;
 		
 		// Because the bottle is disabled after the pour, the water can only be counted once.
-		if (waterBottle.transform.localEulerAngles.z > pouringAngle && waterBottle.activeSelf) {
+		if (Mathf.DeltaAngle(0, waterBottle.transform.localEulerAngles.z) > pouringAngle && waterBottle.activeSelf) {
 			waterPourImage.SetActive(true);
 			// At fillingSpeed 0.5, a full height of 1 takes two seconds of tilting.
 			currentHeight += fillingSpeed * Time.deltaTime;

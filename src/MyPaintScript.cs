@@ -138,6 +138,7 @@ public class MyPaintScript : MonoBehaviour
 		}
 		// Clears any remaining sauce mask; tex and baseTex are the same texture.
 		tex.SetPixels(0 , 0, baseTex.width,baseTex.height , emptyArray);
+		tex.Apply();
 		
 		iTween.ScaleTo(spoonSauce.gameObject, Vector2.zero ,0.5f);
 		spoon.gameObject.SetActive(false);

@@ -109,6 +109,7 @@ public class PMScreen5Manager : MonoBehaviour
     void PrepareForSpread()
     {       
         sourceBaseTex = maskTexture;        
+        if (baseTex != null) Destroy(baseTex);
         baseTex = (Texture2D)Instantiate(sourceBaseTex);
         sauceMask.material.mainTexture = baseTex;
         initialColorarray = baseTex.GetPixels(0, 0, baseTex.width, baseTex.height);

@@ -69,11 +69,10 @@ public class PopulateItemsInScrollView : MonoBehaviour
 	
 	void ClearCurrentItems()
 	{
-		// Destroyed objects are not removed from items, so the list keeps growing across
-		// repopulations.
 		for(int i=0;i<items.Count;i++)
 		{
 			Destroy((GameObject)items[i]);
 		}
+		items.Clear();
 	}
 }

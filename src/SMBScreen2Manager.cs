@@ -77,7 +77,7 @@ public class SMBScreen2Manager : MonoBehaviour {
 
 
 		// The bag pours only while it is rotated past 85 degrees on z.
-		if (flavorBag.transform.localEulerAngles.z > 85) 
+		if (Mathf.DeltaAngle(0, flavorBag.transform.localEulerAngles.z) > 85) 
 		{
 			GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive(false);
 			if (factor >= 1)

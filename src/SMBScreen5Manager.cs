@@ -40,7 +40,7 @@ public class SMBScreen5Manager : MonoBehaviour {
 			OnScreenDone();
 			return;
 		}
-		if (sauceBottle.transform.localEulerAngles.z >pouringAngle && sauceBottle.activeSelf ) 
+		if (Mathf.DeltaAngle(0, sauceBottle.transform.localEulerAngles.z) > pouringAngle && sauceBottle.activeSelf ) 
 		{
 			saucePourImage.SetActive(true);
 			// For example, with fillingSpeed 0.5 and a full height of 1, a pour takes 2 seconds.

@@ -42,7 +42,7 @@ public class SMBScreen7Manager : MonoBehaviour {
 		
 		// Above 60 degrees the sauce pours and factor drops by 0.5 per second, so a full bowl
 		// empties in 2 seconds of pouring.
-		if (bowlTransform.localEulerAngles.z >60 ) 
+		if (Mathf.DeltaAngle(0, bowlTransform.localEulerAngles.z) > 60) 
 		{
 			if (GamePlayCommonGUI.instance.tiltDeviceHelp.activeSelf)
 			{

@@ -37,8 +37,8 @@ public class SMScreen4Manager : MonoBehaviour
 		
 		for(int i = 0; i < offsets.Length; i++)
 		{
-			// Stores each cube's height minus the starting factor so it can rise with the level.
-			offsets[i] = factor + iceCubes[i].position.y;
+			// Stores each cube's height minus its rise at the starting factor so it can rise with the level.
+			offsets[i] = iceCubes[i].position.y - factor*1.5f;
 		}
 	}
 	

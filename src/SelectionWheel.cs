@@ -348,9 +348,12 @@ public class SelectionWheel : MonoBehaviour
             ReleaseLocks();
         }
 
+		// With no unlocked item besides the selected one there is nothing else to pick.
+		if (!System.Array.Exists(_items, item => !item.Locked && item != SelectedItem))
+			return;
+
 		// Make sure not to select the same item.
 		do {
-			// Needs at least one unlocked item besides the selected one for this loop to finish.
 			randomIndex = UnityEngine.Random.Range(0, _items.Length);
 		} while (randomIndex == SelectedIndex || _items[randomIndex].Locked);
 

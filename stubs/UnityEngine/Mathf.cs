@@ -27,5 +27,7 @@ namespace UnityEngine
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
+        /// The shortest turn from current to target, in -180..180 degrees.
+        public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
     }
 }

@@ -139,6 +139,8 @@ public class GelatoMakerTests
 
         Next();
         Host.Click(Part("Egg"));
+        TiltBack(2); // the other way nothing pours
+        Assert.Equal(0, Part("Bowl Sugar").transform.localScale.y + Part("Bowl Vanilla").transform.localScale.y);
         Tilt(2);
         Assert.True(WaitDone(1));
         Assert.False(Part("Sugar").activeSelf || Part("Vanilla").activeSelf);
@@ -219,6 +221,8 @@ public class GelatoMakerTests
         Host.Frame();
         Assert.Equal(50 - Variables.superMixerAmount, Game.NumCoins);
         Assert.True(Super());
+        TiltBack(2); // the other way nothing pours
+        Assert.Equal(0, Part("Machine Mix Pivot").transform.localScale.y);
         Tilt(3);
 
         Next();

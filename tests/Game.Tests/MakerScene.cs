@@ -377,6 +377,13 @@ public static class MakerScene
 		Host.SetTilt(Vector3.zero);
 	}
 
+	/// Tilts the device the other way for this long, the screen's tilting parts free to swing back to -30 degrees.
+	public static void TiltBack(float seconds)
+	{
+		foreach (var t in Current.Screens.currentScreenObject.GetComponentsInChildren<TiltObject>()) t.minimumAngle = -30;
+		Tilt(seconds, 0.5f);
+	}
+
 	/// From the main menu: Play, tap the maker's booth; a locked one (product given) is bought first: the tap starts the purchase,
 	/// the store pays, a second tap. Then `seconds` when given, else frames until its scene is up and three more; its scene is up.
 	public static Parts FromBooth(GameType type, string product = null, float seconds = 0)

@@ -236,6 +236,8 @@ public class MozzarellaMakerTests
         Fixture.Fresh();
         Register("MS1", 1);
         Open(Scene);
+        TiltBack(2); // the other way nothing pours
+        Assert.Equal(0, Part("Water In Bowl").transform.localScale.y);
         Tilt(3);
         Assert.False(Part("Water Bottle").activeSelf);
         Assert.False(WaitDone(1));

@@ -186,6 +186,10 @@ public class SodaMakerTests
         Assert.Equal("NS_2", Straw);
         MakerScene.Press(m.Selection.selectionButton);
         Assert.Equal("SS_1", Straw);
+        // a random pick with every other fancy straw locked keeps the one there is
+        var fancy = (SelectionWheel)Get(On<SMScreen5Manager>(), "_fancyWheel");
+        Assert.True(System.Threading.Tasks.Task.Run(() => fancy.MoveToRandomSelection(false)).Wait(2000));
+        Assert.Equal(0, fancy.SelectedIndex);
         MakerScene.Press(m.Selection.selectionButton);
         Assert.Equal("NS_2", Straw);
         // decorate: a sticker from the draw-on tab is placed at once
