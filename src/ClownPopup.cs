@@ -63,6 +63,7 @@ public class ClownPopup : MonoBehaviour {
 		// Flattens y to zero so the clown collapses out of view when play stops.
 		_popTween.value = new Vector3(transform.localScale.x, 0.0f, transform.localScale.z);
 		_popTween.enabled = false;
+		GetComponent<Collider>().enabled = false;
 	}
 
 	public void Hit() {

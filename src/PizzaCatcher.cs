@@ -87,7 +87,7 @@ public class PizzaCatcher : MonoBehaviour {
 			xOld = transform.position.x;
 			// At Speed 2 and 60 fps the catcher moves about 0.033 units per frame.
 			movement = (float)_moveDirection * Time.deltaTime * Speed;
-			_currentPosition.x = Mathf.Clamp(xOld + movement, _rightBorder, _leftBorder);
+			_currentPosition.x = Mathf.Clamp(xOld + movement, _leftBorder, _rightBorder);
 
 			// An unchanged x means no movement this frame. The walk animation and sound start only
 			// on the idle-to-moving change and stop only on the reverse.
@@ -130,12 +130,12 @@ public class PizzaCatcher : MonoBehaviour {
 	private void CheckInput() {
 		switch (_moveDirection) {
 		case MoveDirection.Left:
-			if (Input.acceleration.x < -LargeEpsilon) {
+			if (Input.acceleration.x > LargeEpsilon) {
 				_moveDirection = MoveDirection.Right;
 			}
 			break;
 		case MoveDirection.Right:
-			if (Input.acceleration.x > LargeEpsilon) {
+			if (Input.acceleration.x < -LargeEpsilon) {
 				_moveDirection = MoveDirection.Left;
 			}
 			break;

@@ -77,7 +77,7 @@ public class PizzaGenerator : MonoBehaviour {
 	private IEnumerator Process() {
 		while (true) {
 			float movement = _direction * _speed * Time.deltaTime;
-			_currentPosition.x = Mathf.Clamp(transform.position.x + movement, _rightBorder, _leftBorder);
+			_currentPosition.x = Mathf.Clamp(transform.position.x + movement, _leftBorder, _rightBorder);
 
 			transform.position = _currentPosition;
 

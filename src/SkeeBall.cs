@@ -13,7 +13,9 @@ public class SkeeBall : MonoBehaviour {
 	[SerializeField] private UnityEvent _onFinish = new UnityEvent();
 	public UnityEvent OnFinish { get { return _onFinish; } }
 
-	private bool _thrown = false;
+	// A queued ball counts as thrown until Reset puts it in the player's hand, so only that ball
+	// can be swiped, and only once.
+	private bool _thrown = true;
 
 	private TrailRenderer _trailRenderer = null;
 
@@ -44,10 +46,10 @@ public class SkeeBall : MonoBehaviour {
 
 		Vector2 diffFactor = _endScreenPos - _startScreenPos;
 		// Normalising by screen size makes the swipe resolution-independent. Below 0.05 of the
-		// screen (compared squared) the release is ignored.
+		// screen (compared squared) the release is ignored, as is any release on a ball not in hand.
 		diffFactor.x /= Screen.width;
 		diffFactor.y /= Screen.height;
-		if (diffFactor.sqrMagnitude > SwipeThreshold * SwipeThreshold) {
+		if (!_thrown && diffFactor.sqrMagnitude > SwipeThreshold * SwipeThreshold) {
 			Throw(diffFactor);
 		}
 	}

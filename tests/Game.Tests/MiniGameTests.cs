@@ -287,6 +287,22 @@ public class MiniGameTests
     }
 
     [Fact]
+    public void AClownDeactivatedWhileUpCannotBeHit()
+    {
+        Fixture.Fresh();
+        S.Register("DownAClown", DownAClown);
+        var s = S.Load("DownAClown");
+        S.StartRound();
+        var clown = Clown();
+        UntilUp(clown);
+        Fixture.Click("Toybox Button");
+        Host.Collide(new GameObject("Shot") { tag = "Projectile" }, clown.gameObject);
+        Assert.Equal(0, s.Timer.Score);
+        Host.Advance(10);
+        Assert.False(clown.GetComponent<Collider>().enabled);
+    }
+
+    [Fact]
     public void TheTimerHaltsWhileTheToyboxIsOpenSoundsInTheLastFiveSecondsAndEndsTheRound()
     {
         Fixture.Fresh();

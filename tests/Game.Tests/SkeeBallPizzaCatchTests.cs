@@ -153,17 +153,33 @@ public class SkeeBallPizzaCatchTests
         Assert.True(Body.isKinematic);
     }
 
+    [Fact]
+    public void OnlyTheSkeeBallInHandCanBeThrownAndOnlyOnce()
+    {
+        SkeeRound();
+        var queued = Object.FindObjectsOfType<SkeeBall>().First(b => b.transform.parent != hand).gameObject;
+        Host.MouseDown(queued, new Vector3(100, 100));
+        Host.MouseUp(queued, new Vector3(100, 100 + Screen.height / 2));
+        Assert.Equal(Vector3.zero, queued.GetComponent<Rigidbody>().velocity);
+        var ball = Ball;
+        Swipe(0, 0.5f);
+        Swipe(0, 0.5f);
+        Assert.Equal(new Vector3(0, 0, 400), ball.GetComponent<Rigidbody>().velocity);
+        Host.Advance(5.1f);
+        Assert.True(queued);
+        Fixture.NoErrors();
+    }
+
     static PizzaGenerator generator;
     static PizzaCatcher catcher;
     static GameObject tiltHint, ground;
 
-    /// The camera looks back along -z (so screen right is world -x, as the catcher's border order needs), the generator
-    /// with its smoke and pizza prefab above, the catcher with its walk animation and tilt hint below, and the ground.
+    /// The camera looks along +z (screen right is world +x), the generator with its smoke and pizza prefab above, the
+    /// catcher with its walk animation and tilt hint below, and the ground.
     static void PizzaCatch(Parts s)
     {
         s.UseTimer();
-        s.Camera.transform.position = new Vector3(0, 0, 10);
-        s.Camera.transform.rotation = Quaternion.Euler(0, 180, 0);
+        s.Camera.transform.position = new Vector3(0, 0, -10);
         var pizza = Scenes.Obj("Pizza");
         foreach (var t in new[] { typeof(DroppingPizza), typeof(Renderer), typeof(Rigidbody), typeof(BoxCollider) }) pizza.AddComponent(t);
         Host.RegisterAsset("Prefabs/Pizza", pizza);
@@ -256,7 +272,7 @@ public class SkeeBallPizzaCatchTests
         Host.SetTilt(new Vector3(0.2f, 0, 0));
         float x = catcher.transform.position.x, offset = first.transform.position.x - x;
         Host.Frame();
-        Assert.True(catcher.transform.position.x < x);
+        Assert.True(catcher.transform.position.x > x);
         Assert.Equal(offset, first.transform.position.x - catcher.transform.position.x, 3);
 
         Host.Advance(30);
@@ -294,7 +310,7 @@ public class SkeeBallPizzaCatchTests
     public void ThePizzaGeneratorTurnsAndDropsAPizzaOnEachTickOnlyWhileActiveStaysWithinItsBordersAndResetClearsIt()
     {
         PizzaRound();
-        float borderX = Camera.main.ScreenToWorldPoint(Vector3.zero).x - 1.5f;
+        float borderX = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x + 1.5f;
         var xs = Enumerable.Range(0, 6).Select(i => { var p = NextPizza(); return (p.transform.position.x, (float)Get(generator, "_direction")); }).ToArray();
         Assert.Equal(new[] { 1f, -1f, 1f, -1f, 1f, -1f }, xs.Select(p => p.Item2));
         Assert.All(xs, p => Assert.InRange(p.x, -borderX, borderX));
@@ -320,22 +336,35 @@ public class SkeeBallPizzaCatchTests
         Assert.False(tiltHint.activeSelf);
         Assert.True(walk.IsAnimating());
         float x = catcher.transform.position.x;
-        Host.SetTilt(new Vector3(0.009f, 0, 0));
-        Host.Frame();
-        Assert.True(catcher.transform.position.x > x);
-        Host.SetTilt(new Vector3(0.011f, 0, 0));
-        Host.Frame();
-        x = catcher.transform.position.x;
         Host.SetTilt(new Vector3(-0.009f, 0, 0));
         Host.Frame();
-        Assert.True(catcher.transform.position.x < x);
+        Assert.True(catcher.transform.position.x > x);
         Host.SetTilt(new Vector3(-0.011f, 0, 0));
+        Host.Frame();
+        x = catcher.transform.position.x;
+        Host.SetTilt(new Vector3(0.009f, 0, 0));
+        Host.Frame();
+        Assert.True(catcher.transform.position.x < x);
+        Host.SetTilt(new Vector3(0.011f, 0, 0));
         Host.Advance(5);
-        Assert.Equal(Camera.main.ScreenToWorldPoint(Vector3.zero).x, catcher.transform.position.x, 3);
+        Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x, catcher.transform.position.x, 3);
         Assert.False(walk.IsAnimating());
 
         catcher.Reset();
         Assert.Equal(new Vector3(0, -3, 2), catcher.transform.position);
         Fixture.NoErrors();
+    }
+
+    [Fact]
+    public void TiltingRightWalksTheCatcherTowardTheScreensRightEdgeAndTheGeneratorMovesSmoothly()
+    {
+        PizzaRound();
+        Host.SetTilt(new Vector3(-0.2f, 0, 0));
+        Host.Frame();
+        float x = Camera.main.WorldToScreenPoint(catcher.transform.position).x, g = generator.transform.position.x;
+        Host.SetTilt(new Vector3(0.2f, 0, 0));
+        Host.Frame();
+        Assert.InRange(Camera.main.WorldToScreenPoint(catcher.transform.position).x - x, 1, 50);
+        Assert.InRange(Mathf.Abs(generator.transform.position.x - g), 0.001f, 0.1f);
     }
 }
