@@ -57,6 +57,7 @@ public class BoothItemGeneration : MonoBehaviour
 		{
 			Destroy((GameObject)items[i]);
 		}
+		items.Clear();
 	}
 
 }

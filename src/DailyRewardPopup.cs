@@ -42,6 +42,9 @@ public class DailyRewardPopup : Popup
 			// A watched ad doubles the amount before claiming, so one coin flies per doubled coin.
 			_claimAmount *= 2;
 			ClaimReward();
+		} else {
+			// An unfinished ad pays the plain amount, as declining the offer does.
+			ClaimReward();
 		}
 	}
 	

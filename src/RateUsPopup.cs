@@ -20,6 +20,8 @@ public class RateUsPopup : Popup
 
 	public string AppStoreLink {
 		get {
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
+				return _iOSAppStoreLink;
 			return _androidAppStoreLink;
 		}
 	}

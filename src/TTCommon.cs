@@ -229,6 +229,7 @@ public class TTCommon : MonoBehaviour
 		
 		// Interstitial Events
 		PsdkEventSystem.Instance.onShownEvent -= HandleShownEvent;
+		PsdkEventSystem.Instance.onShownFailedEvent -= HandleShownFailedEvent;
 		PsdkEventSystem.Instance.onClosedEvent -= HandleClosedEvent;
 		
 		// Location Events
@@ -247,6 +248,11 @@ public class TTCommon : MonoBehaviour
 		PsdkEventSystem.Instance.onBannerShownEvent -= HandleBannerShownEvent;
 		PsdkEventSystem.Instance.onBannerFailedEvent -= HandleBannerFailedEvent;
 		PsdkEventSystem.Instance.onBannerConfigurationUpdateEvent -= HandleBannerConfigurationUpdateEvent;
+		PsdkEventSystem.Instance.onBannerHiddenEvent -= HandleonBannerHiddenEvent;
+		PsdkEventSystem.Instance.onBannerCloseEvent -= HandleonBannerCloseEvent;
+
+		// Music Events
+		PsdkEventSystem.Instance.pauseGameMusicEvent -= pauseMusic;
 	}
 
 	public void DebugLog(string info) {
@@ -481,9 +487,8 @@ public class TTCommon : MonoBehaviour
 	{
 		DebugLog ("Handle Shown Failed Event for location");
 		
-		// A failure sets the interstitial flag to true, the same as a successful show, and nothing
-		// here clears it.
-		_isInterstitialShown = true;
+		// Nothing is on screen after a failure.
+		_isInterstitialShown = false;
 		
 		ShowBannerAds();
 	}

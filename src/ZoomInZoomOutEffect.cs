@@ -32,12 +32,12 @@ public class ZoomInZoomOutEffect : MonoBehaviour {
 		initialScale = transform.localScale;
 		
 		if (effectType == EffectType.Smooth) {
-			// Sets iTween's global default ease, which changes every later iTween call that does
-			// not set its own ease.
-			iTween.Defaults.easeType = smooth;			
+			// Kept per instance; each scale tween below uses it and then puts iTween's global
+			// default ease back, so other tweens keep theirs.
+			ease = smooth;			
 		}
 		if (effectType == EffectType.Alert) {
-			iTween.Defaults.easeType = alert;
+			ease = alert;
 		}
 		
 		//Start the effect
@@ -70,14 +70,20 @@ public class ZoomInZoomOutEffect : MonoBehaviour {
 
 	void ZoomIn()
 	{
+		iTween.EaseType defaultEase = iTween.Defaults.easeType;
+		iTween.Defaults.easeType = ease;
 		iTween.ScaleTo(gameObject, maxScale, zoomInDuration);
+		iTween.Defaults.easeType = defaultEase;
 		// The next step is timed to start as this scale tween ends.
 		Invoke("ZoomOut", zoomInDuration);
 	}
 	
 	void ZoomOut()
 	{
+		iTween.EaseType defaultEase = iTween.Defaults.easeType;
+		iTween.Defaults.easeType = ease;
 		iTween.ScaleTo(gameObject,  minScale, zoomInDuration);	
+		iTween.Defaults.easeType = defaultEase;
 		Invoke ("ZoomIn",zoomInDuration);
 	}
 

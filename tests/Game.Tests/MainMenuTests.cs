@@ -137,6 +137,19 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void BoothMapPopulatedAgainRefreshesOnlyTheNewBooths()
+    {
+        Fixture.Boot();
+        Fixture.OpenBoothMap();
+        var gen = BoothSelectionScreen.instance.boothItemGenerationScript;
+        BoothItem.noOfItemsGenerated = 0;
+        gen.PopulateItems(gen.itemPrefab, gen.noOfColumns, gen.noOfRows);
+        Host.Frame();
+        BoothSelectionScreen.instance.RefreshBooth();
+        Assert.Equal(13, Booths().Length);
+    }
+
+    [Fact]
     public void MakerStoreBoothHidesOnceEverythingIsOwnedAndGoalsShowFromTheThirdRun()
     {
         Fixture.Boot();

@@ -177,6 +177,23 @@ public class RewardTests
     }
 
     [Fact]
+    public void AcceptDoubleWithAnUnfinishedVideoStillPaysTheDayAndCloses()
+    {
+        Boot();
+        PlayerPrefs.SetInt("ConsecutiveDayCount", 1);
+        PlayerPrefs.SetInt("LastRewardedTime", DailyRewardHandler.GetCurrentTimestamp() - 30 * 3600);
+        Application.LoadLevel("Main Menu");
+        Host.Advance(1.1f);
+        PsdkStandIn.RewardedAdReady = true;
+        Fixture.Click("Claim Button");
+        Fixture.Click("Accept Double");
+        PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(false);
+        Host.Advance(3f);
+        Assert.Equal(60, Game.NumCoins);
+        Assert.Null(Object.FindObjectOfType<DailyRewardPopup>());
+    }
+
+    [Fact]
     public void RateUsShowsOnTheThirdPointAndRateNowStopsItForGood()
     {
         Boot();
