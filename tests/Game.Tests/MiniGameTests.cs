@@ -284,20 +284,10 @@ public class MiniGameTests
         Assert.False(clown.GetComponent<Collider>().enabled);
         UntilUp(clown);
         Assert.True(clown.GetComponent<Collider>().enabled);
-    }
-
-    [Fact]
-    public void AClownDeactivatedWhileUpCannotBeHit()
-    {
-        Fixture.Fresh();
-        S.Register("DownAClown", DownAClown);
-        var s = S.Load("DownAClown");
-        S.StartRound();
-        var clown = Clown();
-        UntilUp(clown);
+        // a clown deactivated while up (the toybox opens) can't be hit, and stays down
         Fixture.Click("Toybox Button");
         Host.Collide(new GameObject("Shot") { tag = "Projectile" }, clown.gameObject);
-        Assert.Equal(0, s.Timer.Score);
+        Assert.Equal(1, s.Timer.Score);
         Host.Advance(10);
         Assert.False(clown.GetComponent<Collider>().enabled);
     }

@@ -158,8 +158,8 @@ public class RewardTests
         }
     }
 
-    [Fact]
-    public void AcceptDoubleWithAWatchedVideoPaysTwice()
+    /// Day 2's popup with a rewarded video ready: Claim, then Accept Double. Returns the popup's close button.
+    static GameObject AcceptDoubleOnDayTwo()
     {
         Boot();
         PlayerPrefs.SetInt("ConsecutiveDayCount", 1);
@@ -170,6 +170,13 @@ public class RewardTests
         var close = GameObject.Find("Daily Close");
         Fixture.Click("Claim Button");
         Fixture.Click("Accept Double");
+        return close;
+    }
+
+    [Fact]
+    public void AcceptDoubleWithAWatchedVideoPaysTwice()
+    {
+        var close = AcceptDoubleOnDayTwo();
         Assert.False(close.activeSelf);
         PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(true);
         Host.Advance(3f);
@@ -179,14 +186,7 @@ public class RewardTests
     [Fact]
     public void AcceptDoubleWithAnUnfinishedVideoStillPaysTheDayAndCloses()
     {
-        Boot();
-        PlayerPrefs.SetInt("ConsecutiveDayCount", 1);
-        PlayerPrefs.SetInt("LastRewardedTime", DailyRewardHandler.GetCurrentTimestamp() - 30 * 3600);
-        Application.LoadLevel("Main Menu");
-        Host.Advance(1.1f);
-        PsdkStandIn.RewardedAdReady = true;
-        Fixture.Click("Claim Button");
-        Fixture.Click("Accept Double");
+        AcceptDoubleOnDayTwo();
         PsdkEventSystem.Instance.RaiseRewardedAdDidClosedWithResult(false);
         Host.Advance(3f);
         Assert.Equal(60, Game.NumCoins);
