@@ -128,7 +128,7 @@ public class AudioManager : MonoBehaviour
 		
 		GameObject gameObj = new GameObject(audioClipPath);
 		
-		AudioSource resAudioSource = (AudioSource) gameObj.AddComponent<AudioSource>();
+		AudioSource resAudioSource = gameObj.AddComponent<AudioSource>();
 		// The source is parented to the manager, so it shares the manager's lifetime.
 		resAudioSource.transform.parent = transform;
 		

@@ -125,7 +125,7 @@ public class BoothSelectionScreen : MonoBehaviour
 		
 		springPanelScript.enabled = true;
 		boothMenuAnimation ["Take 001"].speed = -1;
-		boothMenuAnimation.GetComponent<Animation>()["Take 001"].normalizedTime = 1;
+		boothMenuAnimation["Take 001"].normalizedTime = 1;
 		boothMenuAnimation.Play ();
 		yield return new WaitForSeconds(boothMenuAnimation ["Take 001"].length + 0.1f);
 		MainMenuScreenHandler.instance.EnableScreen(MainMenuScreenHandler.MainMenuScreens.MainScreen);

@@ -66,7 +66,7 @@ public class DartsController : MonoBehaviour {
 	}
 
 	private Dart SpawnDart() {
-		GameObject dart = (GameObject)Instantiate(_dartPrefab);
+		GameObject dart = Instantiate(_dartPrefab);
 
 		if (dart != null) {
 			Dart newDart = dart.GetComponent<Dart>();

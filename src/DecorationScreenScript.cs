@@ -152,8 +152,7 @@ public class DecorationScreenScript : MonoBehaviour {
 		// The index is a list slot, not a background number. It is mapped through the maker's
 		// array.
 		currentBGIndex = currentBGArray [index];
-		Texture2D texture2D = Resources.Load ("CM/Background/" + currentBGIndex) as Texture2D;
-		bgRenderer.material.mainTexture = texture2D;
+		bgRenderer.material.mainTexture = Resources.Load ("CM/Background/" + currentBGIndex) as Texture2D;
 		// Frees the background texture that was just replaced.
 		Resources.UnloadUnusedAssets ();
 	}

@@ -41,7 +41,7 @@ public class DrawOnMenuItem : LockableItem {
 		
 		
 		// Scales to fit a 70 box: a 140x70 texture gives factor 2, shown as 70x35.
-		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / (float)maxSize);
+		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
 		
 		
 		if(itemIndex >= 9 && !DecorationScreenGUI.instance.shouldDrawOnActAsTopping){

@@ -25,7 +25,7 @@ public class LiquidBottle : MonoBehaviour
 	{
 		// Authored Y scale is the full level; the liquid starts empty and grows at fillingSpeed
 		// per second.
-		targetLiquidMaxHeight = targetLiquid.transform.localScale.y; 
+		targetLiquidMaxHeight = targetLiquid.localScale.y; 
 		targetLiquid.localScale = new Vector3(targetLiquid.localScale.x,0,targetLiquid.localScale.z);
 
 		Invoke("ShowTiltHelp",1f);
@@ -40,7 +40,7 @@ public class LiquidBottle : MonoBehaviour
 	{
 		if(isCompleted) return;
 		// localEulerAngles.z lies in 0 to 360; read signed, a tilt the other way stays below pouringAngle.
-		if(Mathf.DeltaAngle(0, liquidHolder.transform.localEulerAngles.z) > pouringAngle)
+		if(Mathf.DeltaAngle(0, liquidHolder.localEulerAngles.z) > pouringAngle)
 		{
 			if(GamePlayCommonGUI.instance.tiltDeviceHelp.activeSelf)
 				GamePlayCommonGUI.instance.tiltDeviceHelp.SetActive(false);

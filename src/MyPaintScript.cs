@@ -37,7 +37,7 @@ public class MyPaintScript : MonoBehaviour
 		
 		sourceBaseTex = GetComponent<Renderer>().material.mainTexture as Texture2D;
 		// Works on a copy so the shared source texture asset is left untouched.
-		baseTex = Instantiate(sourceBaseTex) as Texture2D;
+		baseTex = Instantiate(sourceBaseTex);
 		GetComponent<Renderer>().material.mainTexture = baseTex;
 		initialColorarray = baseTex.GetPixels(0,0,baseTex.width,baseTex.height);
 
@@ -50,7 +50,7 @@ public class MyPaintScript : MonoBehaviour
 	{
 		if(Input.GetMouseButton(0) && shouldDraw)
 		{
-			var updatePos = Camera.main.WorldToScreenPoint(spoon.transform.position);
+			var updatePos = Camera.main.WorldToScreenPoint(spoon.position);
 			Ray ray = Camera.main.ScreenPointToRay (updatePos);
 			RaycastHit hit;
 			if ( maskCollider.Raycast (ray, out hit, Mathf.Infinity))

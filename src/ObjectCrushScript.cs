@@ -52,7 +52,7 @@ public class ObjectCrushScript : MonoBehaviour
 			
 				scriptToCallOnMouseDown.Invoke(methodToCallOnMouseDown,delay);
 
-				GameObject particle = (GameObject)Instantiate(hammerParticle,transform.position,Quaternion.identity);
+				Instantiate(hammerParticle,transform.position,Quaternion.identity);
 
 			// Swings the tool's parent back from a 60 degree turn as a hammer recoil.
 			iTween.RotateFrom(other.transform.parent.gameObject,new Vector3(0f,0f,60f),0.5f);

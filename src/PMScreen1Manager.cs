@@ -66,7 +66,7 @@ public class PMScreen1Manager : MonoBehaviour
     {
         if (isTweenActive)
             return;
-        iTween.ScaleFrom(((Renderer)doughs[0]).gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
+        iTween.ScaleFrom(doughs[0].gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
         OnDoughSelected(0);
         // The lock is set after OnDoughSelected, so that call's own check passes on the first tap.
         isTweenActive = true;
@@ -76,7 +76,7 @@ public class PMScreen1Manager : MonoBehaviour
     {
         if (isTweenActive)
             return;
-        iTween.ScaleFrom(((Renderer)doughs[1]).gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
+        iTween.ScaleFrom(doughs[1].gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
         OnDoughSelected(1);
         isTweenActive = true;
     }
@@ -85,7 +85,7 @@ public class PMScreen1Manager : MonoBehaviour
     {
         if (isTweenActive)
             return;
-        iTween.ScaleFrom(((Renderer)doughs[2]).gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
+        iTween.ScaleFrom(doughs[2].gameObject, transform.localScale - new Vector3(0.1f, 0.1f, 0f), 0.25f);
         OnDoughSelected(2);
         isTweenActive = true;
     }

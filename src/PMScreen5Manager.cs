@@ -110,7 +110,7 @@ public class PMScreen5Manager : MonoBehaviour
     {       
         sourceBaseTex = maskTexture;        
         if (baseTex != null) Destroy(baseTex);
-        baseTex = (Texture2D)Instantiate(sourceBaseTex);
+        baseTex = Instantiate(sourceBaseTex);
         sauceMask.material.mainTexture = baseTex;
         initialColorarray = baseTex.GetPixels(0, 0, baseTex.width, baseTex.height);
         tex = baseTex;        
@@ -218,7 +218,7 @@ public class PMScreen5Manager : MonoBehaviour
                 count++;
         }
         // E.g. a 100 by 100 mask gives 2000 samples; 1700 cleared gives 85 percent.
-        percentageComplete = (float)(((float)count / ((float)initialColorarray.Length / 5)) * 100);
+        percentageComplete = ((float)count / ((float)initialColorarray.Length / 5)) * 100;
         if (percentageComplete > 80)
         {
             OnSauceSpreadingDone();

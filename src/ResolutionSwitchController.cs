@@ -83,7 +83,7 @@ public class ResolutionSwitchController : MonoBehaviour
 				// on.
 				if (ReplacementAtlas != null) 
 				{
-					atlas.replacement = ReplacementAtlas.GetComponent<UIAtlas>();
+					atlas.replacement = ReplacementAtlas;
 				}
 							
 				else 

@@ -27,7 +27,7 @@ public class SauceScript : MonoBehaviour {
 		if(other.gameObject.name == "SpoonTracer"){
 			// The collider is turned off so the scoop happens only once.
 			GetComponent<Collider>().enabled = false;
-			iTween.ScaleTo(bowlSauce, (Vector3)Vector2.zero, 1.5f);
+			iTween.ScaleTo(bowlSauce, Vector2.zero, 1.5f);
 			iTween.ScaleTo(spoonSauce, initialSauceScale, 1.5f);
 
 			AudioManager.Play("scoop");

@@ -457,7 +457,7 @@ public class SelectionWheel : MonoBehaviour
 		transform.localEulerAngles = _eulerRotation;
 		
 		// Rounds to the nearest slice. With 45-degree slices, z = 100 gives round(2.22) = 2.
-		int nextIndex = GetValidIndex(((int)Mathf.Round(_eulerRotation.z / _angleSlice)));
+		int nextIndex = GetValidIndex((int)Mathf.Round(_eulerRotation.z / _angleSlice));
 		if(nextIndex != _index)
 		{
 			_items[_index].MoveDown();

@@ -265,7 +265,7 @@ public class TTCommon : MonoBehaviour
 		float bannerPercent = 0.09f;
 		// Example: a 50 px banner at 320 dpi gives scale 2, so it covers 100 px; on a 1280 px
 		// screen that is about 0.078 of the height.
-		float bannerHeight = (float)PSDKMgr.Instance.GetBannersService().GetAdHeight();
+		float bannerHeight = PSDKMgr.Instance.GetBannersService().GetAdHeight();
 		// The dpi is scaled against a 160 dpi baseline and clamped to 1..2, so a reported dpi of 0
 		// still gives a scale of 1.
 		float bannerScale = Mathf.Clamp(Screen.dpi / 160, 1f, 2f);
@@ -581,7 +581,7 @@ public class TTCommon : MonoBehaviour
 
 
 		// Set IsInterstitialShown flag showed flag
-		this._isInterstitialShown = false;;
+		this._isInterstitialShown = false;
 
 			// The banner comes back whether or not a reward was granted.
 			ShowBannerAds();

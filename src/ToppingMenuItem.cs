@@ -35,7 +35,7 @@ public class ToppingMenuItem : LockableItem {
 		
 		
 		// Fits inside a 100 box: a 50x200 texture gives factor 2, shown as 25x100.
-		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / (float)maxSize);
+		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
 		float ratioWidth = (float)currentTexture.width / newWidth;
 		
 		float ratioHeight = (float)currentTexture.height / newWidth;

@@ -41,8 +41,8 @@ public class TranslationScript : MonoBehaviour {
 	{
 		Vector2 pivot;
 		
-		pivot.x = radius * (float)Mathf.Cos(angle);
-		pivot.y = radius * (float)Mathf.Sin(angle);
+		pivot.x = radius * Mathf.Cos(angle);
+		pivot.y = radius * Mathf.Sin(angle);
 
 		return pivot;
 	}
