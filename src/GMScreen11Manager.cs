@@ -9,9 +9,9 @@ public class GMScreen11Manager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		cone.material.mainTexture = GelatoMakerMangerScript.instance.currentConeTexture;
-		gelato.GetComponent<Renderer>().material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
-		gelatoLayer.GetComponent<Renderer>().material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
-		gelatoFill.GetComponent<Renderer>().material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
+		gelato.material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
+		gelatoLayer.material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
+		gelatoFill.material.color = GelatoMakerMangerScript.instance.currentSelectedColor;
 		// Decoration screen handles the mystery button from here on.
 		GamePlayCommonGUI.instance.scriptToCallOnMysteryButtonClicked = DecorationScreenGUI.instance;
 		GamePlayCommonGUI.instance.ShowDecorationScreen();

@@ -32,8 +32,8 @@ public class GMScreen7Manager : MonoBehaviour {
 		supermachine.SetActive(false);
 		
 		milkPour.GetComponent<Renderer>().material.SetColor("_TintColor", GelatoMakerMangerScript.instance.currentSelectedColor);
-		iceCreamMix.GetComponent<Renderer>().material.SetColor("_TintColor", GelatoMakerMangerScript.instance.currentSelectedColor);
-		machineMix.GetComponent<Renderer>().material.SetColor("_TintColor", GelatoMakerMangerScript.instance.currentSelectedColor);
+		iceCreamMix.material.SetColor("_TintColor", GelatoMakerMangerScript.instance.currentSelectedColor);
+		machineMix.material.SetColor("_TintColor", GelatoMakerMangerScript.instance.currentSelectedColor);
 		
 		// The machine mixture starts empty; its Y scale rises from 0 to 1 while the bowl mixture
 		// falls from 1 to 0.

@@ -26,7 +26,7 @@ public class GMScreen8Manager : MonoBehaviour {
 		instance = this;
 		
 		icecreamColor = GelatoMakerMangerScript.instance.currentSelectedColor;
-		iceCreamMix.GetComponent<Renderer>().material.SetColor("_TintColor", icecreamColor);
+		iceCreamMix.material.SetColor("_TintColor", icecreamColor);
 		
 		for (int i = 0; i < icecreamRenderers.Length; i++) {
 			icecreamRenderers[i].material.color = new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,0);
@@ -73,7 +73,7 @@ public class GMScreen8Manager : MonoBehaviour {
 				icecreamRenderers[i].material.color = new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,alpha);
 			}
 			// The mix fades out as the ice cream fades in, so their alphas always add up to 1.
-			iceCreamMix.GetComponent<Renderer>().material.SetColor("_TintColor", new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,1 - alpha));
+			iceCreamMix.material.SetColor("_TintColor", new Color (icecreamColor.r,icecreamColor.g,icecreamColor.b,1 - alpha));
 			
 			if (machineSFX && !machineSFX.isPlaying)
 				machineSFX.Play();

@@ -59,7 +59,7 @@ public class MSScreen6Manager : MonoBehaviour {
 		// The sticks appear one by one, 0.2 seconds apart.
 		for (int i = 0; i < sticks.Length; i++) {
 			sticks[i].gameObject.SetActive(true);
-			sticks[i].GetComponent<Renderer>().material.mainTexture = selectedStickTexture;
+			sticks[i].material.mainTexture = selectedStickTexture;
 			iTween.ScaleFrom(sticks[i].gameObject, Vector3.zero, 1);
 			AudioManager.Play("swipe2");
 			yield return new WaitForSeconds(0.2f);

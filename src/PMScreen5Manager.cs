@@ -42,7 +42,7 @@ public class PMScreen5Manager : MonoBehaviour
         cheese.SetActive(false);
         handTool.SetActive(false);
         doughSplat.material.mainTexture = PizzaMakerManagerScript.instance.flattenedDough[PizzaMakerManagerScript.instance.selectedDoughIndex];
-        maskTexture = sauceMask.GetComponent<Renderer>().material.mainTexture as Texture2D;
+        maskTexture = sauceMask.material.mainTexture as Texture2D;
         StartCoroutine(WaitToShowInterstitial());
     }
 
