@@ -34,7 +34,7 @@ public class BoothSelectionScreen : MonoBehaviour
 		
 		if (TTCommon.Instance && Game.noAdsUnlocked != 1 && Game.showInterstitialAfterReturningFromMinigame) {
 			Game.showInterstitialAfterReturningFromMinigame = false;
-			TTCommon.Instance.ShowInterstitial ("sceneTransitions", false);
+			TTCommon.Instance.ShowInterstitial (TTCommon.kInterstitialKey, false);
 		}
 		yield return Resources.UnloadUnusedAssets ();
 		System.GC.Collect ();

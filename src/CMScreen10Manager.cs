@@ -22,7 +22,7 @@ public class CMScreen10Manager : MonoBehaviour {
 		// Waits half a second, then shows an interstitial only if ads were not removed.
 		yield return new WaitForSeconds(0.5f);                      
 		if(TTCommon.Instance!=null && Game.noAdsUnlocked != 1){
-			TTCommon.Instance.ShowInterstitial ("sceneTransitions");
+			TTCommon.Instance.ShowInterstitial (TTCommon.kInterstitialKey);
 		}
 	}
 }

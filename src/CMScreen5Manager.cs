@@ -84,7 +84,7 @@ public class CMScreen5Manager : MonoBehaviour {
 	IEnumerator WaitToShowInterstitial() {
 		yield return new WaitForSeconds(0.5f);                      
 		if(TTCommon.Instance!=null && Game.noAdsUnlocked != 1){
-			TTCommon.Instance.ShowInterstitial ("sceneTransitions");
+			TTCommon.Instance.ShowInterstitial (TTCommon.kInterstitialKey);
 		}
 	}
 }

@@ -123,7 +123,7 @@ public class ChallengePopUp : MonoBehaviour
             ClickCollectOnce = true;
             AudioManager.Play("CoinRewarded");
             challengeCompleted = false;
-            animatedCoinScript.Animate(new Vector3(0, 0, 00), finalPos.localPosition, 10, 0.5f, null);
+            animatedCoinScript.Animate(new Vector3(0, 0, 0), finalPos.localPosition, 10, 0.5f, null);
         }
     }
     public void CloseButtonClicked()

@@ -22,7 +22,7 @@ public class Dart : MonoBehaviour
 
     private Vector2 _startScreenPos = Vector2.zero;
     private Vector2 _endScreenPos = Vector2.zero;
-    private Vector3 _lastPos = Vector2.zero;
+    private Vector3 _lastPos = Vector3.zero;
 
     private IEnumerator Start()
     {

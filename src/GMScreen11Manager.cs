@@ -28,7 +28,7 @@ public class GMScreen11Manager : MonoBehaviour {
 		// Delay lets the scene settle before an ad; skipped if no-ads was bought.
 		yield return new WaitForSeconds(0.5f);
 		if(TTCommon.Instance != null && Game.noAdsUnlocked != 1) {
-			TTCommon.Instance.ShowInterstitial("sceneTransitions");
+			TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey);
 		}
 	}
 }

@@ -59,7 +59,7 @@ public class GMScreen6Manager : MonoBehaviour {
 		
 		#if !(UNITY_TEMEMOS)
 		if (TTCommon.Instance != null && Game.noAdsUnlocked != 1) {
-			TTCommon.Instance.ShowInterstitial("sceneTransitions", false);
+			TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey, false);
 		}
 		#endif
 	}

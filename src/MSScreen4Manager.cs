@@ -51,7 +51,7 @@ public class MSScreen4Manager : MonoBehaviour {
 		
 		#if !(UNITY_TEMEMOS)
 		if (TTCommon.Instance != null && Game.noAdsUnlocked != 1) {
-			TTCommon.Instance.ShowInterstitial("sceneTransitions", false);
+			TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey, false);
 		}
 		#endif
 	}

@@ -41,6 +41,6 @@ public class MSScreen9Manager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         if (TTCommon.Instance != null && Game.noAdsUnlocked != 1)
-            TTCommon.Instance.ShowInterstitial("sceneTransitions", false);
+            TTCommon.Instance.ShowInterstitial(TTCommon.kInterstitialKey, false);
     }
 }

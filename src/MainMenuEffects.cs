@@ -29,7 +29,7 @@ public class MainMenuEffects : MonoBehaviour
 		iTween.ScaleTo (boy, boy.transform.localScale * 2.5f, animationDuration);
 		iTween.ScaleTo (bird, bird.transform.localScale * 3.5f, animationDuration);
 		iTween.MoveBy (bird, new Vector3(2.7f, 1f, 0), animationDuration);
-		iTween.MoveBy (boy, new Vector3(0.5f, -0f, 0), animationDuration);
+		iTween.MoveBy (boy, new Vector3(0.5f, 0f, 0), animationDuration);
 		iTween.MoveFrom (title, new Vector3(0, 5f, 0), animationDuration * 0.4f);
 		Invoke ("ActivateRandomMovementScript", animationDuration * 0.3f);
 		StartCoroutine (PlayButtonAnimation ());

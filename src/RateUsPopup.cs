@@ -38,7 +38,7 @@ public class RateUsPopup : Popup
 		// A ticked checkbox at close counts as never show again.
 		if(_checkboxObj.activeSelf)
 		{
-			PlayerPrefs.SetFloat(NeverShowKey, 1);
+			PlayerPrefs.SetFloat(NeverShowKey, CurrentVersion);
 			PlayerPrefs.Save();
 		}
 		
@@ -57,7 +57,7 @@ public class RateUsPopup : Popup
 		TTCommon.LogEvent("Rate_Us_Now_Button_Click", false, new string[] {"Clicked", ""});
 
 		Application.OpenURL(AppStoreLink);
-		PlayerPrefs.SetFloat(NeverShowKey, 1);
+		PlayerPrefs.SetFloat(NeverShowKey, CurrentVersion);
 		PlayerPrefs.Save();
 		AudioManager.Play("buttons");
 	}

@@ -29,7 +29,7 @@ public class SMBScreen8Manager : MonoBehaviour {
 		// noAdsUnlocked is not 1.
 		if (TTCommon.Instance !=null && Game.noAdsUnlocked!=1)
 		{
-			TTCommon.Instance.ShowInterstitial ("sceneTransitions", false);
+			TTCommon.Instance.ShowInterstitial (TTCommon.kInterstitialKey, false);
 		}
 	}
 }

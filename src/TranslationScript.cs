@@ -30,7 +30,7 @@ public class TranslationScript : MonoBehaviour {
 		initialPoint = (Vector2)transform.localPosition;
 
 		// Degrees to radians, negated, e.g. 90 becomes -1.5708.
-		angle = 0.0174532925f*angle *-1;
+		angle = Mathf.Deg2Rad*angle *-1;
 
 
 
