@@ -16,16 +16,16 @@ public class AudioManager : MonoBehaviour
 		{
 			// An existing object named "AudioManager" is reused, and a component is added to it
 			// only when missing.
-			GameObject managerGeneric = GameObject.Find("AudioManager");
-			if(managerGeneric == null)
+			GameObject managerObject = GameObject.Find("AudioManager");
+			if(managerObject == null)
 			{
-				managerGeneric = new GameObject("AudioManager");
+				managerObject = new GameObject("AudioManager");
 			}
 			
-			_instance = managerGeneric.GetComponent<AudioManager>();
+			_instance = managerObject.GetComponent<AudioManager>();
 			if(_instance == null)
 			{
-				_instance = managerGeneric.AddComponent<AudioManager>();
+				_instance = managerObject.AddComponent<AudioManager>();
 			}
 		}
 		

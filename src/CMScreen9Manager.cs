@@ -35,21 +35,21 @@ public class CMScreen9Manager : MonoBehaviour {
 		if(Time.time - shakeTime > 1.5f){
 			if(Mathf.Abs(Input.acceleration.x) >= 1 || Mathf.Abs(Input.acceleration.y) >= 1){
 				shakeTime = Time.time;
-				StartCoroutine(ShakeSodaBottle());
+				StartCoroutine(ShakeSugar());
 			}
 		}
 	}
 
 	internal void OnButtonPressed(){
 		AudioManager.Play ("buttons");
-		StartCoroutine (ShakeSodaBottle ());
+		StartCoroutine (ShakeSugar ());
 	}
 	
 	/// <summary>
 	/// Each call starts its own coroutine and adds to count. A button press during a running shake
 	/// is not blocked, so it can add another count.
 	/// </summary>
-	IEnumerator ShakeSodaBottle () {
+	IEnumerator ShakeSugar () {
 		if(GamePlayCommonGUI.instance.shakeDeviceHelp.activeSelf){
 			GamePlayCommonGUI.instance.shakeDeviceHelp.SetActive(false);
 		}

@@ -36,7 +36,7 @@ public class ChallengePopUp : MonoBehaviour
         if (requestedBoothType == GameType.None)
         {
             requestedBoothType = (GameType)MakerUtility.GetRandomNumberExcept((int)lastCompletedBoothType, 0, 5);
-            ShowInterstitial();
+            RefreshBoothsAndPlaySound();
         }
         switch (requestedBoothType)
         {
@@ -71,7 +71,7 @@ public class ChallengePopUp : MonoBehaviour
         coinEarnedScreen.SetActive(true);
         LoadBG("PopUp_EarnedCoins");
         requestedBoothType = GameType.None;
-        ShowInterstitial();
+        RefreshBoothsAndPlaySound();
     }
 
     void LoadBG(string imageName)
@@ -84,7 +84,7 @@ public class ChallengePopUp : MonoBehaviour
         }
     }
 
-    void ShowInterstitial()
+    void RefreshBoothsAndPlaySound()
     {
         if(BoothSelectionScreen.instance)
             BoothSelectionScreen.instance.RefreshBooth();

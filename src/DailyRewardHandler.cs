@@ -39,25 +39,25 @@ public class DailyRewardHandler : MonoBehaviour
 	
 	void CheckForReward()
 	{
-		int currentTransaction = GetCurrentTimestamp();
+		int currentTimestamp = GetCurrentTimestamp();
 		// With no stored time the delta is zero and the first branch below gives day one.
-		int lastTransaction = PlayerPrefs.GetInt(LastRewardedTime, currentTransaction);
+		int lastTimestamp = PlayerPrefs.GetInt(LastRewardedTime, currentTimestamp);
 		int dayCount = PlayerPrefs.GetInt(ConsecutiveDayCountKey, 0);
 		
-		int deltaTime = currentTransaction - lastTransaction;
+		int deltaTime = currentTimestamp - lastTimestamp;
 		
 		if (!PlayerPrefs.HasKey(LastRewardedTime)) {
             AudioManager.Play("celebration");
 			Debug.Log("Starting a new day.");
-			ResolveReward(1, currentTransaction);
+			ResolveReward(1, currentTimestamp);
 		} else if (deltaTime >= SecondsInDay && deltaTime <= 48 * 60 * 60) {
             AudioManager.Play("celebration");
 			Debug.Log("Getting daily reward.");
-			ResolveReward(Mathf.Min(NumDayCount, dayCount + 1), currentTransaction);
+			ResolveReward(Mathf.Min(NumDayCount, dayCount + 1), currentTimestamp);
 		} else if (deltaTime >= 48 * 60 * 60) {
             AudioManager.Play("celebration");
 			Debug.Log("Missed a day. Resetting the day count.");
-			ResolveReward(1, currentTransaction);
+			ResolveReward(1, currentTimestamp);
 		}
 	}
 	
@@ -80,8 +80,8 @@ public class DailyRewardHandler : MonoBehaviour
 	{
 		// The epoch is offset by eight hours, so day boundaries fall relative to that shifted
 		// origin; only differences are used here.
-		System.DateTime d = new System.DateTime(1970, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
-		double elapsed = (System.DateTime.UtcNow - d).TotalSeconds;
+		System.DateTime epoch = new System.DateTime(1970, 1, 1, 8, 0, 0, System.DateTimeKind.Utc);
+		double elapsed = (System.DateTime.UtcNow - epoch).TotalSeconds;
 		
 		return (int)elapsed;
 	}

@@ -64,16 +64,16 @@ public class DailyRewardPopup : Popup
 	{
 		// Stored day count is one based; it is turned into an item index, so day 1 marks item 0 as
 		// Claim.
-		int dayCount = PlayerPrefs.GetInt(DailyRewardHandler.ConsecutiveDayCountKey, 0) - 1;
+		int dayIndex = PlayerPrefs.GetInt(DailyRewardHandler.ConsecutiveDayCountKey, 0) - 1;
 
 		for (int i = 0; i < _items.Length; i++) {
 			// Items before the current day show as completed and later ones as upcoming; a count
 			// of zero leaves every item upcoming and no current item.
-			if (i > dayCount) {
+			if (i > dayIndex) {
 				_items[i].ItemState = DailyRewardItem.State.None;
-			} else if (i < dayCount) {
+			} else if (i < dayIndex) {
 				_items[i].ItemState = DailyRewardItem.State.Completed;
-			} else if (i == dayCount) {
+			} else if (i == dayIndex) {
 				_items[i].ItemState = DailyRewardItem.State.Claim;
 				_claimAmount = _items[i].RewardAmount;
 				_currentItem = _items[i];

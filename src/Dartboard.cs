@@ -52,44 +52,44 @@ public class Dartboard : MonoBehaviour
     private int CalculateScore(Vector3 dartPos)
     {
         // Only X and Y are used; the depth gap to the board is dropped.
-        Vector2 distance = dartPos - _centerTransform.position;
-        float distanceOffset = distance.magnitude;
+        Vector2 direction = dartPos - _centerTransform.position;
+        float distance = direction.magnitude;
 
         // The direction is normalised for Atan2; zero distance gives NaN, but the bullseye check
         // below still returns before the index is used.
-        distance /= distanceOffset;
+        direction /= distance;
 
-        if (distanceOffset > MaxRadius)
+        if (distance > MaxRadius)
         {
             AudioManager.Play("hit_fail");
             return 0;
         }
 
-        int value = (int)(Mathf.Atan2(distance.y, distance.x) * Mathf.Rad2Deg);
-        if (value < 0)
-            value = 360 + value;
+        int angle = (int)(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg);
+        if (angle < 0)
+            angle = 360 + angle;
         // Shifted by half a slice so sector 0 covers -9 to +9 degrees; for example, 100 degrees
         // becomes 109, giving index 6, worth 5.
-        value += (AngleSlice / 2);
-        if (value < 0)
-            value += 360;
+        angle += (AngleSlice / 2);
+        if (angle < 0)
+            angle += 360;
 
         // The modulo wraps 351 to 359 degrees back to sector 0.
-        int index = (value / AngleSlice) % points.Length;
+        int index = (angle / AngleSlice) % points.Length;
 
-        if (distanceOffset <= BullseyeRadius)
+        if (distance <= BullseyeRadius)
         {
             return BullseyeValue;
         }
 
-        if (distanceOffset <= HighRadius)
+        if (distance <= HighRadius)
         {
             return HighValue;
         }
 
         // Each ring is tested from the centre outward, so the first radius that fits decides the
         // score.
-        if (distanceOffset <= GoodRadius)
+        if (distance <= GoodRadius)
         {
             return points[index] * 3;
         }

@@ -18,7 +18,7 @@ public class DecorationScreenGUI : MonoBehaviour {
 	public UILabel mysteryButtonLabel;
 
 	private string currentScreenType = "none";
-	private string currentTabIndex = "BG";
+	private string currentTabName = "BG";
 
 	void Awake () {
 		instance = this;
@@ -77,20 +77,20 @@ public class DecorationScreenGUI : MonoBehaviour {
 	}
 
 	public void BackGroundTabClicked () {
-		currentTabIndex = "BG";
+		currentTabName = "BG";
 		MakersCommon.instance.drawOnCollider.SetActive (false);
 		OnTabClicked ("bg", MakersCommon.instance.bgMenuItem);
 	}
 	
 	public void DrawOnTabClicked () {
-		currentTabIndex = "DrawOn";
+		currentTabName = "DrawOn";
 		DecorationScreenScript.colorCounter = 0;
 		MakersCommon.instance.drawOnCollider.SetActive (true);
 		OnTabClicked ("drawon", MakersCommon.instance.drawOnMenuItem);
 	}
 	
 	public void ToppingsTabClicked () {
-		currentTabIndex = "Topping";
+		currentTabName = "Topping";
 		MakersCommon.instance.drawOnCollider.SetActive (false);
 		OnTabClicked ("topping", MakersCommon.instance.toppingMenuItem);
 	}
@@ -140,7 +140,7 @@ public class DecorationScreenGUI : MonoBehaviour {
 	internal void OnSelectionChanged () {
 		// Every tab charges the background mystery amount.
 		GamePlayCommonGUI.instance.isMysteryClicked = false;
-		if (currentTabIndex == "BG") {
+		if (currentTabName == "BG") {
 			if (GamePlayCommonGUI.instance.MysteryItemClicked (Variables.mysteryBackgroundAmount) == false) {
 				return;
 			}
@@ -151,7 +151,7 @@ public class DecorationScreenGUI : MonoBehaviour {
 			print ("Random Bg = " + mysteryIndex);
 			DecorationScreenScript.instance.ChangeBG (mysteryIndex);
 			selectedBgIndex = mysteryIndex;
-		} else if (currentTabIndex == "DrawOn") {
+		} else if (currentTabName == "DrawOn") {
 			if (GamePlayCommonGUI.instance.MysteryItemClicked (Variables.mysteryBackgroundAmount) == false) {
 				return;
 			}
@@ -160,7 +160,7 @@ public class DecorationScreenGUI : MonoBehaviour {
 			print ("Random DrawOn = " + mysteryIndex);
 			DrawOnColliderNew.instance.OnMysteryClicked (mysteryIndex);
 			selectedDrawOnIndex = mysteryIndex;
-		} else if (currentTabIndex == "Topping") {
+		} else if (currentTabName == "Topping") {
 			if (GamePlayCommonGUI.instance.MysteryItemClicked (Variables.mysteryBackgroundAmount) == false) {
 				return;
 			}

@@ -84,15 +84,15 @@ public class DrawOnColliderNew : MonoBehaviour {
         do {
             Vector2 point = p1 + gap * unitVector * i;
             zDepth -= 0.001f;
-			GameObject temp = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(point.x,point.y, parent.transform.position.z + zDepth), Quaternion.identity) as GameObject;
-			temp.transform.parent = parent;
+			GameObject stamp = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(point.x,point.y, parent.transform.position.z + zDepth), Quaternion.identity) as GameObject;
+			stamp.transform.parent = parent;
 			if(shouldObjectRotateAndScale == true)
 			{
-				temp.transform.localScale = new Vector3(.5f, .5f, .5f);
-				temp.transform.localEulerAngles = new Vector3(0f, 0f, Random.Range(0f, 360f));
+				stamp.transform.localScale = new Vector3(.5f, .5f, .5f);
+				stamp.transform.localEulerAngles = new Vector3(0f, 0f, Random.Range(0f, 360f));
 			}
-			temp.GetComponent<SpriteRenderer>().sprite = currentDrawOnTexture;
-			temp.GetComponent<SpriteRenderer>().color = DecorationScreenScript.instance.selectedPencilColor;
+			stamp.GetComponent<SpriteRenderer>().sprite = currentDrawOnTexture;
+			stamp.GetComponent<SpriteRenderer>().color = DecorationScreenScript.instance.selectedPencilColor;
             i++;
         } while (i < noOfPoints);
         yield break;

@@ -41,7 +41,7 @@ public class DrawOnMenuItem : LockableItem {
 		
 		
 		// Scales to fit a 70 box: a 140x70 texture gives factor 2, shown as 70x35.
-		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
+		float scaleFactor = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
 		
 		
 		if(itemIndex >= 9 && !DecorationScreenGUI.instance.shouldDrawOnActAsTopping){
@@ -54,11 +54,11 @@ public class DrawOnMenuItem : LockableItem {
 			imageTexture.color = DecorationScreenScript.instance.drawOnPencilColors[ DecorationScreenScript.colorCounter - 1];
 		}
 		
-		float ratioWidth = (float)currentTexture.width / newWidth;
+		float fittedWidth = (float)currentTexture.width / scaleFactor;
 		
-		float ratioHeight = (float)currentTexture.height / newWidth;
+		float fittedHeight = (float)currentTexture.height / scaleFactor;
 		
-		imageTexture.SetDimensions((int)ratioWidth, (int)ratioHeight);
+		imageTexture.SetDimensions((int)fittedWidth, (int)fittedHeight);
 	}
 	
 	public void ItemClicked(){

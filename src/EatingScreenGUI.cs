@@ -58,9 +58,9 @@ public class EatingScreenGUI : MonoBehaviour
 		Game.SaveGameSettings();
 		
 		// Lifetime count of finished maker runs, kept outside the game settings in PlayerPrefs.
-		int makerNum = PlayerPrefs.GetInt("MakerGamePlayCount", 0);
-		makerNum++;
-		PlayerPrefs.SetInt("MakerGamePlayCount", makerNum);
+		int makerPlayCount = PlayerPrefs.GetInt("MakerGamePlayCount", 0);
+		makerPlayCount++;
+		PlayerPrefs.SetInt("MakerGamePlayCount", makerPlayCount);
 		
 		// Half-second delay lets the button sound play before the scene unloads.
 		Invoke("LoadMainMenu", 0.50f);

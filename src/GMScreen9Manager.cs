@@ -12,8 +12,8 @@ public class GMScreen9Manager : MonoBehaviour {
 
 	SpringPanel springPanelScript;
 	
-	TweenRotation _sodaRotateTween;
-	TweenScale _sodaScaleTween;
+	TweenRotation _coneRotateTween;
+	TweenScale _coneScaleTween;
 	
 	void Start () {
 		springPanelScript = SelectionScreenScript.instance.scrollView.gameObject.GetComponent<SpringPanel>();
@@ -29,13 +29,13 @@ public class GMScreen9Manager : MonoBehaviour {
 
 		cone.SetActive (false);
 		
-		_sodaRotateTween = cone.AddComponent<TweenRotation>();
-		_sodaRotateTween.from = new Vector3(0,0,180);
-		_sodaRotateTween.to = Vector3.zero;
+		_coneRotateTween = cone.AddComponent<TweenRotation>();
+		_coneRotateTween.from = new Vector3(0,0,180);
+		_coneRotateTween.to = Vector3.zero;
 		
-		_sodaScaleTween = cone.AddComponent<TweenScale>();
-		_sodaScaleTween.from = Vector3.zero;
-		_sodaScaleTween.to = new Vector3(cone.transform.localScale.x, cone.transform.localScale.y, cone.transform.localScale.z);
+		_coneScaleTween = cone.AddComponent<TweenScale>();
+		_coneScaleTween.from = Vector3.zero;
+		_coneScaleTween.to = new Vector3(cone.transform.localScale.x, cone.transform.localScale.y, cone.transform.localScale.z);
 	}
 	
 	void SetMysteryButton () {
@@ -82,12 +82,12 @@ public class GMScreen9Manager : MonoBehaviour {
 			cone.SetActive(true);
 		
 		//Reset all anims
-		_sodaRotateTween.ResetToBeginning();
-		_sodaScaleTween.ResetToBeginning();
+		_coneRotateTween.ResetToBeginning();
+		_coneScaleTween.ResetToBeginning();
 		
 		//Play
-		_sodaRotateTween.PlayForward();
-		_sodaScaleTween.PlayForward();
+		_coneRotateTween.PlayForward();
+		_coneScaleTween.PlayForward();
 
 		cone.GetComponent<Renderer>().material.mainTexture = GelatoMakerMangerScript.instance.currentConeTexture;
 		GamePlayCommonGUI.instance.isMysteryClicked = false;

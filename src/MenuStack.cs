@@ -34,8 +34,8 @@ public class MenuStack : MonoBehaviour
 		{
 			if (!_shuttingDown && _instance == null)
 			{
-				var backButtonManagerObject = new GameObject("MenuStack");
-				_instance = backButtonManagerObject.AddComponent<MenuStack>();
+				var menuStackObject = new GameObject("MenuStack");
+				_instance = menuStackObject.AddComponent<MenuStack>();
 			}
 			return _instance;
 		}

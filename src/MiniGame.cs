@@ -147,11 +147,11 @@ public class MiniGame : MonoBehaviour
         _onActiveStateChanged.Invoke(Active);
     }
 
-    private void DisplayPaywall(bool allow)
+    private void DisplayPaywall(bool show)
     {
         foreach (GameObject obj in _paywallObjs)
         {
-            obj.SetActive(allow);
+            obj.SetActive(show);
         }
     }
 

@@ -50,32 +50,32 @@ public class MyPaintScript : MonoBehaviour
 	{
 		if(Input.GetMouseButton(0) && shouldDraw)
 		{
-			var updatePos = Camera.main.WorldToScreenPoint(spoon.position);
-			Ray ray = Camera.main.ScreenPointToRay (updatePos);
+			var spoonScreenPos = Camera.main.WorldToScreenPoint(spoon.position);
+			Ray ray = Camera.main.ScreenPointToRay (spoonScreenPos);
 			RaycastHit hit;
 			if ( maskCollider.Raycast (ray, out hit, Mathf.Infinity))
 			{
-				Vector2 center;
+				Vector2 corner;
 				// Maps the hit point into texture pixels and shifts to the brush's lower-left
 				// corner; with radius 25 the brush is 50x50.
-				center.x = (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x * tex.width - (int)(radius);
-				center.y = (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y * tex.height - (int)(radius);
+				corner.x = (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x * tex.width - (int)(radius);
+				corner.y = (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y * tex.height - (int)(radius);
 				
-				center.x = Mathf.Max(0,center.x);
-				center.y = Mathf.Max(0,center.y);
+				corner.x = Mathf.Max(0,corner.x);
+				corner.y = Mathf.Max(0,corner.y);
 				// Keeps the whole 50x50 block inside the texture so GetPixels/SetPixels stay in
 				// range.
-				center.x = Mathf.Min(tex.width - ((int)radius*2),center.x);
-				center.y = Mathf.Min(tex.height - ((int)radius*2),center.y);
+				corner.x = Mathf.Min(tex.width - ((int)radius*2),corner.x);
+				corner.y = Mathf.Min(tex.height - ((int)radius*2),corner.y);
 				
-				var centerPos = new Vector2( center.x + (int)(radius) , center.y + (int)(radius) );
+				var centerPos = new Vector2( corner.x + (int)(radius) , corner.y + (int)(radius) );
 				
-				var colors = tex.GetPixels((int)center.x , (int)center.y , (int)radius * 2 , (int)radius * 2 );
+				var colors = tex.GetPixels((int)corner.x , (int)corner.y , (int)radius * 2 , (int)radius * 2 );
 				for(var x = 0; x < radius*2; x++ )
 				{
 					for(var y = 0; y < radius*2 ; y++ )
 					{
-						var curPos = new Vector2( center.x + x , center.y + y );
+						var curPos = new Vector2( corner.x + x , corner.y + y );
 						var distance = Vector2.Distance(curPos , centerPos );
 						if( distance < radius)
 						{
@@ -85,7 +85,7 @@ public class MyPaintScript : MonoBehaviour
 						}
 					}
 				}
-				tex.SetPixels((int)center.x , (int)center.y , (int)radius *2 , (int)radius *2 , colors);
+				tex.SetPixels((int)corner.x , (int)corner.y , (int)radius *2 , (int)radius *2 , colors);
 				// Apply is deferred 0.02 s in a coroutine, so several applies may queue while
 				// dragging.
 				StartCoroutine(ApplyTexture(tex));

@@ -37,7 +37,7 @@ public class PMScreen2Manager : MonoBehaviour
             return;
         // Rolling only counts while the pin is being dragged inside the area; otherwise the
         // rolling sound stops.
-        if (IsInsideMixingArea(rollingPin.transform) && rollingPinDraggableScript.isMoving)
+        if (IsInsideRollingArea(rollingPin.transform) && rollingPinDraggableScript.isMoving)
         {
             // Dough shrinks evenly while the splat grows half as fast in y, flattening it; at
             // speed 0.5 each second removes 2.5 units of scale.
@@ -65,7 +65,7 @@ public class PMScreen2Manager : MonoBehaviour
         }
     }
 
-    bool IsInsideMixingArea(Transform go)
+    bool IsInsideRollingArea(Transform go)
     {
         if (go.position.x > topLeft.position.x)
         {

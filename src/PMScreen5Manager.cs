@@ -232,12 +232,12 @@ public class PMScreen5Manager : MonoBehaviour
     void OnSauceSpreadingDone()
     {
         shouldDraw = false;
-        Color[] temp = baseTex.GetPixels(0, 0, baseTex.width, baseTex.height);
-        for (int i = 0; i < temp.Length; i++)
+        Color[] clearedPixels = baseTex.GetPixels(0, 0, baseTex.width, baseTex.height);
+        for (int i = 0; i < clearedPixels.Length; i++)
         {
-            temp[i].a = 0;
+            clearedPixels[i].a = 0;
         }
-        tex.SetPixels(0, 0, baseTex.width, baseTex.height, temp);
+        tex.SetPixels(0, 0, baseTex.width, baseTex.height, clearedPixels);
         tex.Apply();
         OnScreenDone();
     }

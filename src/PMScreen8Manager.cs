@@ -8,9 +8,9 @@ public class PMScreen8Manager : MonoBehaviour {
 		// Finds "Fumes" and "Pizza" by name, so both must still be active in the scene left by the
 		// baking screen.
 		GameObject.Find("Fumes").SetActive(false);
-		GameObject plate = GameObject.Find("Pizza");
-		plate.transform.parent = transform;
-		plate.transform.localPosition = Vector3.zero;
+		GameObject pizza = GameObject.Find("Pizza");
+		pizza.transform.parent = transform;
+		pizza.transform.localPosition = Vector3.zero;
 
 		StartCoroutine(WaitToShowInterstitial());
 

@@ -72,18 +72,18 @@ public class PizzaDrawOnScript : MonoBehaviour {
 
 		zDepth -= 0.001f;
 		pos = new Vector3(pos.x, pos.y, zDepth);
-		GameObject newObj = (GameObject)Instantiate(pizzaToppingObject, pos, Quaternion.identity);
-		newObj.transform.parent = transform;
+		GameObject placedTopping = (GameObject)Instantiate(pizzaToppingObject, pos, Quaternion.identity);
+		placedTopping.transform.parent = transform;
 
 		Texture2D selectedToppingTexture = PizzaMakerManagerScript.instance.selectedToppingTexture;
-		newObj.GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedToppingTexture, 
+		placedTopping.GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedToppingTexture, 
 		                             new Rect(0, 0, selectedToppingTexture.width, selectedToppingTexture.height), Vector2.zero, 100.0f);
 		
 		Texture2D selectedBakedToppingTexture = PizzaMakerManagerScript.instance.selectedBakedToppingTexture;
 		
 		// The first child holds the baked sprite, which shows once the raw layer fades during
 		// baking.
-		newObj.transform.GetChild(0).transform.GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedBakedToppingTexture, 
+		placedTopping.transform.GetChild(0).transform.GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedBakedToppingTexture, 
 		                                                                             new Rect(0, 0, selectedBakedToppingTexture.width, selectedBakedToppingTexture.height), Vector2.zero, 100.0f);
 		
 		// lastPos changes only when a topping is actually placed, so touches outside the ellipse

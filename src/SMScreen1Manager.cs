@@ -71,11 +71,11 @@ public class SMScreen1Manager : MonoBehaviour
 			}
 			
 			// The 3 is passed through unchanged to MakerUtility.GetRandomNumberExcept.
-			int randomRange = MakerUtility.GetRandomNumberExcept(SodaMachineMakerManager.instance.selectedGlassIndex - 1, 3, SodaGlassItem.noOfItemsGenerated);
+			int randomIndex = MakerUtility.GetRandomNumberExcept(SodaMachineMakerManager.instance.selectedGlassIndex - 1, 3, SodaGlassItem.noOfItemsGenerated);
 			
 			// Glass textures are numbered from 1, so index 0 loads Glass_Front_1.
-			SodaMachineMakerManager.instance.selectedGlassTexture = Resources.Load("SodaCup/Glass_Front_" + (randomRange+1)) as Texture2D;
-			SodaMachineMakerManager.instance.selectedGlassIndex = randomRange + 1;			
+			SodaMachineMakerManager.instance.selectedGlassTexture = Resources.Load("SodaCup/Glass_Front_" + (randomIndex+1)) as Texture2D;
+			SodaMachineMakerManager.instance.selectedGlassIndex = randomIndex + 1;			
 		}
 		
 		StartCoroutine(ShowBottle());

@@ -11,11 +11,11 @@ public class SMScreen6Manager : MonoBehaviour
 	{
         Texture2D tex = SodaMachineMakerManager.instance.selectedStrawTexture;
         // Width to height ratio, so a 64x256 texture gives 0.25.
-        float width = (float)tex.width / (float)tex.height;
+        float aspect = (float)tex.width / (float)tex.height;
 
         Vector3 strawScale = straw.transform.localScale;
         // Keeps the straw's height and sets its width to match the texture's proportions.
-        strawScale.x = width * strawScale.y;
+        strawScale.x = aspect * strawScale.y;
         straw.transform.localScale = strawScale;
 
 		straw.GetComponent<Renderer>().material.mainTexture = SodaMachineMakerManager.instance.selectedStrawTexture;

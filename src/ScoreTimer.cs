@@ -63,9 +63,9 @@ public class ScoreTimer : MonoBehaviour
         _timerRoutine = StartCoroutine(ProcessTimer());
     }
 
-    public void Pause(bool allow)
+    public void Pause(bool paused)
     {
-        _paused = allow;
+        _paused = paused;
     }
 
     public void Reset()

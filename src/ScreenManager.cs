@@ -27,13 +27,13 @@ public class ScreenManager : MonoBehaviour {
 	void GetScreensFromResource(){
 		// LoadAll gives no guaranteed order, so screen order depends on how the assets are
 		// returned.
-		Object[] tempText = Resources.LoadAll("_MakerPrefabs/" + folderName);
+		Object[] loadedScreens = Resources.LoadAll("_MakerPrefabs/" + folderName);
 		
 		// One spare slot is left null at the end; loading past the last real screen would
 		// instantiate null.
-		screensPrefabs = new GameObject[tempText.Length + 1];
-		for (int i = 0; i < tempText.Length; i++) {
-			screensPrefabs [i] = (GameObject)tempText [i];
+		screensPrefabs = new GameObject[loadedScreens.Length + 1];
+		for (int i = 0; i < loadedScreens.Length; i++) {
+			screensPrefabs [i] = (GameObject)loadedScreens [i];
 		}
 	}
 

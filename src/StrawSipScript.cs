@@ -15,7 +15,7 @@ public class StrawSipScript : MonoBehaviour
     public AudioSource slurpSFX;
 
     private bool shouldSip = false;
-    private float offset = 0;
+    private float sipProgress = 0;
     public float scrollSpeed = 0.05f;
 
 	// Use this for initialization
@@ -42,7 +42,7 @@ public class StrawSipScript : MonoBehaviour
             icecubes[i].localScale = iceCubeScales[i];
         }
 
-        offset = 0;
+        sipProgress = 0;
     }
 
     private void OnMouseDown()
@@ -71,8 +71,8 @@ public class StrawSipScript : MonoBehaviour
         if (!shouldSip)
             return;
 
-        // Once offset reaches 1 the glass is empty, so further sipping only plays the slurp sound.
-        if (offset >= 1)
+        // Once sipProgress reaches 1 the glass is empty, so further sipping only plays the slurp sound.
+        if (sipProgress >= 1)
         {
             if (slurpSFX && !slurpSFX.isPlaying)
                 slurpSFX.Play();
@@ -83,17 +83,17 @@ public class StrawSipScript : MonoBehaviour
             drinkSFX.Play();
 
         // A rate of 0.3 per second empties the glass in about 3.3 seconds of holding.
-        offset += Time.deltaTime * 0.3f;
+        sipProgress += Time.deltaTime * 0.3f;
            
-        liquid.localScale = new Vector3(liquid.localScale.x, 1-offset, liquid.localScale.z);
+        liquid.localScale = new Vector3(liquid.localScale.x, 1-sipProgress, liquid.localScale.z);
         // Past 0.9 the cubes stop moving; at that point they sit at 0.85 - 3.6 = -2.75 and are 0.7
         // of their size.
-        if (offset <= 0.9f)
+        if (sipProgress <= 0.9f)
         {
             for (int i = 0; i < icecubes.Length; i++)
             {
-                icecubes[i].position = new Vector3(icecubes[i].position.x, 0.85f - (offset * 4), icecubes[i].position.z);
-                icecubes[i].localScale = new Vector3(1 - offset / 3.0f, 1 - offset / 3.0f, 1);
+                icecubes[i].position = new Vector3(icecubes[i].position.x, 0.85f - (sipProgress * 4), icecubes[i].position.z);
+                icecubes[i].localScale = new Vector3(1 - sipProgress / 3.0f, 1 - sipProgress / 3.0f, 1);
             }
         }
     }

@@ -665,7 +665,7 @@ public class TTCommon : MonoBehaviour
 					int comma = localizedPriceString.LastIndexOf(',');
 					if (comma > localizedPriceString.LastIndexOf('.') && localizedPriceString.Skip(comma + 1).TakeWhile(Char.IsDigit).Count() != 3)
 						localizedPriceString = localizedPriceString.Substring(0, comma).Replace(".", "") + "." + localizedPriceString.Substring(comma + 1);
-					string filteredCurrencyString = new string(localizedPriceString.Where(itemc => Char.IsDigit(itemc) || itemc == '.').ToArray());
+					string filteredCurrencyString = new string(localizedPriceString.Where(c => Char.IsDigit(c) || c == '.').ToArray());
 					
 					appsFlyer.ReportPurchase (filteredCurrencyString, itemBought.isoCurrencySymbol);
 					DebugLog("AppsFlyer::ReportPurchase " + filteredCurrencyString + " " + itemBought.isoCurrencySymbol);

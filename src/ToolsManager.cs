@@ -37,17 +37,17 @@ public class ToolsManager : MonoBehaviour
 				toolCostLabel.text = Variables.superMixerAmount.ToString();
 	}
 
-    public void ShowTool(string type)
+    public void ShowTool(string toolName)
     {
 		// The name "none" hides the tool; any other name is used as the sprite name.
-		if(type=="none")
+		if(toolName=="none")
 		{
 			gameObject.SetActive(false);
 		}
 		else
 		{
 			gameObject.SetActive(true);
-			toolSprite.spriteName=type;
+			toolSprite.spriteName=toolName;
 		}
     }
 	public void ToolClicked(){

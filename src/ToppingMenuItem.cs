@@ -35,12 +35,12 @@ public class ToppingMenuItem : LockableItem {
 		
 		
 		// Fits inside a 100 box: a 50x200 texture gives factor 2, shown as 25x100.
-		float newWidth = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
-		float ratioWidth = (float)currentTexture.width / newWidth;
+		float scaleFactor = Mathf.Max(currentTexture.width / maxSize, currentTexture.height / maxSize);
+		float fittedWidth = (float)currentTexture.width / scaleFactor;
 		
-		float ratioHeight = (float)currentTexture.height / newWidth;
+		float fittedHeight = (float)currentTexture.height / scaleFactor;
 		
-		imageTexture.SetDimensions((int)ratioWidth, (int)ratioHeight);
+		imageTexture.SetDimensions((int)fittedWidth, (int)fittedHeight);
 	}
 	
 	public void ItemClicked(){

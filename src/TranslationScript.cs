@@ -39,12 +39,12 @@ public class TranslationScript : MonoBehaviour {
 	}
 	Vector2 TranslatePoint(Vector2 point) 
 	{
-		Vector2 pivot;
+		Vector2 offset;
 		
-		pivot.x = radius * Mathf.Cos(angle);
-		pivot.y = radius * Mathf.Sin(angle);
+		offset.x = radius * Mathf.Cos(angle);
+		offset.y = radius * Mathf.Sin(angle);
 
-		return pivot;
+		return offset;
 	}
 
 	void FixedUpdate()
