@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Egg-cracking step; finishes when both the egg and the dry ingredients are added.
+/// </summary>
 public class CMScreen1Manager : MonoBehaviour {
 
-	/// <summary>
-	/// Egg-cracking step; finishes when both the egg and the dry ingredients are added.
-	/// </summary>
 	public GameObject eggCrack1, eggCrack2, eggYork, fullEgg;
 	public AudioSource eggCrackedSound;
 

@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Filling step; the syringe draws while held, and value runs from 0 to 1.
+/// </summary>
 public class CMScreen7Manager : MonoBehaviour {
 	
-    	/// <summary>
-    	/// Filling step; the syringe draws while held, and value runs from 0 to 1.
-    	/// </summary>
     	bool shouldSuck;
     	public AudioSource syringeFillSFX;
     	public float speed = 0.1f;

@@ -15,8 +15,7 @@ public class CappedList<T> : List<T>
 
     public void Push(T obj)
     {
-        // With size zero or less the loop empties the list and Add still appends, so one item
-        // always remains.
+        // With size zero or less the loop goes on past an empty list, so RemoveAt throws.
         while (Count >= 0 && Count >= _size)
         {
             RemoveAt(0);

@@ -14,8 +14,6 @@ public class DrawOnMenuItem : LockableItem {
 	public static int noOfItemsGenerated = 0;
 	private UILabel mysteryCostLabel;
 
-	int j = 0;
-
 	float maxSize = 70;
 
 

@@ -107,7 +107,6 @@ public class GMScreen8Manager : MonoBehaviour {
 		if (machineSFX && machineSFX.isPlaying)
 			machineSFX.Stop();
 		
-		// Unlike the other screens, this passes true to OnScreenDone.
 		GamePlayCommonGUI.instance.OnScreenDone(true);
 	}
 }

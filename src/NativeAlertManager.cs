@@ -12,18 +12,18 @@ public class NativeAlertManager : MonoBehaviour {
 	{
 		NativeAlertManager.instance = this;
 		
-		EtceteraAndroidManager.alertButtonClickedEvent += alertButtonClickedEvent;
+		EtceteraAndroidManager.alertButtonClickedEvent += OnAlertButtonClicked;
 	}
 	
 	void OnDisable()
 	{
-		EtceteraAndroidManager.alertButtonClickedEvent -= alertButtonClickedEvent;
+		EtceteraAndroidManager.alertButtonClickedEvent -= OnAlertButtonClicked;
 	}
 	
 	/// <summary>
 	/// The request is cleared after any button press, so one alert fires its action at most once.
 	/// </summary>
-	private void alertButtonClickedEvent(string buttonString)
+	private void OnAlertButtonClicked(string buttonString)
 	{
 		if(_scriptWithFunction != null)
 		{

@@ -43,7 +43,7 @@ public class PMScreen2Manager : MonoBehaviour
             // speed 0.5 each second removes 2.5 units of scale.
             Dough.transform.localScale -= new Vector3(Time.deltaTime * rollingSpeed * 5, Time.deltaTime * rollingSpeed * 5,Time.deltaTime * rollingSpeed * 5);
             doughSplat.transform.localScale += new Vector3(Time.deltaTime * rollingSpeed * 5, Time.deltaTime * rollingSpeed * 2.5f, Time.deltaTime * rollingSpeed * 5);
-            // Alpha falls at a quarter the scale rate and can go below zero; the material clamps
+            // Alpha falls at a tenth of the scale rate and can go below zero; the material clamps
             // the visible result.
             alpha -= Time.deltaTime * rollingSpeed / 2;
             Dough.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(doughColor.r, doughColor.g, doughColor.b, alpha));

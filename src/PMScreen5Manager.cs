@@ -69,7 +69,6 @@ public class PMScreen5Manager : MonoBehaviour
             bool optionClicked = GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryCheeseAmount);
             if (!optionClicked)
             {
-                GamePlayCommonGUI.instance.isMysteryClicked = false;
                 return;
             }
             // Picks a random cheese other than the current one; resource names are 1-based, so

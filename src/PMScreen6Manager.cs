@@ -44,7 +44,6 @@ public class PMScreen6Manager : MonoBehaviour
             bool optionClicked = GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount);
             if (!optionClicked)
             {
-                GamePlayCommonGUI.instance.isMysteryClicked = false;
                 return;
             }
             // A random topping other than the current one; the pick is 0-based, while the stored

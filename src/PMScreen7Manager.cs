@@ -102,10 +102,10 @@ public class PMScreen7Manager : MonoBehaviour {
 		return false;
 	}
 
+	bool isFinished;
 	/// <summary>
 	/// factor is never reset, so a second bake in the same instance would finish at once.
 	/// </summary>
-	bool isFinished;
 	float factor;
 	
 	IEnumerator StartBakingPizza(){

@@ -63,14 +63,13 @@ public class SMScreen1Manager : MonoBehaviour
 		if(GamePlayCommonGUI.instance.isMysteryClicked)
 		{
 			// This function would return falsef if we have ran out of mystery powerups
-			// In this case we will turn off the check and return from here without changing anything
+			// In this case it turns off the check and we return from here without changing anything
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount))
 			{
-				GamePlayCommonGUI.instance.isMysteryClicked = false;
 				return;
 			}
 			
-			// The 3 is passed through unchanged to MakerUtility.GetRandomNumberExcept.
+			// A random glass from index 3 up, other than the current one.
 			int randomIndex = MakerUtility.GetRandomNumberExcept(SodaMachineMakerManager.instance.selectedGlassIndex - 1, 3, SodaGlassItem.noOfItemsGenerated);
 			
 			// Glass textures are numbered from 1, so index 0 loads Glass_Front_1.

@@ -13,7 +13,6 @@ public class SetImageColor : MonoBehaviour
 			GetComponent<Renderer>().material.color=color;
 		else
 		{
-			Color prevColor = GetComponent<Renderer>().material.GetColor("_TintColor");	
 		    GetComponent<Renderer>().material.SetColor("_TintColor",color);
 		}
 	}

@@ -86,7 +86,7 @@ public class SubSodaColorSelectionScript : MonoBehaviour
 			if (!GamePlayCommonGUI.instance.MysteryItemClicked(Variables.mysteryFlavorAmount))
 				return;
 			
-			// Random.Range with ints excludes the upper bound, so shade 0 and the last index are
+			// Random.Range with ints excludes the upper bound; the lower bound 1 means shade 0 is
 			// never picked here.
 			itemIndex = Random.Range(1, noOfItems);
 		}

@@ -34,7 +34,7 @@ public class TranslationScript : MonoBehaviour {
 
 
 
-		// Starts at a random offset between 0.1 and 0.9 of distance.
+		// Starts at a random offset between 0.1 units and 0.9 of distance.
 		radius = Random.Range (.1f, distance * .9f);
 	}
 	Vector2 TranslatePoint(Vector2 point) 
