@@ -64,7 +64,7 @@ public class DrawOnColliderNew : MonoBehaviour {
         // Each stamp is moved slightly toward the camera so that later strokes draw over earlier
         // ones.
         zDepth -= 0.001f;
-		GameObject currentObject = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(lastPos.x,lastPos.y, parent.transform.position.z + zDepth), Quaternion.identity) as GameObject;
+		GameObject currentObject = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(lastPos.x,lastPos.y, parent.position.z + zDepth), Quaternion.identity) as GameObject;
 		currentObject.transform.parent = parent;
 		if(shouldObjectRotateAndScale == true)
 		{
@@ -84,7 +84,7 @@ public class DrawOnColliderNew : MonoBehaviour {
         do {
             Vector2 point = p1 + gap * unitVector * i;
             zDepth -= 0.001f;
-			GameObject stamp = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(point.x,point.y, parent.transform.position.z + zDepth), Quaternion.identity) as GameObject;
+			GameObject stamp = Instantiate(MakersCommon.instance.drawOnObjectPrefab, new Vector3(point.x,point.y, parent.position.z + zDepth), Quaternion.identity) as GameObject;
 			stamp.transform.parent = parent;
 			if(shouldObjectRotateAndScale == true)
 			{

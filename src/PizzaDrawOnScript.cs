@@ -83,7 +83,7 @@ public class PizzaDrawOnScript : MonoBehaviour {
 		
 		// The first child holds the baked sprite, which shows once the raw layer fades during
 		// baking.
-		placedTopping.transform.GetChild(0).transform.GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedBakedToppingTexture, 
+		placedTopping.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = Sprite.Create(selectedBakedToppingTexture, 
 		                                                                             new Rect(0, 0, selectedBakedToppingTexture.width, selectedBakedToppingTexture.height), Vector2.zero, 100.0f);
 		
 		// lastPos changes only when a topping is actually placed, so touches outside the ellipse

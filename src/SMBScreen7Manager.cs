@@ -19,7 +19,7 @@ public class SMBScreen7Manager : MonoBehaviour {
 	int count;
 	bool isFinished;
 	void Start () {
-		saucePourAnimation.gameObject.SetActive(false);
+		saucePourAnimation.SetActive(false);
 		isTiltingOn = true;
 		
 		for (int i=0;i<spaghetti.Length;i++)

@@ -54,7 +54,7 @@ public class ScoopingScreen : MonoBehaviour
 				    isLoaded = true;
 				    // Moving the source far off screen removes it from later distance checks
 				    // without deactivating it.
-				    sources[i].transform.position = new Vector3 (1000, 1000, 1000);
+				    sources[i].position = new Vector3 (1000, 1000, 1000);
 				    spoonIcecream.GetComponent<Renderer>().enabled=true;
 			    }
             }
